@@ -1,0 +1,10 @@
+namespace Branono
+{
+	public enum AssetsDefinition
+	{
+		UNKNOWN,
+		LD,
+		HD,
+		XHD
+	}
+}

@@ -1,0 +1,7 @@
+namespace Branono
+{
+	public interface ILanguageFileMatcher
+	{
+		string GetLanguageFilenameWithLocale(string value);			
+	}
+}

@@ -1,0 +1,9 @@
+namespace Branono
+{
+	public interface IInAppPurchaseConsumeProductDelegate
+	{
+		
+		void ConsumeSucceeded( InAppPurchaseTransaction transaction );
+		void ConsumeFailed( InAppPurchaseTransaction transaction );
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Branono
+{
+	public interface IInAppPurchaseGetProductsDelegate
+	{
+		void ProductsLoadSucceeded( List<InAppPurchaseProduct> productsList );
+		void ProductsLoadFailed();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Branono.Services
+{
+	public enum CloudArch
+	{
+		DEV,
+		PREPROD,
+		PROD
+	}
+}

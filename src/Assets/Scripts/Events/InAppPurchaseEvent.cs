@@ -1,0 +1,8 @@
+public enum InAppPurchaseEvent
+{
+	INITIALIZE,
+	GET_PRODUCTS,
+	BUY_PRODUCT,
+	CONSUME_PRODUCT,
+	PRODUCT_BOUGHT
+}

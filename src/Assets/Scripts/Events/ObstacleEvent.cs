@@ -1,0 +1,9 @@
+public enum ObstacleType
+{
+	Any,
+	Malus,
+	Bonus,
+	BigEnergy,
+	Energy,
+	Collectible
+}

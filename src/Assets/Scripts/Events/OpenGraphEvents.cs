@@ -1,0 +1,4 @@
+public enum OpenGraphEvents
+{
+	REACH_NEWDREAM
+}

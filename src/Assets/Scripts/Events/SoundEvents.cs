@@ -1,0 +1,6 @@
+public enum SoundEvents
+{
+	PLAY_MUSIC,
+	PLAY_SOUND,
+	UPDATE_SETTINGS
+}

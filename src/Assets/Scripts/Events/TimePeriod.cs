@@ -1,0 +1,5 @@
+public enum TimePeriod
+{
+	DAY,
+	NIGHT,
+}

@@ -1,0 +1,7 @@
+public enum TypeText
+{
+	NormalText,
+	AlertText,
+	RewardText,
+	NoneText
+}

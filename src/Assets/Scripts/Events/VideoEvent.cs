@@ -1,0 +1,8 @@
+public enum VideoEvent
+{
+	Initialize,
+	CheckAvailability,
+	RefreshAvailability,
+	Play,
+	Result,
+}

@@ -1,0 +1,6 @@
+public enum VirtualGoodType
+{
+	UNKNOWN,
+	SOFT,
+	HARD
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LaunchFTU : MonoBehaviour {
+	
+	void OnMouseDown(){
+		Application.LoadLevel ("FTUScene");
+	}
+}

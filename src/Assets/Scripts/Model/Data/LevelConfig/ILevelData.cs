@@ -1,0 +1,5 @@
+public interface ILevelData
+{
+	LevelConfig LevelConfig			{ get; set; }
+	bool HasNightmare			{ get; set; }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Branono.Views
+{
+	public interface IAlertViewDelegate
+	{
+		void AlertViewDidDismiss();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Branono.Views
+{
+	public interface IConfirmViewDelegate
+	{
+		void ConfirmViewDidConfirm();
+		void ConfirmViewDidCancel();
+	}
+}

@@ -1,0 +1,16 @@
+namespace Branono.Services
+{
+
+	
+	public delegate void LogoutDelegate();
+
+	public class FacebookLogoutData : IFacebookData
+	{
+		public FacebookLogoutData(LogoutDelegate callback)
+		{
+			Callback = callback;	
+		}
+		
+		public LogoutDelegate Callback { get; private set; }
+	}
+}

@@ -1,0 +1,4 @@
+public enum NotificationEvent
+{
+	CREATE_WELCOME_PROCESS
+}

@@ -1,0 +1,8 @@
+public enum RequestEvent
+{
+	PRODUCTS_LIST,
+	PRODUCT,
+	
+	PACKS_LIST,
+	PACK
+}

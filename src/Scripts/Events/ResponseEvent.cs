@@ -1,0 +1,8 @@
+public enum ResponseEvent
+{
+	PRODUCTS_LIST,
+	PRODUCT,
+	
+	PACKS_LIST,
+	PACK
+}

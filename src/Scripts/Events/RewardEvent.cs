@@ -1,0 +1,8 @@
+public enum RewardType
+{
+	NONE,
+	SOFTCREDIT,
+	HARDCREDIT,
+	LIFE,
+	ITEM
+}

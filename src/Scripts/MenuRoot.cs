@@ -1,0 +1,10 @@
+using UnityEngine;
+using strange.extensions.context.impl;
+
+public class MenuRoot : ContextView
+{
+	void Awake ()
+	{
+		context = new MenuContext (this);
+	}
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface IObject
+{
+	event EventHandler OnActivation;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HasNewItemPopupCommand : strange.extensions.command.impl.EventCommand 
+{
+
+	[Inject]
+	public IItemList ItemList {get; set;}
+
+    [Inject]
+    public IPlayerData PlayerData { get; set; }
+}
