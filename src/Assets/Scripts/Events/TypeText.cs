@@ -3,5 +3,6 @@ public enum TypeText
 	NormalText,
 	AlertText,
 	RewardText,
-	NoneText
+	NoneText,
+	IndicatorText
 }

@@ -6,7 +6,7 @@ namespace Branono.Services
 
 	public class FacebookService : MonoBehaviour, IFacebookAdapter
 	{		
-		protected IFacebookAdapter facebook;
+		protected IFacebookAdapter facebook = new FacebookMobileAdapter();
 
 		public FacebookService()
 		{

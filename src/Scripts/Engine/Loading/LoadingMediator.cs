@@ -12,7 +12,7 @@ public class LoadingMediator : EventMediator {
 
     [Inject] public LoadingView View { get; set; }
     [Inject] public IPlayerData PlayerData { get; set; }
-    [Inject] public Branono.IParseTracker ParseTracker { get; set; }
+    [Inject] public IParseTracker ParseTracker { get; set; }
 
     #endregion
 
@@ -70,7 +70,7 @@ public class LoadingMediator : EventMediator {
     }
 
     protected void OnLoadFirstGameScene() {
-		if(this.PlayerData.CurrentStateFTU == GameState.None) {
+		if(this.PlayerData.CurrentStateFTU == FTUState.NoFTU) {
             View.FirstTimeUser = true;
             View.AsyncSceneLoader = UnityEngine.Application.LoadLevelAsync("FTUScene");
 

@@ -25,7 +25,7 @@ public class TimeCounter : MonoBehaviour {
 
             if(currentTimer >= duration) {
                 if(OnTimerComplete != null) {
-                    OnTimerComplete(this, EventArgs.Empty);
+                    OnTimerComplete();
                 }
                 gameObject.SetActive(false);
             }

@@ -23,6 +23,8 @@ public interface IGameController {
 	int Checkpoints { get; set; }
 	int Record { get; set; }
 	bool HasCompletedAllChallenges { get; set; }
+	bool IsChallengeComplete(ChallengeType type);
+	bool IsChallengeFirstTimeComplete(ChallengeType type);
 }
 
 public enum GameState {
@@ -34,7 +36,9 @@ public enum GameState {
 	FTU,
 	FTU_END,
 	ENDGAME,
-	END
+	END,
+	WHEEL,
+	INIT
 }
 
 public class GameView : EventView, IGameController {

@@ -626,7 +626,7 @@ public class PopupEndGameView : EventView
 
         Branono.ServiceLocator.Instance.Insights.TrackEvent(150062);
         if (OnContinueButtonClicked != null)
-            OnContinueButtonClicked(this, EventArgs.Empty);
+            OnContinueButtonClicked();
 	}
 
     void OnHomeRecordButtonClick(GameObject go)
@@ -649,7 +649,7 @@ public class PopupEndGameView : EventView
 
         Branono.ServiceLocator.Instance.Insights.TrackEvent(150072);
         if(OnContinueButtonClicked != null)
-            OnContinueButtonClicked(this, EventArgs.Empty);
+            OnContinueButtonClicked();
     }
 
     void OnWinReplayButtonClick(GameObject go)

@@ -75,7 +75,7 @@ public class AlarmController : EngineBehaviour
 		{
 			if (OnAlarmComplete != null)
 			{
-				OnAlarmComplete(this, EventArgs.Empty);
+				OnAlarmComplete();
 			}
 		}
 	}

@@ -8,7 +8,7 @@ namespace Branono.Services
 	{
 		protected FacebookApiData() {}
 	
-		public FacebookApiData(string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
+		public FacebookApiData(string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData = null)
 		{
 			Query = query;
 			Method = method;

@@ -2,7 +2,6 @@ namespace Branono.Services
 {
 
 	
-	public delegate void LogoutDelegate();
 
 	public class FacebookLogoutData : IFacebookData
 	{

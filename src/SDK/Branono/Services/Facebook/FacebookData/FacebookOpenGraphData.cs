@@ -7,7 +7,7 @@ namespace Branono.Services
 
 	public class FacebookOpenGraphData : FacebookApiData
 	{
-		public FacebookOpenGraphData(string title, string description, string image, string link, string fbid, string fbAppId, string fbAppNamespace, string ogAction, string ogObject, string locale, bool isExplicit, string friendFbid, FacebookDelegate callback)
+		public FacebookOpenGraphData(string title, string description, string image, string link, string fbid, string fbAppId, string fbAppNamespace, string ogAction, string ogObject, string locale, bool isExplicit = false, string friendFbid = null, FacebookDelegate callback = null)
 		{
 			IsExplicit = isExplicit;
 

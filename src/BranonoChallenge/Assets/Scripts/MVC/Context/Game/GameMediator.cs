@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using strange.extensions.mediation.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 
 public class GameMediator : EventMediator
@@ -209,7 +210,7 @@ public class GameMediator : EventMediator
 
         if (isRunningFTU)
         {
-            if (Player.HasCrashed && Data.CurrentStateFTU < StateFTU.HARDCORE_STEP1)
+            if (Player.HasCrashed && Data.CurrentStateFTU < FTUState.StateRunXM)
             {
                 Popup.InstantiatePopup(PopupEvents.InstantiateFTUPopup);
                 View.Result = GameResult.FTU_LOSE;

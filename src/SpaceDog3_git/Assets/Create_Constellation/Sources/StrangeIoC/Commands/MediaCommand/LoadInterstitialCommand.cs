@@ -4,6 +4,6 @@ public class LoadInterstitialCommand : strange.extensions.command.impl.EventComm
 {
 	public override void Execute()
 	{
-		Branono.ServiceLocator.Instance.MoPub.LoadIntetstitial();
+		Branono.ServiceLocator.Instance.MoPub.RequestInterstitialAd();
 	}
 }

@@ -14,7 +14,7 @@ public class ShowInterstitialCommand : strange.extensions.command.impl.EventComm
 		if (MediaModel.CanDisplayInterstitial(PlayerData.IsPayingUser, PlayerData.CurrentStateFTU == FTUState.StateEND))
 		{
 			Debug.Log("ShowInterstitialCommand : CanDisplayInterstitial");
-			Branono.ServiceLocator.Instance.MoPub.ShowInterstitial();
+			Branono.ServiceLocator.Instance.MoPub.ShowInterstitialAd();
 		}
 	}
 }

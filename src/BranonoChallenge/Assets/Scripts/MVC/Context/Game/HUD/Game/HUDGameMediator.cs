@@ -1,5 +1,6 @@
 using strange.extensions.mediation.impl;
 using strange.extensions.mediation.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 
 public class HUDGameMediator : EventMediator

@@ -1,0 +1,5 @@
+using Branono;
+
+public interface IInAppPurchaseServiceDelegate : IInAppPurchaseGetProductsDelegate, IInAppPurchaseBuyProductDelegate, IInAppPurchaseConsumeProductDelegate
+{
+}

@@ -1,0 +1,77 @@
+// Stand-in for the MoPub ads SDK behind IMoPubManager: no ad is available unless a test or the GAME_ADS_AVAILABLE setting says so.
+using System;
+
+namespace Branono
+{
+	public class MoPubManager : IMoPubManager
+	{
+		public bool AdAvailable = Environment.GetEnvironmentVariable("GAME_ADS_AVAILABLE") == "1";
+		private bool bannerCreated;
+
+		public bool BannerVisible { get; private set; }
+		public int InterstitialsShown { get; private set; }
+
+		public string BannerID { get; set; }
+		public string InterstitialID { get; set; }
+		public string CrossPromoID { get; set; }
+		public IMoPubDelegate MoPubDelegate { get; set; }
+
+		public void CreateBanner()
+		{
+			bannerCreated = true;
+			ShowBanner();
+		}
+
+		public void DestroyBanner()
+		{
+			bannerCreated = BannerVisible = false;
+		}
+
+		public void ShowBanner()
+		{
+			BannerVisible = bannerCreated && AdAvailable;
+			if (BannerVisible && MoPubDelegate != null)
+			{
+				MoPubDelegate.OnAdLoadedEvent();
+			}
+		}
+
+		public void HideBanner()
+		{
+			BannerVisible = false;
+		}
+
+		public void RequestInterstitialAd()
+		{
+			if (AdAvailable && MoPubDelegate != null)
+			{
+				MoPubDelegate.OnInterstitialLoadedEvent();
+			}
+		}
+
+		public void ShowInterstitialAd()
+		{
+			if (!AdAvailable)
+			{
+				return;
+			}
+			InterstitialsShown++;
+			if (MoPubDelegate != null)
+			{
+				MoPubDelegate.OnInterstitialDismissedEvent();
+			}
+		}
+
+		public void RequestCrossPromo()
+		{
+		}
+
+		public void ShowCrossPromo()
+		{
+		}
+
+		public void Initialize()
+		{
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public enum AdjustEvent
+{
+	TRACK_EVENT,
+	TRACK_LEVEL,
+	TRACK_PRODUCT,
+}

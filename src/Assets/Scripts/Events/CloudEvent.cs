@@ -1,0 +1,8 @@
+public enum CloudEvent
+{
+	INITIALIZE,
+	AUTH,
+	UNAUTH,
+	PULL,
+	PUSH,
+}

@@ -1,0 +1,9 @@
+public enum FBEvent
+{
+	INIT,
+	LOGIN,
+	LOGOUT,
+	API,
+	OG,
+	APP_REQUEST,
+}

@@ -1,0 +1,9 @@
+public enum HUDGameEvent
+{
+	GetLevelData,
+	RefreshLevelData,
+	GetRecord,
+	RefreshRecord,
+	PassCheckpoint,
+	FailCheckpoint,
+}

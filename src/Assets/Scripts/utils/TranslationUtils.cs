@@ -1,0 +1,7 @@
+public static class TranslationUtils
+{
+	public static string GetLocale()
+	{
+		return Branono.ServiceLocator.Instance.DeviceInfos.Locale;
+	}
+}

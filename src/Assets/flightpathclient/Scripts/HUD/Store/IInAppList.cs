@@ -1,0 +1,7 @@
+public interface IInAppList
+{
+}
+
+public interface IInAppParams
+{
+}

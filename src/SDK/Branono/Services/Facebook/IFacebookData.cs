@@ -1,0 +1,6 @@
+namespace Branono.Services
+{
+	public interface IFacebookData
+	{
+	}
+}

@@ -1,0 +1,9 @@
+public enum ChallengeType
+{
+	DISTANCE,
+	COLLECT,
+	CHECKPOINT,
+	RECORD,
+}
+
+public delegate void ChallengeCompleteEventHandler(ChallengeType type, int value);

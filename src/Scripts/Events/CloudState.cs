@@ -1,0 +1,7 @@
+public enum CloudState
+{
+	UNAVAILABLE,
+	LOCKED,
+	UNLOCKED,
+	GATE,
+}

@@ -1,0 +1,9 @@
+public enum GameResult
+{
+	NORMAL_WIN,
+	NORMAL_LOSE,
+	RECORD_WIN,
+	RECORD_LOSE,
+	NIGHTMARE_WIN,
+	FTU_LOSE,
+}

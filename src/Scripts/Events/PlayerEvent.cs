@@ -1,0 +1,2 @@
+public delegate void DistanceUpdatedEventHandler(float distance);
+public delegate void CollisionEventHandler(ObstacleType type);

@@ -1,0 +1,6 @@
+public interface IAdjustModel
+{
+	void TrackEvent(string eventId);
+	void TrackLevel(int levelId);
+	void TrackProduct(string productIdentifier);
+}
