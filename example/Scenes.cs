@@ -6,7 +6,11 @@ public static partial class Scenes
 	{
 		RegisterLoading ();
 		RegisterMenu ();
+		RegisterGarage ();
+		RegisterGates ();
+		RegisterStore ();
 		RegisterGame ();
+		RegisterGamePopups ();
 		RegisterFTU ();
 	}
 
@@ -14,7 +18,15 @@ public static partial class Scenes
 
 	static partial void RegisterMenu ();
 
+	static partial void RegisterGarage ();
+
+	static partial void RegisterGates ();
+
+	static partial void RegisterStore ();
+
 	static partial void RegisterGame ();
+
+	static partial void RegisterGamePopups ();
 
 	static partial void RegisterFTU ();
 }
