@@ -60,8 +60,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 
 		public void Dispatch(object eventType, object data)
 		{
-			IEvent forwarded = data as IEvent;
-			Trigger(eventType as IEvent ?? new TmEvent(eventType, this, forwarded != null ? forwarded.data : data));
+			Trigger(eventType as IEvent ?? new TmEvent(eventType, this, data));
 		}
 
 		public void Trigger(IEvent evt)

@@ -83,7 +83,7 @@ public class GarageMediator : EventMediator {
 
 	protected void OnOpenGraphReceived (IEvent evt)
 	{
-		dispatcher.Dispatch (FBEvent.OG, evt);
+		dispatcher.Dispatch (FBEvent.OG, evt.data);
 	}
 
 	protected void OnBoughtItem (IEvent evt)
