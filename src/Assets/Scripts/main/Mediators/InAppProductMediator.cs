@@ -21,6 +21,7 @@ public class InAppProductMediator : EventMediator
         View.dispatcher.AddListener("BUY", OnBuy);
         dispatcher.AddListener(ResponseEvent.PRODUCT, OnProductResponse);
         dispatcher.AddListener(ResponseEvent.PACK, OnPackResponse);
+        dispatcher.AddListener(ResponseEvent.PRODUCTS_LIST, OnProductsListResponse);
 
         dispatcher.Dispatch(RequestEvent.PRODUCT, View.name);
         dispatcher.Dispatch(RequestEvent.PACK, View.name);
@@ -34,6 +35,11 @@ public class InAppProductMediator : EventMediator
             return;
 
         View.Price.text = product.Price;
+    }
+
+    void OnProductsListResponse()
+    {
+        dispatcher.Dispatch(RequestEvent.PRODUCT, View.name);
     }
 
     void OnPackResponse(IEvent evt)
@@ -65,6 +71,7 @@ public class InAppProductMediator : EventMediator
         View.dispatcher.RemoveListener("BUY", OnBuy);
         dispatcher.RemoveListener(ResponseEvent.PRODUCT, OnProductResponse);
         dispatcher.RemoveListener(ResponseEvent.PACK, OnPackResponse);
+        dispatcher.RemoveListener(ResponseEvent.PRODUCTS_LIST, OnProductsListResponse);
 
         View.Clear();
 

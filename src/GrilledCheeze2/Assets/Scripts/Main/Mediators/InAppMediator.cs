@@ -44,10 +44,10 @@ public class InAppMediator : EventMediator
             return;
 
         List<InAppPack> packs = evt.data as List<InAppPack>;
-        packs.Sort(new System.Comparison<InAppPack>((a,b) => { return a.Index.CompareTo(b.Index); }));
-                  
         if (packs == null)
             return;
+
+        packs.Sort(new System.Comparison<InAppPack>((a,b) => { return a.Index.CompareTo(b.Index); }));
 
         foreach (InAppPack pack in packs)
         {

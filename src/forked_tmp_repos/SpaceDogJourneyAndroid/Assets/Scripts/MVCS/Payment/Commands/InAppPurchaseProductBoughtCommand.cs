@@ -51,10 +51,13 @@ public class InAppPurchaseProductBoughtCommand : strange.extensions.command.impl
         //Track Insights
 		
 		//We get back price from product list which is the official way, instead of the one in native code (which would work but generate conversion issue)
+		if (product != null)
+		{
 		string price = (product.PriceAmountMicros / 1000000.0).ToString("F2");
         
         Branono.ServiceLocator.Instance.Insights.TrackEvent(System.Convert.ToInt32(pack.InsightsId), 
                                                             InsightsPaymentDatasBuilder.Build(string.Empty, price, product.CurrencyCode));
+		}
         //Adjust
         dispatcher.Dispatch(AdjustEvent.TRACK_PRODUCT, productId);
 
