@@ -26,6 +26,7 @@ public class LoadingMediator : EventMediator {
         View.PlayButton.SetActive(false);
 
         dispatcher.AddListener(DataEvents.LoadFirstGameScene, OnLoadFirstGameScene);
+        dispatcher.AddListener(PopupEvents.SuccessfulFacebookLogin, OnFacebookLoginComplete);
         View.dispatcher.AddListener(LoadingView.Login, OnLogin);
     }
 
@@ -88,6 +89,7 @@ public class LoadingMediator : EventMediator {
 
     public override void OnRemove() {
         dispatcher.RemoveListener(DataEvents.LoadFirstGameScene, OnLoadFirstGameScene);
+        dispatcher.RemoveListener(PopupEvents.SuccessfulFacebookLogin, OnFacebookLoginComplete);
         View.dispatcher.RemoveListener(LoadingView.Login, OnLogin);
         base.OnRemove();
     }

@@ -27,7 +27,7 @@ public class FacebookConnectMediator : EventMediator
 	private void OnCheckConnection (FBResult result)
 	{
 		View.ClosePopup ();
-		dispatcher.Dispatch (PopupEvents.SuccessfulFacebookLogin);
+		dispatcher.Dispatch (PopupEvents.SuccessfulFacebookLogin, result);
 	}
 
 	public override void OnRemove ()

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void RegisterLoading ()
+	{
+		Engine.RegisterScene (First, () => {
+			new GameObject ("MainRoot").AddComponent<MainRoot> ();
+			LoadingView loading = new GameObject ("LoadingScene").AddComponent<LoadingView> ();
+			loading.logoDefault = new Sprite { name = "logo" };
+			loading.logoFr = new Sprite { name = "logo_fr" };
+			loading.logoDe = new Sprite { name = "logo_de" };
+			GameObject buttons = new GameObject ("ButtonGroup");
+			buttons.transform.SetParent (loading.transform, false);
+			buttons.SetActive (false);
+		});
+		Engine.RegisterPrefab ("Prefabs/Popups/PushFBPopup", () => {
+			GameObject popup = new GameObject ("PushFBPopup");
+			new GameObject ("Popup").AddComponent<FacebookConnectView> ().transform.SetParent (popup.transform, false);
+			return popup;
+		});
+	}
+}

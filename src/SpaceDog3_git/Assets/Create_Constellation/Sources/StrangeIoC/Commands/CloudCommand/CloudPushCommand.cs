@@ -1,0 +1,18 @@
+using UnityEngine;
+using Branono.Services;
+
+public class CloudPushCommand : strange.extensions.command.impl.EventCommand
+{
+	[Inject]
+	public ICloudService CloudService{ get; set; }
+
+	[Inject]
+	public ICloudUserData UserData{ get; set; }
+
+	public override void Execute ()
+	{
+		UserData.Version++;
+		UserData.Save ();
+		CloudService.AddRequestBack (new CloudRequest (CloudConsts.RequestTypePush, null), true);
+	}
+}
