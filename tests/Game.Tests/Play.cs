@@ -10,6 +10,7 @@ public static class Play
 	{
 		Engine.Reset ();
 		Branono.ServiceLocator.Reset ();
+		typeof (Branono.Services.CloudFactory).GetField ("service", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue (null, null);
 		strange.extensions.context.impl.Context.firstContext = null;
 		((System.Collections.IDictionary)typeof (Global).GetField ("data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null)).Clear ();
 		FB.PlayerId = null;

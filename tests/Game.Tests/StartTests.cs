@@ -14,7 +14,6 @@ public class StartTests
 
 	static void Start (bool keepData = false)
 	{
-		typeof (CloudFactory).GetField ("service", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
 		Play.Start (keepData);
 		Play.Run ("frames 4");
 	}
