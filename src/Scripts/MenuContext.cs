@@ -231,6 +231,7 @@ public class MenuContext : MVCSContext
 		
 		commandBinder.Bind(MediaEvent.LOAD_INTERSTITIAL).To<LoadInterstitialCommand>();
 		commandBinder.Bind(MediaEvent.SHOW_INTERSTITIAL).To<ShowInterstitialCommand>();
+		commandBinder.Bind(MediaEvent.SHOW_BANNER).To<ShowBannerCommand>();
 		
 		commandBinder.Bind(AdjustEvent.TRACK_EVENT).To<AdjustTrackEventCommand>();
 		commandBinder.Bind(AdjustEvent.TRACK_LEVEL).To<AdjustTrackLevelCommand>();

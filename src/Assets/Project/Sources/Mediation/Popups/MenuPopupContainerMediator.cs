@@ -89,8 +89,8 @@ public class MenuPopupContainerMediator : EventMediator {
       ClearPopup();
       popupInstantiated = NAME_FIRST_CONNECTION_FACEBOOK;
       Sound.PlaySoundFX("btnPlay", false);
-      pushFBPopup = Instantiate(Resources.Load("Prefabs/Popups/FacebookSuccessPopup")) as GameObject;
-      pushFBPopup.transform.parent = View.transform;
+      firstConnexionFBPopup = Instantiate(Resources.Load("Prefabs/Popups/FacebookSuccessPopup")) as GameObject;
+      firstConnexionFBPopup.transform.parent = View.transform;
     }
   }  
   
@@ -109,8 +109,8 @@ public class MenuPopupContainerMediator : EventMediator {
       ClearPopup();
       popupInstantiated = NAME_TIPS_POPUP;
       Sound.PlaySoundFX("btnPlay", false);
-      newItemPopup = Instantiate(Resources.Load("Prefabs/Popups/TipPopup")) as GameObject;
-      newItemPopup.transform.parent = View.transform;
+      tipsPopup = Instantiate(Resources.Load("Prefabs/Popups/TipPopup")) as GameObject;
+      tipsPopup.transform.parent = View.transform;
     }
   }
 
@@ -283,6 +283,8 @@ public class MenuPopupContainerMediator : EventMediator {
     ItemType itemType = (ItemType)(int)evt.data;
 
     DisplayGaragePopup();
+    if (garagePopup == null)
+      return;
 
     GarageView garageViewTemp = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
 
@@ -308,6 +310,8 @@ public class MenuPopupContainerMediator : EventMediator {
   protected void OnDisplayGaragePopup(IEvent evt) {
 
     DisplayGaragePopup();
+    if (garagePopup == null)
+      return;
 
     GarageView garageViewTemp = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
     garageViewTemp.HasPlayButton = (bool)evt.data;

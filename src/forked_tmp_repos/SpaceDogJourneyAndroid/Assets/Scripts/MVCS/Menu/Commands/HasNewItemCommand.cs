@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 public class HasNewItemCommand : strange.extensions.command.impl.EventCommand 
 {
@@ -8,4 +9,10 @@ public class HasNewItemCommand : strange.extensions.command.impl.EventCommand
 
     [Inject]
     public IPlayerData PlayerData { get; set; }
+
+	public override void Execute()
+	{
+		bool hasNewItem = PlayerData.GetPurchasableItems(ItemList).Any(id => !PlayerData.ViewedItems.Contains(id));
+		dispatcher.Dispatch(GarageEvents.RefreshNewIcon, hasNewItem);
+	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 public class HasNewItemPopupCommand : strange.extensions.command.impl.EventCommand 
 {
@@ -8,4 +9,17 @@ public class HasNewItemPopupCommand : strange.extensions.command.impl.EventComma
 
     [Inject]
     public IPlayerData PlayerData { get; set; }
+
+	public override void Execute()
+	{
+		foreach (int id in PlayerData.GetPurchasableItems(ItemList))
+		{
+			Item item = ItemList.GetItemById(id);
+			if (item.Stars > PlayerData.OldStars && !PlayerData.ViewedItems.Contains(id))
+			{
+				dispatcher.Dispatch(PopupEvents.DisplayNewItemPopup, item);
+				break;
+			}
+		}
+	}
 }
