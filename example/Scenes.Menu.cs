@@ -6,10 +6,10 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene ("MenuScene", () => {
 			GameObject root = MenuBase ();
+			MenuPopupContainerView popups = MenuChild<MenuPopupContainerView> (root, "PopupContainer");
 			MenuChild<MenuView> (root, "Menu");
 			MenuChild<HomeContentView> (root, "HomeContent");
 			MenuChild<InboxView> (root, "Inbox");
-			MenuChild<DailyChallengeController> (root, "DailyChallenge");
 
 			GameObject map = MenuChild<UIScrollView> (root, "ScrollView").gameObject;
 			GameObject levels = MenuChild<CloudContainerView> (map, "Levels").gameObject;
@@ -23,6 +23,7 @@ public static partial class Scenes
 				DBSprite sprite = nightmare.AddComponent<DBSprite> ();
 				sprite.skeleton = sprite.atlas = json;
 			}
+			MenuChild<DailyChallengeController> (root, "DailyChallenge");
 
 			GameObject hud = new GameObject ("HUD");
 			hud.transform.SetParent (root.transform, false);
@@ -35,7 +36,6 @@ public static partial class Scenes
 			MenuChild<HUDHomeTipsView> (buttons, "TipsButton");
 			MenuChild<HUDHomeShopView> (buttons, "GarageButton");
 
-			MenuPopupContainerView popups = MenuChild<MenuPopupContainerView> (root, "PopupContainer");
 			popups.objectsToHide = new[] { map, buttons };
 			popups.objectsToDisable = new[] { credits.transform.Find ("BuyCreditSprite").gameObject };
 		});

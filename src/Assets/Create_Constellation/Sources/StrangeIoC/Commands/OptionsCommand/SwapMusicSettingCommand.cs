@@ -14,6 +14,7 @@ public class SwapMusicSettingCommand : strange.extensions.command.impl.EventComm
 		Sound.IsPlayingMusic = Data.IsPlayingMusic;
 
 		dispatcher.Dispatch(PopupEvents.RefreshStateMusic, Sound.IsPlayingMusic);
+		dispatcher.Dispatch(DataEvents.SaveGameDatas);
 	}
 
 }

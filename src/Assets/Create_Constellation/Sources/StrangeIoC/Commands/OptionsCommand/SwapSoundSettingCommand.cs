@@ -14,5 +14,6 @@ public class SwapSoundSettingCommand : strange.extensions.command.impl.EventComm
 		Sound.IsPlayingSound = Data.IsPlayingSound;
 
         dispatcher.Dispatch(PopupEvents.RefreshStateSoundFx, Sound.IsPlayingSound);
+		dispatcher.Dispatch(DataEvents.SaveGameDatas);
 	}
 }
