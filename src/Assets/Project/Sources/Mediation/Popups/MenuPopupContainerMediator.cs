@@ -359,6 +359,8 @@ public class MenuPopupContainerMediator : EventMediator {
         Destroy(pushFBPopup);
       if(firstConnexionFBPopup != null)
         Destroy(firstConnexionFBPopup);
+      if(tipsPopup != null)
+        Destroy(tipsPopup);
   }
 
   public override void OnRemove() {
