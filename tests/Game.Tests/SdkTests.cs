@@ -1,34 +1,10 @@
 using Boomlagoon.JSON;
 using Branono;
 using Branono.Services;
-using strange.extensions.context.impl;
-using UnityEngine;
 using Xunit;
 
 public class SdkTests
 {
-	class PurchaseContext : MVCSContext
-	{
-		public PurchaseContext () : base (new GameObject ("Store").AddComponent<ContextView> ())
-		{
-		}
-
-		protected override void mapBindings ()
-		{
-			injectionBinder.Bind<IInAppPurchaseService> ().To (ServiceLocator.Instance.InAppPurchase);
-			injectionBinder.Bind<IInAppPurchaseServiceDelegate> ().To<InAppPurchaseServiceDelegate> ().ToSingleton ();
-			injectionBinder.Bind<IInAppProductsModel> ().To (Global.GetOrCreate<InAppProductsModel> ());
-			injectionBinder.Bind<IInAppPacksModel> ().To (Global.GetOrCreate<InAppPacksModel> ());
-			injectionBinder.Bind<IPlayerData> ().ToValue (Global.GetOrCreate<PlayerData> ("playerData"));
-			injectionBinder.Bind<IParseTracker> ().ToValue (Global.GetOrCreate<ParseTracker> ());
-			commandBinder.Bind (InAppPurchaseEvent.INITIALIZE).To<InAppPurchaseInitCommand> ();
-			commandBinder.Bind (InAppPurchaseEvent.GET_PRODUCTS).To<InAppPurchaseGetProductsCommand> ();
-			commandBinder.Bind (InAppPurchaseEvent.BUY_PRODUCT).To<InAppPurchaseBuyProductCommand> ();
-			commandBinder.Bind (InAppPurchaseEvent.PRODUCT_BOUGHT).To<InAppPurchaseProductBoughtCommand> ();
-			commandBinder.Bind (DataEvents.UpdateVirtualGoods).To<UpdateVirtualGoodsCommand> ();
-		}
-	}
-
 	static string Send (bool post, string path, AppCenterVariables variables = null)
 	{
 		string answer = null;
@@ -72,23 +48,6 @@ public class SdkTests
 		cloud.AddRequestBack (new CloudRequest (CloudConsts.RequestTypePull, r => { pulled = r; return true; }), true);
 		Assert.Equal (1, (int)pulled.GetNumber ("version"));
 		Assert.Equal (userData.UserData.JsonData.ToString (), pulled.GetObject ("data").ToString ());
-	}
-
-	[Fact]
-	public void UnpaidPurchaseLeavesTheWalletAsItWas ()
-	{
-		Play.Start ();
-		PlayerData player = Global.GetOrCreate<PlayerData> ("playerData");
-		PurchaseContext store = new PurchaseContext ();
-		store.dispatcher.Dispatch (InAppPurchaseEvent.INITIALIZE);
-		store.dispatcher.Dispatch (InAppPurchaseEvent.GET_PRODUCTS);
-		store.dispatcher.Dispatch (InAppPurchaseEvent.BUY_PRODUCT, "com.branono.spacedog3.creditspack1");
-		Assert.Equal (0, player.SoftCredit);
-		Assert.False (player.IsPayingUser);
-		ServiceLocator.Instance.InAppPurchase.Pays = true;
-		store.dispatcher.Dispatch (InAppPurchaseEvent.BUY_PRODUCT, "com.branono.spacedog3.creditspack1");
-		Assert.Equal (1000, player.SoftCredit);
-		Assert.True (player.IsPayingUser);
 	}
 
 	[Fact]

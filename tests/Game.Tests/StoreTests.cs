@@ -1,0 +1,91 @@
+using Branono;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests
+{
+	const string Credits = "com.branono.spacedog3.creditspack1";
+	const string Bones = "com.branono.spacedog3.bonespack1";
+	const string Store = "MenuRoot/PopupContainer/InAppPopup(Clone)/Popup/";
+
+	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
+
+	static void StartMenu ()
+	{
+		Play.Start ();
+		Player.CurrentStateFTU = FTUState.StateEND;
+		Play.Run ("frames 4");
+		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
+		Play.Run ("frames 4");
+	}
+
+	static string Offer (string pack)
+	{
+		return Store + "ScrollView/ScrollContent/" + pack + "/";
+	}
+
+	static string Text (string path)
+	{
+		return GameObject.Find (path).GetComponent<UILabel> ().text;
+	}
+
+	[Fact]
+	public void StoreFromTheHomeHudShowsEachPackWithItsLabelAndPrice ()
+	{
+		StartMenu ();
+		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
+		Assert.Equal ("1000 Coins", Text (Offer (Credits) + "Label"));
+		Assert.Equal ("1.99 EUR", Text (Offer (Credits) + "BuyButton/Price"));
+		Assert.Equal ("50 Bones", Text (Offer (Bones) + "Label"));
+		Assert.Equal ("0.99 EUR", Text (Offer (Bones) + "BuyButton/Price"));
+	}
+
+	[Fact]
+	public void PaidPurchaseCreditsThePackOnceSavesItAndShowsItOnTheHud ()
+	{
+		StartMenu ();
+		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
+		Play.Run ("click " + Offer (Credits) + "BuyButton");
+		Assert.Equal (0, Player.SoftCredit);
+		Assert.False (Player.IsPayingUser);
+		ServiceLocator.Instance.InAppPurchase.Pays = true;
+		Play.Run ("click " + Offer (Credits) + "BuyButton");
+		Play.Run ("click " + Offer (Bones) + "BuyButton");
+		Play.Run ("click " + Store + "CloseButton");
+		Play.Run ("frames 70");
+		Assert.Equal (1000, Player.SoftCredit);
+		Assert.Equal (50, Player.HardCredit);
+		Assert.True (Player.IsPayingUser);
+		Assert.Equal ("1000", Text ("MenuRoot/HUD/Credits/SoftCreditContainer/SoftCreditLabel"));
+		Assert.Equal ("50", Text ("MenuRoot/HUD/Credits/HardCreditContainer/HardCreditLabel"));
+		Play.Start (true);
+		Assert.Equal (1000, Player.SoftCredit);
+		Assert.Equal (50, Player.HardCredit);
+	}
+
+	[Fact]
+	public void PricesReachTheOffersWhenTheProductsComeAfterThem ()
+	{
+		StartMenu ();
+		IInAppPurchaseService billing = ServiceLocator.Instance.InAppPurchase;
+		IInAppPurchaseGetProductsDelegate products = billing.GetProductsDelegate;
+		billing.GetProductsDelegate = null;
+		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
+		Assert.True (string.IsNullOrEmpty (Text (Offer (Credits) + "BuyButton/Price")));
+		billing.GetProductsDelegate = products;
+		billing.GetProductsInformations ();
+		Assert.Equal ("1.99 EUR", Text (Offer (Credits) + "BuyButton/Price"));
+	}
+
+	[Fact]
+	public void PaidPurchaseIsCreditedWithoutTheProductDetails ()
+	{
+		StartMenu ();
+		ServiceLocator.Instance.InAppPurchase.Pays = true;
+		MVCSContext menu = (MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context;
+		menu.dispatcher.Dispatch (InAppPurchaseEvent.BUY_PRODUCT, Credits);
+		Assert.Equal (1000, Player.SoftCredit);
+		Assert.True (Player.IsPayingUser);
+	}
+}
