@@ -34,7 +34,7 @@ public static class AppCenterServer
 			}
 			if (parts[1] == "get")
 			{
-				File.Delete(file);
+				if (File.Exists(file)) File.Delete(file);
 				return inbox.ToJsonString();
 			}
 		}
