@@ -5,17 +5,16 @@ using strange.extensions.mediation.impl;
 
 public class UnlockGatePopupView : EventView
 {
-	private const string BUTTON_CLOSE = "CloseButton";
 	private const string BUTTON_BUY = "BuyButton";
 	private const string BUTTON_ASK_FRIEND = "AskFriendButton";
+	private const string BUTTON_CLOSE = "CloseButton";
 	private const string LABEL_PRICE = "PriceLabel";
 	private const string LABEL_NIGHTMARE = "NightmareLabel";
 	private const string TEXTURE_AVATAR = "AvatarTexture";
 
-	private GameObject closeButton;
 	private GameObject buyButton;
 	private GameObject askFriendButton;
-	private UILabel priceLabel;
+	private GameObject closeButton;
 
 	public int CurrentGateId { get; set; }
 	public int FirstGateId { get; set; }
@@ -26,16 +25,14 @@ public class UnlockGatePopupView : EventView
 
 	public void Initialize()
 	{
-		closeButton = transform.FindChild(BUTTON_CLOSE).gameObject;
-		UIEventListener.Get(closeButton).onClick += OnCloseButtonClick;
-
 		buyButton = transform.FindChild(BUTTON_BUY).gameObject;
-		UIEventListener.Get(buyButton).onClick += OnBuyButtonClick;
+		UIEventListener.Get(buyButton).onClick += OnClickBuyButton;
 
 		askFriendButton = transform.FindChild(BUTTON_ASK_FRIEND).gameObject;
-		UIEventListener.Get(askFriendButton).onClick += OnAskFriendButtonClick;
+		UIEventListener.Get(askFriendButton).onClick += OnClickAskFriendButton;
 
-		priceLabel = buyButton.transform.FindChild(LABEL_PRICE).GetComponent<UILabel>();
+		closeButton = transform.FindChild(BUTTON_CLOSE).gameObject;
+		UIEventListener.Get(closeButton).onClick += OnClickCloseButton;
 
 		for (int i = 1; i <= 3; i++)
 		{
@@ -46,7 +43,8 @@ public class UnlockGatePopupView : EventView
 	public void UpdateButton()
 	{
 		int cost = CurrentGateId == FirstGateId ? FirstGateSoftCreditCost : CommonGateSoftCreditCost;
-		priceLabel.text = ((int)(cost * (1f - FriendsCount * GateReducePrice))).ToString();
+		cost = (int)(cost * (1f - FriendsCount * GateReducePrice));
+		buyButton.transform.FindChild(LABEL_PRICE).GetComponent<UILabel>().text = cost.ToString();
 	}
 
 	public void UpdateFriend(string slot, string friendId)
@@ -69,25 +67,25 @@ public class UnlockGatePopupView : EventView
 		transform.FindChild(LABEL_NIGHTMARE).GetComponent<UILabel>().text = text;
 	}
 
-	private void OnBuyButtonClick(GameObject sender)
+	private void OnClickBuyButton(GameObject sender)
 	{
 		dispatcher.Dispatch(DataEvents.BuyGate, CurrentGateId);
 	}
 
-	private void OnAskFriendButtonClick(GameObject sender)
+	private void OnClickAskFriendButton(GameObject sender)
 	{
 		dispatcher.Dispatch(PopupEvents.ClickAskFriendBtn);
 	}
 
-	private void OnCloseButtonClick(GameObject sender)
+	private void OnClickCloseButton(GameObject sender)
 	{
 		Destroy(transform.parent.gameObject);
 	}
 
 	public void Clear()
 	{
-		UIEventListener.Get(closeButton).onClick -= OnCloseButtonClick;
-		UIEventListener.Get(buyButton).onClick -= OnBuyButtonClick;
-		UIEventListener.Get(askFriendButton).onClick -= OnAskFriendButtonClick;
+		UIEventListener.Get(buyButton).onClick -= OnClickBuyButton;
+		UIEventListener.Get(askFriendButton).onClick -= OnClickAskFriendButton;
+		UIEventListener.Get(closeButton).onClick -= OnClickCloseButton;
 	}
 }

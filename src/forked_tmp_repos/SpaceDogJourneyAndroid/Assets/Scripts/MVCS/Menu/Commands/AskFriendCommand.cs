@@ -4,19 +4,18 @@ using Branono.Services;
 public class AskFriendCommand : strange.extensions.command.impl.EventCommand
 {
 	[Inject]
-	public IFacebookAdapter Facebook{ get; set; }
+	public IFacebookAdapter Facebook { get; set; }
 
 	public override void Execute()
 	{
 		if (Facebook.IsLoggedIn)
 		{
 			dispatcher.Dispatch(PopupEvents.DisplayInvitePopup);
+			return;
 		}
-		else
-		{
-			Retain();
-			dispatcher.Dispatch(FBEvent.LOGIN, new FacebookLoginData("publish_actions,user_friends,public_profile", OnFacebookLogin));
-		}
+
+		Retain();
+		dispatcher.Dispatch(FBEvent.LOGIN, new FacebookLoginData("publish_actions,user_friends,public_profile", OnFacebookLogin));
 	}
 
 	private void OnFacebookLogin(FBResult result)
