@@ -1,4 +1,6 @@
 using UnityEngine;
+using System.Collections;
+using Branono.Utils;
 using strange.extensions.mediation.impl;
 
 public class UnlockGatePopupView : EventView
@@ -8,6 +10,7 @@ public class UnlockGatePopupView : EventView
 	private const string BUTTON_CLOSE = "CloseButton";
 	private const string LABEL_PRICE = "PriceLabel";
 	private const string LABEL_NIGHTMARE = "NightmareLabel";
+	private const string TEXTURE_AVATAR = "AvatarTexture";
 
 	private GameObject buyButton;
 	private GameObject askFriendButton;
@@ -30,6 +33,11 @@ public class UnlockGatePopupView : EventView
 
 		closeButton = transform.FindChild(BUTTON_CLOSE).gameObject;
 		UIEventListener.Get(closeButton).onClick += OnClickCloseButton;
+
+		for (int i = 1; i <= 3; i++)
+		{
+			transform.FindChild("Friend" + i).FindChild(TEXTURE_AVATAR).gameObject.SetActive(false);
+		}
 	}
 
 	public void UpdateButton()
@@ -41,7 +49,17 @@ public class UnlockGatePopupView : EventView
 
 	public void UpdateFriend(string slot, string friendId)
 	{
-		transform.FindChild(slot).GetComponent<UILabel>().text = friendId;
+		Transform avatar = transform.FindChild(slot).FindChild(TEXTURE_AVATAR);
+		avatar.gameObject.SetActive(true);
+		StartCoroutine(LoadAvatarCoroutine(avatar.GetComponent<UITexture>(), FacebookUserUtils.GetPictureUrl(friendId)));
+	}
+
+	private IEnumerator LoadAvatarCoroutine(UITexture textureContainer, string url)
+	{
+		textureContainer.mainTexture = new Texture2D(50, 50, TextureFormat.RGB24, false);
+		WWW www = new WWW(url);
+		yield return www;
+		www.LoadImageIntoTexture(textureContainer.mainTexture as Texture2D);
 	}
 
 	public void UpdateNightmare(string text)
