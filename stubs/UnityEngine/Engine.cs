@@ -333,8 +333,11 @@ namespace UnityEngine
 		internal static void Message(GameObject g, string name, object value, SendMessageOptions options, bool hasValue)
 		{
 			if (g == null || !g.activeInHierarchy) return;
-			bool found = false;
-			foreach (Component c in g.comps.ToList()) found |= hasValue ? Send(c, name, new[] { value }) : Send(c, name);
+			bool found = false, outside = !inFrame;
+			inFrame = true;
+			try { foreach (Component c in g.comps.ToList()) found |= hasValue ? Send(c, name, new[] { value }) : Send(c, name); }
+			finally { inFrame = !outside; }
+			if (outside) { foreach (Object o in doomed.ToList()) DestroyNow(o); doomed.Clear(); }
 			if (!found && options == SendMessageOptions.RequireReceiver) Console.Error.WriteLine("SendMessage " + name + " has no receiver!");
 		}
 		internal static void Error(Exception e) { Console.Error.WriteLine(e); }

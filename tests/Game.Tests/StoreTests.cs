@@ -1,3 +1,4 @@
+using System;
 using Branono;
 using strange.extensions.context.impl;
 using UnityEngine;
@@ -11,10 +12,12 @@ public class StoreTests
 
 	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
 
-	static void StartMenu ()
+	static void StartMenu (Action setup = null)
 	{
 		Play.Start ();
 		Player.CurrentStateFTU = FTUState.StateEND;
+		if (setup != null)
+			setup ();
 		Play.Run ("frames 4");
 		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
 		Play.Run ("frames 4");
@@ -62,6 +65,27 @@ public class StoreTests
 		Play.Start (true);
 		Assert.Equal (1000, Player.SoftCredit);
 		Assert.Equal (50, Player.HardCredit);
+	}
+
+	[Fact]
+	public void ClosingTheStoreBringsBackThePopupOpenBeforeAndOpeningItAgainListsEachPackOnce ()
+	{
+		const string Unlock = "MenuRoot/PopupContainer/UnlockGatePopup(Clone)/Popup/";
+		StartMenu (() => {
+			for (int level = 1; level <= 3; level++)
+				Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
+			foreach (int item in new[] { 2, 5, 8, 11 })
+				Player.ViewItem (item);
+			Player.LastNightmareReset = DateTime.UtcNow;
+		});
+		Play.Run ("click MenuRoot/ScrollView/Levels/Cloud4");
+		Play.Run ("click " + Unlock + "BuyButton");
+		Assert.Null (GameObject.Find (Unlock));
+		Play.Run ("click " + Store + "CloseButton");
+		Assert.Null (GameObject.Find (Store));
+		Assert.Equal ("500", Text (Unlock + "BuyButton/PriceLabel"));
+		Play.Run ("click " + Unlock + "BuyButton");
+		Assert.Equal (2, GameObject.Find (Store + "ScrollView/ScrollContent").transform.childCount);
 	}
 
 	[Fact]
