@@ -127,6 +127,7 @@ public class GameView : EventView, IGameController {
 	public bool HasCompletedAllChallenges { get; set; }
 
 	public void Initialize() {
+		LoadBalancingData();
 		Data.OldStars = Data.Stars;
 		CompletedChallenges = new List<ChallengeType>();
 		firstTimeCompleteChallenges = new List<ChallengeType>();
