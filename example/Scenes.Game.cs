@@ -36,8 +36,6 @@ public static partial class Scenes
 				sound.AddComponent<AudioSource> ();
 			sound.AddComponent<SoundManager> ();
 			GameChild (root, "Transition").AddComponent<TransitionController> ();
-			GameChild (root, "GameController").AddComponent<GameView> ();
-			GameChild (root, "PopupContainer").AddComponent<GamePopupContainerView> ();
 			GameChild (root, "Environments");
 			GameChild (root, "Obstacles");
 			GameChild (root, "Tiles");
@@ -53,6 +51,8 @@ public static partial class Scenes
 			update.cameraGauge = hudCamera;
 			update.seuilWarning = 0.2f;
 			GameChild (hud.transform, "Cursor").AddComponent<CursorView> ().distance = 0.2f;
+			GameChild (root, "GameController").AddComponent<GameView> ();
+			GameChild (root, "PopupContainer").AddComponent<GamePopupContainerView> ();
 		});
 
 		Engine.RegisterPrefab ("Prefabs/Launcher", () => {
