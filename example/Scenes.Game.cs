@@ -56,7 +56,7 @@ public static partial class Scenes
 		});
 
 		Engine.RegisterPrefab ("Prefabs/Launcher", () => {
-			GameObject go = GameElement ("Launcher", "Launcher", new Vector2 (1, 1));
+			GameObject go = GameElement ("Launcher", "Launcher");
 			LauncherController launcher = go.AddComponent<LauncherController> ();
 			launcher.accelerationDuration = 0.5f;
 			launcher.accelerationValue = 0.1f;
@@ -67,9 +67,10 @@ public static partial class Scenes
 			GameChild (go.transform, "End").transform.localPosition = new Vector3 (-2, 2.5f, 0);
 			return go;
 		});
-		Engine.RegisterPrefab ("Prefabs/Tile", () => GameElement ("Tile", "Tile", new Vector2 (100, 1)));
+		Engine.RegisterPrefab ("Prefabs/Tile", () => GameElement ("Tile", "Tile"));
 		Engine.RegisterPrefab ("Prefabs/Bird", () => {
-			GameObject go = GameElement ("Bird", "Environment", new Vector2 (2, 2));
+			GameObject go = GameElement ("Bird", "Environment");
+			go.AddComponent<BoxCollider2D> ().size = new Vector2 (2, 2);
 			BirdController bird = go.AddComponent<BirdController> ();
 			bird.oscillationSpeed = 0.1f;
 			bird.oscillationHeight = 0.5f;
@@ -78,7 +79,8 @@ public static partial class Scenes
 			return go;
 		});
 		Engine.RegisterPrefab ("Prefabs/Checkpoint", () => {
-			GameObject go = GameElement ("Checkpoint", "Environment", new Vector2 (1, 8));
+			GameObject go = GameElement ("Checkpoint", "Environment");
+			go.AddComponent<BoxCollider2D> ().size = new Vector2 (1, 8);
 			CheckpointController checkpoint = go.AddComponent<CheckpointController> ();
 			checkpoint.smallTargetPercent = 0.2f;
 			checkpoint.mediumTargetPercent = 0.5f;
@@ -93,7 +95,7 @@ public static partial class Scenes
 		Engine.RegisterPrefab ("Prefabs/BlackBomb", () => GameObstacle ("BlackBomb", -0.2f, 1, new Vector2 (0.5f, 0.5f), Vector2.zero));
 		Engine.RegisterPrefab ("Prefabs/Balloon", () => GameObstacle ("Balloon", 0, 0, new Vector2 (0, 1), new Vector2 (0, 12)));
 		Engine.RegisterPrefab ("Prefabs/WindArea", () => {
-			GameObject go = GameElement ("WindArea", "Environment", new Vector2 (1, 1));
+			GameObject go = GameElement ("WindArea", "Environment");
 			WindAreaController wind = go.AddComponent<WindAreaController> ();
 			wind.minSpeed = 2;
 			wind.windForce = new Vector2 (0.02f, 0);
@@ -108,7 +110,7 @@ public static partial class Scenes
 			return go;
 		});
 		Engine.RegisterPrefab ("Prefabs/Rain", () => {
-			GameObject go = GameElement ("Rain", "Environment", new Vector2 (1, 1));
+			GameObject go = GameElement ("Rain", "Environment");
 			RainController rain = go.AddComponent<RainController> ();
 			rain.braking = new Vector2 (0.005f, 0);
 			rain.transitionDuration = 1;
@@ -146,17 +148,17 @@ public static partial class Scenes
 		sprite.skeleton = sprite.atlas = Resources.Load<TextAsset> ("Localization/en_US");
 	}
 
-	static GameObject GameElement (string name, string tag, Vector2 size)
+	static GameObject GameElement (string name, string tag)
 	{
 		GameObject go = new GameObject (name) { tag = tag };
-		go.AddComponent<BoxCollider2D> ().size = size;
 		go.AddComponent<ElementController> ();
 		return go;
 	}
 
 	static GameObject GameObstacle (string name, float gaugeDelta, float disable, Vector2 braking, Vector2 impulse)
 	{
-		GameObject go = GameElement (name, "Obstacle", new Vector2 (2, 2));
+		GameObject go = GameElement (name, "Obstacle");
+		go.AddComponent<BoxCollider2D> ().size = new Vector2 (2, 2);
 		ObstacleController obstacle = go.AddComponent<ObstacleController> ();
 		obstacle.gaugeDelta = gaugeDelta;
 		obstacle.gaugeDisableDuration = disable;
