@@ -51,6 +51,7 @@ public static partial class Scenes
 			update.cameraGauge = hudCamera;
 			update.seuilWarning = 0.2f;
 			GameChild (hud.transform, "Cursor").AddComponent<CursorView> ().distance = 0.2f;
+			// After the HUD: its mediator asks for IGameController first, so the view is injected before it registers and keeps the dispatcher GameMediator listens to.
 			GameChild (root, "GameController").AddComponent<GameView> ();
 			GameChild (root, "PopupContainer").AddComponent<GamePopupContainerView> ();
 		});

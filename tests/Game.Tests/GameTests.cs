@@ -11,11 +11,11 @@ public class GameTests
 
 	static MVCSContext Main { get { return (MVCSContext)Context.firstContext; } }
 
-	internal static PlayerData Data { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
+	static PlayerData Data { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
 
-	internal static PlayerController Dog { get { return GameObject.Find ("GameScene/Player").GetComponent<PlayerController> (); } }
+	static PlayerController Dog { get { return GameObject.Find ("GameScene/Player").GetComponent<PlayerController> (); } }
 
-	internal static GaugeController Gauge { get { return GameObject.Find ("GameScene/Player").GetComponent<GaugeController> (); } }
+	static GaugeController Gauge { get { return GameObject.Find ("GameScene/Player").GetComponent<GaugeController> (); } }
 
 	static GameView Game { get { return GameObject.Find ("GameScene/GameController").GetComponent<GameView> (); } }
 
@@ -37,26 +37,31 @@ public class GameTests
 		Play.Run ("frames 4");
 	}
 
+	static void Equip ()
+	{
+		Data.Equipment [ItemType.Cockpit] = 1;
+		Data.Equipment [ItemType.Booster] = 4;
+		Data.Equipment [ItemType.Glider] = 7;
+	}
+
 	// Loads the level the way the menu hands it over (LevelData in Global, then LaunchGameCommand's LoadLevel), with the base cockpit, booster and glider.
 	static void Load (int index, bool nightmare = false)
 	{
 		LevelData level = Global.GetOrCreate<LevelData> ("levelData");
 		level.LevelConfig = Main.injectionBinder.GetInstance<ILevelList> () [index];
 		level.HasNightmare = nightmare;
-		Data.Equipment [ItemType.Cockpit] = 1;
-		Data.Equipment [ItemType.Booster] = 4;
-		Data.Equipment [ItemType.Glider] = 7;
+		Equip ();
 		Application.LoadLevel ("GameScene");
 		Play.Run ("frames 32");
 	}
 
-	internal static void StartLevel (int index, bool nightmare = false)
+	static void StartLevel (int index, bool nightmare = false)
 	{
 		Open ();
 		Load (index, nightmare);
 	}
 
-	internal static void Launch (int length = 400, int height = 216)
+	static void Launch (int length = 400, int height = 216)
 	{
 		Play.Run ("touch 100 " + height);
 		Play.Run ("touch " + (100 + length) + " " + height);
@@ -83,7 +88,7 @@ public class GameTests
 		}
 	}
 
-	internal static void Fly (float height, float x = float.MaxValue)
+	static void Fly (float height, float x = float.MaxValue)
 	{
 		Fly (height, () => Dog.Position.x >= x);
 	}
@@ -98,7 +103,20 @@ public class GameTests
 	[Fact]
 	public void LevelFromTheMenuStreamsInAsTheDogFliesAndTheHudCounts ()
 	{
-		StartLevel (0);
+		Open ();
+		Data.CurrentStateFTU = FTUState.StateEND;
+		Equip ();
+		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
+		Play.Start (true);
+		Play.Run ("frames 4");
+		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
+		Play.Run ("frames 4");
+		Play.Run ("click MenuRoot/ScrollView/Levels/Cloud1");
+		Play.Run ("click ChallengePopup(Clone)/Popup/PlayButton");
+		((MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context).dispatcher.Dispatch (PopupEvents.ExecuteCommandLaunchGame);
+		Play.Run ("frames 70");
+		Assert.Equal ("GameScene", Engine.CurrentScene);
+		Assert.Equal ("Level1", Global.GetOrCreate<LevelData> ("levelData").LevelConfig.Name);
 		Assert.Equal ("0", Label ("DistanceGroup/DistanceLabel"));
 		Assert.Equal ("0 / 3", Label ("CollectibleGroup/CollectibleLabel"));
 		Assert.Equal ("0 / 1", Label ("CheckpointGroup/CheckpointLabel"));
@@ -107,7 +125,7 @@ public class GameTests
 		Launch ();
 		Fly (11, 320);
 		Assert.NotNull (Element ("Checkpoint"));
-		Assert.Equal ((Game.Distance + 0.5f).ToString ("F0").Length, Label ("DistanceGroup/DistanceLabel").Length);
+		Assert.InRange (float.Parse (Label ("DistanceGroup/DistanceLabel")), Dog.Position.x * 0.2f - 1, Dog.Position.x * 0.2f + 1);
 		Assert.Equal (Data.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
 		Assert.Equal ("1 / 1", Label ("CheckpointGroup/CheckpointLabel"));
 	}
@@ -195,6 +213,8 @@ public class GameTests
 		Fly (11);
 		Assert.True (Dog.HasBeenCaught);
 		Assert.NotNull (GameObject.Find ("Alarm(Clone)"));
+		Play.Run ("frames 200");
+		Assert.Equal ("MenuScene", Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -224,15 +244,18 @@ public class GameTests
 		Tap ();
 		Assert.InRange (Gauge.Percentage, 0, 0.01f);
 		Gauge.Delta (0.05f);
+		float speed = Dog.Velocity.y;
 		Tap ();
 		Assert.InRange (Gauge.Percentage, 0.05f, 0.06f);
+		Assert.True (Dog.Velocity.y < speed);
 		Gauge.Delta (0.5f);
 		Gauge.Disable (1);
 		Play.Run ("frames 1");
 		float gauge = Gauge.Percentage;
+		speed = Dog.Velocity.y;
 		Tap ();
 		Assert.Equal (gauge, Gauge.Percentage);
-		Assert.Equal ("Boost", Animation);
+		Assert.True (Dog.Velocity.y < speed);
 	}
 
 	[Fact]
@@ -279,25 +302,19 @@ public class GameTests
 		Fly (11, 300);
 		Assert.Single (done, ChallengeType.RECORD);
 	}
-}
 
-public class GameProbe
-{
 	[Fact]
-	public void Probe ()
+	public void WhenTheDogStopsReachedChallengesGiveStarsAndCreditsAndTheEndOfTheLevelIsAskedFor ()
 	{
-		var log = new System.Text.StringBuilder ();
-		foreach (float thr in new[] { 9f, 10f, 11f, 12f, 13f, 14f, 15f, 16f }) {
-		GameTests.StartLevel (0);
-		var dog = GameTests.Dog;
-		GameTests.Launch ();
-		Play.Run ("touch 640 360"); Play.Run ("release"); Play.Run ("frames 1");
-		Play.Run ("touch 640 360"); Play.Run ("frames 30"); Play.Run ("release");
-		var hits = new System.Collections.Generic.List<string> ();
-		dog.OnCollision += t => hits.Add (t.ToString ().Substring (0, 3) + "@" + (int)dog.Position.x);
-		GameTests.Fly (thr);
-		log.AppendLine ($"thr={thr} x={dog.Position.x:F0} " + string.Join (" ", hits));
-		}
-		System.IO.File.WriteAllText ("/tmp/i10-probe.txt", log.ToString ());
+		StartLevel (0);
+		Launch ();
+		Fly (11);
+		Assert.Equal (GameState.STOP, Game.State);
+		Assert.Equal (0, Data.GetLevelStars (1));
+		Assert.Equal (1, Data.GetLevelStarsPending (1));
+		Play.Run ("frames 60");
+		Assert.True (Data.HasSuccessChallenge (1, ChallengeType.CHECKPOINT));
+		Assert.Equal (1, Data.GetLevelStars (1));
+		Assert.Equal (25, Data.SoftCredit);
 	}
 }
