@@ -169,6 +169,8 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
+		public TextAsset() { }
+		public TextAsset(string text) { this.text = text; }
 		public string text { get; internal set; }
 	}
 

@@ -164,10 +164,10 @@ public class ModelTests
 		Assert.Equal (6, new LevelList ().Count);
 
 		ItemList items = new ItemList ();
-		Assert.Equal (12, items.Count);
+		Assert.Equal (16, items.Count);
 		Assert.Equal (2, items.GetItemById (1).Upgrade);
 		foreach (ItemType type in System.Enum.GetValues (typeof (ItemType)))
 			Assert.Equal (0, items.GetFirstItemByType (type).SoftCredits);
-		Assert.Equal (12, new ItemList ().Count);
+		Assert.Equal (16, new ItemList ().Count);
 	}
 }

@@ -173,14 +173,13 @@ public partial class GarageView : EventView
         this.baseSprite.PlayAnimation("Base", true);
         this.gliderSprite.PlayAnimation("Base", true);
 
+        this.SelectedTabName = this.SelectedTabName ?? TAB_BOOSTER;
+        this.SelectTab(this.SelectedTabName);
         this.dispatcher.Dispatch(GarageEvents.GetItemList);
         this.dispatcher.Dispatch(GarageEvents.GetViewedItems);
         this.dispatcher.Dispatch(GarageEvents.GetStarCount);
         this.dispatcher.Dispatch(GarageEvents.GetPurchasedItems);
         this.dispatcher.Dispatch(GarageEvents.GetEquipment);
-
-        this.SelectedTabName = this.SelectedTabName ?? TAB_BOOSTER;
-        this.SelectTab(this.SelectedTabName);
     }
 
     private void OnLeftButtonClick(GameObject sender)
@@ -528,7 +527,7 @@ public partial class GarageView : EventView
             id = this.Equipment[this.selectedType];
             if (id == 0)
             {
-                id = this.ItemList.GetFirstItemByType(ItemType.Helmet).Id;
+                id = this.ItemList.GetFirstItemByType(this.selectedType).Id;
             }
 
             this.SetCursorToItem(id);

@@ -56,8 +56,7 @@ public class Equipment : IJSONSerializable
     
     public IEnumerator<int> GetEnumerator()
 	{
-	    yield return equipment[ItemType.Booster];
-	    yield return equipment[ItemType.Cockpit];
-	    yield return equipment[ItemType.Glider];
+	    foreach (int id in equipment.Values)
+	        yield return id;
 	}
 }
