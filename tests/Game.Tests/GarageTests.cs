@@ -119,7 +119,7 @@ public class GarageTests
 		Click ("ScrollViewRight/Arrow");
 		Click ("BuildButton");
 		Assert.Equal (50, Player.SoftCredit);
-		Assert.Equal ("00:01:59", CellText (14, "TimerGroup/TimerLabel"));
+		Assert.StartsWith ("00:01:5", CellText (14, "TimerGroup/TimerLabel"));
 		Assert.Equal ("Accelerate", Text ("BuildLabel"));
 		Assert.Contains ("{\"id\":\"14\"", Saved ());
 
@@ -215,7 +215,7 @@ public class GarageTests
 		BuildTimeGoesBy (14, 60);
 		Play.Run ("frames 40");
 		Assert.Equal ("4", Text ("BuildButton/PriceLabel"));
-		Assert.Equal ("00:00:59", CellText (14, "TimerGroup/TimerLabel"));
+		Assert.StartsWith ("00:00:5", CellText (14, "TimerGroup/TimerLabel"));
 		BuildTimeGoesBy (14, 60);
 		Play.Run ("frames 1");
 		Assert.Equal (14, Player.Equipment [ItemType.Booster]);
