@@ -22,6 +22,7 @@ public class AskFriendCommand : strange.extensions.command.impl.EventCommand
 	{
 		if (result.Error == null && Facebook.IsLoggedIn)
 		{
+			dispatcher.Dispatch(CloudEvent.INITIALIZE);
 			dispatcher.Dispatch(PopupEvents.DisplayInvitePopup);
 		}
 		Release();
