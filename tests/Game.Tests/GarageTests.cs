@@ -7,7 +7,7 @@ using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
 
-public class GarageTests
+public class GarageTests : IDisposable
 {
 	const string Garage = "GaragePopup(Clone)/Garage/";
 	const string HudButton = "MenuRoot/HUD/Buttons/GarageButton";
@@ -15,6 +15,12 @@ public class GarageTests
 	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
 
 	static MVCSContext Menu { get { return (MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context; } }
+
+	// Closing the garage saves the player: close it while this test's data folder is still the current one.
+	public void Dispose ()
+	{
+		Engine.Reset ();
+	}
 
 	static void OpenGarage (int soft = 0, int hard = 0, int stars = 0, bool facebook = false, bool fromChallenge = false)
 	{
@@ -88,7 +94,7 @@ public class GarageTests
 	[Fact]
 	public void OpensFromTheHomeAndTheChallengeBrowsesAndShowsNewUntilSeen ()
 	{
-		OpenGarage (stars: 3);
+		OpenGarage (stars: 4);
 		Assert.False (Shown (Garage + "PlayButton"));
 		Assert.Equal ("Booster 1", Text ("ItemDescription/NameLabel"));
 		Assert.True (Shown (Garage + "BoosterTab/NewIcon"));
@@ -115,7 +121,7 @@ public class GarageTests
 	[Fact]
 	public void BuyingPaysStartsTheTimerAndSavesOrOpensTheStoreWhenShort ()
 	{
-		OpenGarage (soft: 300, stars: 3);
+		OpenGarage (soft: 300, stars: 4);
 		Click ("ScrollViewRight/Arrow");
 		Click ("BuildButton");
 		Assert.Equal (50, Player.SoftCredit);
@@ -136,7 +142,7 @@ public class GarageTests
 	[Fact]
 	public void AcceleratingPaysHardCreditsAFinishedBuildIsEquippedAndUpgradeBuildsTheNextLevel ()
 	{
-		OpenGarage (soft: 400, hard: 10, stars: 3);
+		OpenGarage (soft: 400, hard: 10, stars: 4);
 		Click ("ScrollViewRight/Arrow");
 		Click ("BuildButton");
 		Assert.Equal ("8", Text ("BuildButton/PriceLabel"));
@@ -158,12 +164,12 @@ public class GarageTests
 	[Fact]
 	public void EquipmentIsSavedWhenTheGarageClosesAndPlayLaunchesTheGameWithIt ()
 	{
-		OpenGarage (stars: 3);
+		OpenGarage (stars: 4);
 		Click ("BuildButton");
 		Click ("CloseButton");
 		Assert.Contains ("\"equipment\":{\"2\":\"4\"}", Saved ());
 
-		OpenGarage (stars: 3, fromChallenge: true);
+		OpenGarage (stars: 4, fromChallenge: true);
 		Click ("BuildButton");
 		Click ("HelmetTab");
 		Click ("BuildButton");
@@ -176,7 +182,7 @@ public class GarageTests
 	[Fact]
 	public void PlaySharesEachEquippedItemOnFacebook ()
 	{
-		OpenGarage (stars: 3, facebook: true, fromChallenge: true);
+		OpenGarage (stars: 4, facebook: true, fromChallenge: true);
 		Click ("BuildButton");
 		Click ("HelmetTab");
 		Click ("BuildButton");
@@ -190,14 +196,14 @@ public class GarageTests
 	[Fact]
 	public void BuildNeedsTheItemsStarsAndChargesItsOwnCurrency ()
 	{
-		OpenGarage (soft: 300, stars: 2);
+		OpenGarage (soft: 300, stars: 3);
 		Click ("ScrollViewRight/Arrow");
 		Assert.Equal (0.4f, GameObject.Find (Garage + "BuildButton").GetComponent<UISprite> ().alpha);
 		Click ("BuildButton");
 		Assert.Empty (Player.PurchasedItems);
 		Assert.Equal (300, Player.SoftCredit);
 
-		OpenGarage (soft: 300, hard: 5, stars: 3);
+		OpenGarage (soft: 300, hard: 5, stars: 4);
 		Click ("HelmetTab");
 		Click ("ScrollViewRight/Arrow");
 		Assert.Equal ("HardCreditIcon", GameObject.Find (Garage + "BuildButton/CurrencyIconSprite").GetComponent<UISprite> ().spriteName);
@@ -209,7 +215,7 @@ public class GarageTests
 	[Fact]
 	public void AcceleratePriceFallsWithTheTimeLeftAndAFinishedBuildIsFree ()
 	{
-		OpenGarage (soft: 250, hard: 10, stars: 3);
+		OpenGarage (soft: 250, hard: 10, stars: 4);
 		Click ("ScrollViewRight/Arrow");
 		Click ("BuildButton");
 		BuildTimeGoesBy (14, 60);
@@ -226,7 +232,7 @@ public class GarageTests
 	[Fact]
 	public void UpgradePaysEachNextLevelUntilTheLast ()
 	{
-		OpenGarage (soft: 550, stars: 3);
+		OpenGarage (soft: 550, stars: 4);
 		Click ("BuildButton");
 		Assert.Equal ("150", Text ("BuildButton/PriceLabel"));
 		Click ("BuildButton");
