@@ -110,10 +110,10 @@ public class GameTests
 		Play.Start (true);
 		Play.Run ("frames 4");
 		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
-		Play.Run ("frames 4");
+		Play.Run ("frames 10");
 		Play.Run ("click MenuRoot/ScrollView/Levels/Cloud1");
 		Play.Run ("click ChallengePopup(Clone)/Popup/PlayButton");
-		((MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context).dispatcher.Dispatch (PopupEvents.ExecuteCommandLaunchGame);
+		Play.Run ("click GaragePopup(Clone)/Garage/PlayButton");
 		Play.Run ("frames 70");
 		Assert.Equal ("GameScene", Engine.CurrentScene);
 		Assert.Equal ("Level1", Global.GetOrCreate<LevelData> ("levelData").LevelConfig.Name);
