@@ -211,7 +211,11 @@ public class MenuTests
 	{
 		EnterMenu ();
 		Assert.True (Shown (Hud + "Buttons/GarageButton/NewIcon"));
-		SeeEveryReachableItem ();
+		TwoStarsOnLevelOne ();
+		IItemList items = ((MVCSContext)Context.firstContext).injectionBinder.GetInstance<IItemList> ();
+		foreach (int id in Player.GetPurchasableItems (items))
+			if (items.GetParentItem (id).Id == 0)
+				Player.ViewItem (id);
 		Menu.dispatcher.Dispatch (DataEvents.RefreshStars, Player.Stars);
 		Assert.False (Shown (Hud + "Buttons/GarageButton/NewIcon"));
 	}

@@ -12,7 +12,7 @@ public class HasNewItemCommand : strange.extensions.command.impl.EventCommand
 
 	public override void Execute()
 	{
-		bool hasNewItem = PlayerData.GetPurchasableItems(ItemList).Any(id => !PlayerData.ViewedItems.Contains(id));
+		bool hasNewItem = PlayerData.GetPurchasableItems(ItemList).Any(id => ItemList.GetParentItem(id).Id == 0 && !PlayerData.ViewedItems.Contains(id));
 		dispatcher.Dispatch(GarageEvents.RefreshNewIcon, hasNewItem);
 	}
 }
