@@ -9,6 +9,8 @@ public class StoreTests
 	const string Credits = "com.branono.spacedog3.creditspack1";
 	const string Bones = "com.branono.spacedog3.bonespack1";
 	const string Store = "MenuRoot/PopupContainer/InAppPopup(Clone)/Popup/";
+	const string Garage = "MenuRoot/PopupContainer/GaragePopup(Clone)/Garage/";
+	const string Unlock = "MenuRoot/PopupContainer/UnlockGatePopup(Clone)/Popup/";
 
 	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
 
@@ -23,6 +25,17 @@ public class StoreTests
 		Play.Run ("frames 4");
 	}
 
+	// Levels 1 to 3 played with four stars, every item in reach seen: the garage shows Booster 4 and the gate of level 4 is next.
+	static void Played ()
+	{
+		for (int level = 1; level <= 3; level++)
+			Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
+		Player.SetLevelStar (1, ChallengeType.COLLECT, true);
+		foreach (int item in Player.GetPurchasableItems (((MVCSContext)Context.firstContext).injectionBinder.GetInstance<IItemList> ()))
+			Player.ViewItem (item);
+		Player.LastNightmareReset = DateTime.UtcNow;
+	}
+
 	static string Offer (string pack)
 	{
 		return Store + "ScrollView/ScrollContent/" + pack + "/";
@@ -33,15 +46,25 @@ public class StoreTests
 		return GameObject.Find (path).GetComponent<UILabel> ().text;
 	}
 
-	[Fact]
-	public void StoreFromTheHomeHudShowsEachPackWithItsLabelAndPrice ()
+	static void AssertPacks ()
 	{
-		StartMenu ();
-		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
 		Assert.Equal ("1000 Coins", Text (Offer (Credits) + "Label"));
 		Assert.Equal ("1.99 EUR", Text (Offer (Credits) + "BuyButton/Price"));
 		Assert.Equal ("50 Bones", Text (Offer (Bones) + "Label"));
 		Assert.Equal ("0.99 EUR", Text (Offer (Bones) + "BuyButton/Price"));
+	}
+
+	[Fact]
+	public void StoreFromTheHomeHudAndTheGarageShowsEachPackWithItsLabelAndPrice ()
+	{
+		StartMenu (Played);
+		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
+		AssertPacks ();
+		Play.Run ("click " + Store + "CloseButton");
+		Play.Run ("click MenuRoot/HUD/Buttons/GarageButton");
+		Play.Run ("click " + Garage + "ScrollViewRight/Arrow");
+		Play.Run ("click " + Garage + "BuildButton");
+		AssertPacks ();
 	}
 
 	[Fact]
@@ -70,14 +93,14 @@ public class StoreTests
 	[Fact]
 	public void ClosingTheStoreBringsBackThePopupOpenBeforeAndOpeningItAgainListsEachPackOnce ()
 	{
-		const string Unlock = "MenuRoot/PopupContainer/UnlockGatePopup(Clone)/Popup/";
-		StartMenu (() => {
-			for (int level = 1; level <= 3; level++)
-				Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
-			foreach (int item in new[] { 2, 5, 8, 11 })
-				Player.ViewItem (item);
-			Player.LastNightmareReset = DateTime.UtcNow;
-		});
+		StartMenu (Played);
+		Play.Run ("click MenuRoot/HUD/Buttons/GarageButton");
+		Play.Run ("click " + Garage + "ScrollViewRight/Arrow");
+		Play.Run ("click " + Garage + "BuildButton");
+		Assert.Null (GameObject.Find (Garage));
+		Play.Run ("click " + Store + "CloseButton");
+		Assert.Equal ("Booster 4", Text (Garage + "ItemDescription/NameLabel"));
+		Play.Run ("click " + Garage + "CloseButton");
 		Play.Run ("click MenuRoot/ScrollView/Levels/Cloud4");
 		Play.Run ("click " + Unlock + "BuyButton");
 		Assert.Null (GameObject.Find (Unlock));
