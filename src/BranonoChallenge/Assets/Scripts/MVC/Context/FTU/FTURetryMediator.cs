@@ -17,7 +17,7 @@ public class FTURetryMediator : EventMediator
         View.Initialize();
 
 		View.dispatcher.AddListener(PopupEvents.RevivalBoneClick, LaunchRevivalBoneCommand);
-		dispatcher.AddListener(PopupEvents.CloseEndGamePopup, ClosePopup);
+		dispatcher.AddListener(PopupEvents.CloseVideoRevivalMiniPopup, ClosePopup);
     }
 
 	private void ClosePopup()
@@ -34,7 +34,7 @@ public class FTURetryMediator : EventMediator
 	{
 		View.dispatcher.RemoveListener(PopupEvents.RevivalBoneClick, LaunchRevivalBoneCommand);
 
-		dispatcher.RemoveListener(PopupEvents.CloseEndGamePopup, ClosePopup);
+		dispatcher.RemoveListener(PopupEvents.CloseVideoRevivalMiniPopup, ClosePopup);
 		
 		View.Clear();
 		
