@@ -4,7 +4,7 @@ public static partial class Scenes
 {
 	static partial void RegisterGame ()
 	{
-		Engine.RegisterScene ("GameScene", () => {
+		Engine.RegisterScene ("GameScene", BuildGame = () => {
 			Transform root = new GameObject ("GameScene").AddComponent<GameRoot> ().transform;
 			GameObject camera = GameChild (root, "Main Camera");
 			camera.tag = "MainCamera";
