@@ -23,9 +23,12 @@ public class RevivalBoneCommand : EventCommand {
     [Inject]
     public ISoundManager Sound { get; set; }
 
+    [Inject]
+    public IBalancingData BalancingData { get; set; }
+
     public override void Execute()
     {
-        if(Data.UpdateHardCredit(-Constants.CONTINUE_HARDCREDIT_COST))
+        if(Data.UpdateHardCredit(-(BalancingData.IsFilled ? BalancingData.ContinueHardCreditCost : Constants.CONTINUE_HARDCREDIT_COST)))
         {
             ServiceLocator.Instance.Insights.TrackEvent(80003,null,-1 );
 
