@@ -22,6 +22,8 @@ public static partial class Scenes
 			view.nightmareContainer = PopupChild (view.transform, "Nightmare").transform;
 			view.containerRecordWin = PopupChild (view.transform, "RecordWin").transform;
 			view.containerRecordLose = PopupChild (view.transform, "RecordLose").transform;
+			view.containerRecordWin.gameObject.SetActive (false);
+			view.containerRecordLose.gameObject.SetActive (false);
 			view.costBone = PopupChild (view.transform, "CostBone").AddComponent<UILabel> ();
 			return view.transform.parent.gameObject;
 		});
