@@ -1,3 +1,4 @@
+using UnityEngine;
 using strange.extensions.mediation.impl;
 
 public class VideoRevivalMiniPopupView : EventView
@@ -7,14 +8,16 @@ public class VideoRevivalMiniPopupView : EventView
 
 	public void Init()
 	{
+		UIEventListener.Get(transform.FindChild("WatchButton").gameObject).onClick += OnWatchMovieClick;
+		UIEventListener.Get(transform.FindChild("CloseButton").gameObject).onClick += OnCloseClick;
 	}
 
-	public void OnWatchMovieClick()
+	void OnWatchMovieClick(GameObject go)
 	{
 		dispatcher.Dispatch(WatchMovie);
 	}
 
-	public void OnCloseClick()
+	void OnCloseClick(GameObject go)
 	{
 		dispatcher.Dispatch(Close);
 	}
