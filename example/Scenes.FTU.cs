@@ -35,11 +35,5 @@ public static partial class Scenes
 
 			root.gameObject.AddComponent<FTUView> ().balloon = GameChild (root, "Balloon");
 		});
-
-		Engine.RegisterPrefab ("Prefabs/Popups/PopupGameFTU", () => {
-			GameObject popup = new GameObject ("PopupGameFTU");
-			GameChild (popup.transform, "Popup").AddComponent<FTURetryView> ();
-			return popup;
-		});
 	}
 }
