@@ -306,7 +306,9 @@ public class GameTests
 	[Fact]
 	public void WhenTheDogStopsReachedChallengesGiveStarsAndCreditsAndTheEndOfTheLevelIsAskedFor ()
 	{
-		StartLevel (0);
+		Open ();
+		Data.SetLevelRecord (1, 50);
+		Load (0);
 		Launch ();
 		Fly (11);
 		Assert.Equal (GameState.STOP, Game.State);
@@ -316,5 +318,13 @@ public class GameTests
 		Assert.True (Data.HasSuccessChallenge (1, ChallengeType.CHECKPOINT));
 		Assert.Equal (1, Data.GetLevelStars (1));
 		Assert.Equal (25, Data.SoftCredit);
+		Assert.Equal (GameState.OVER, Game.State);
+		int record = Data.GetLevelRecord (1);
+		Assert.Equal ((int)Game.Distance, record);
+		Play.Run ("frames 120");
+		Assert.NotNull (GameObject.Find ("GameScene/PopupContainer/PopupEndGame(Clone)/Popup"));
+		Play.Start (true);
+		Assert.Equal (record, Data.GetLevelRecord (1));
+		Assert.Equal (1, Data.GetLevelStars (1));
 	}
 }
