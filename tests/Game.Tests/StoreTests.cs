@@ -36,9 +36,9 @@ public class StoreTests
 		Player.LastNightmareReset = DateTime.UtcNow;
 	}
 
-	static string Offer (string pack)
+	static string Offer (string pack, string store = Store)
 	{
-		return Store + "ScrollView/ScrollContent/" + pack + "/";
+		return store + "ScrollView/ScrollContent/" + pack + "/";
 	}
 
 	static string Text (string path)
@@ -46,12 +46,12 @@ public class StoreTests
 		return GameObject.Find (path).GetComponent<UILabel> ().text;
 	}
 
-	static void AssertPacks ()
+	static void AssertPacks (string store = Store)
 	{
-		Assert.Equal ("1000 Coins", Text (Offer (Credits) + "Label"));
-		Assert.Equal ("1.99 EUR", Text (Offer (Credits) + "BuyButton/Price"));
-		Assert.Equal ("50 Bones", Text (Offer (Bones) + "Label"));
-		Assert.Equal ("0.99 EUR", Text (Offer (Bones) + "BuyButton/Price"));
+		Assert.Equal ("1000 Coins", Text (Offer (Credits, store) + "Label"));
+		Assert.Equal ("1.99 EUR", Text (Offer (Credits, store) + "BuyButton/Price"));
+		Assert.Equal ("50 Bones", Text (Offer (Bones, store) + "Label"));
+		Assert.Equal ("0.99 EUR", Text (Offer (Bones, store) + "BuyButton/Price"));
 	}
 
 	[Fact]
@@ -109,6 +109,35 @@ public class StoreTests
 		Assert.Equal ("500", Text (Unlock + "BuyButton/PriceLabel"));
 		Play.Run ("click " + Unlock + "BuyButton");
 		Assert.Equal (2, GameObject.Find (Store + "ScrollView/ScrollContent").transform.childCount);
+	}
+
+	[Fact]
+	public void InTheGameShortOfBonesTheStoreShowsThePacksAndClosingItBringsBackContinueThatBoughtBonesPay ()
+	{
+		const string Popups = "GameScene/PopupContainer/";
+		const string Continue = Popups + "ContinueMiniPopup(Clone)/Popup/";
+		const string GameStore = Popups + "InAppPopup(Clone)/Popup/";
+		Play.Start ();
+		Play.Run ("frames 4");
+		Global.GetOrCreate<LevelData> ("levelData").LevelConfig = ((MVCSContext)Context.firstContext).injectionBinder.GetInstance<ILevelList> () [0];
+		Application.LoadLevel ("GameScene");
+		Play.Run ("frames 32");
+		Play.Run ("touch 100 216");
+		Play.Run ("touch 500 216");
+		Play.Run ("release");
+		GameView game = GameObject.Find ("GameController").GetComponent<GameView> ();
+		for (int i = 0; i < 3000 && game.State != GameState.OVER; i++)
+			Engine.Frame ();
+		Play.Run ("frames 150");
+		Play.Run ("click " + Continue + "ContinueButton");
+		AssertPacks (GameStore);
+		Assert.Null (GameObject.Find (Continue));
+		ServiceLocator.Instance.InAppPurchase.Pays = true;
+		Play.Run ("click " + Offer (Bones, GameStore) + "BuyButton");
+		Play.Run ("click " + GameStore + "CloseButton");
+		Play.Run ("click " + Continue + "ContinueButton");
+		Assert.Equal (30, Player.HardCredit);
+		Assert.Equal (GameState.GAME, game.State);
 	}
 
 	[Fact]
