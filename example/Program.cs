@@ -92,10 +92,12 @@ public static class Program
 		string text = new string (' ', depth * 2) + path;
 		UILabel label = t.GetComponents<UILabel> ().FirstOrDefault ();
 		if (label != null && !string.IsNullOrEmpty (label.text))
-			text += " \"" + label.text + "\"";
+			text += " \"" + label.text.Replace ("\n", "\\n") + "\"";
 		UISprite sprite = t.GetComponents<UISprite> ().FirstOrDefault ();
 		if (sprite != null && !string.IsNullOrEmpty (sprite.spriteName))
 			text += " [" + sprite.spriteName + "]";
+		if (t.GetComponents<UIWidget> ().Any (w => !w.enabled))
+			text += " (hidden)";
 		lines.Add (text);
 		for (int i = 0; i < t.childCount; i++) {
 			Transform child = t.GetChild (i);
