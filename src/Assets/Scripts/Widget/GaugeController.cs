@@ -52,7 +52,7 @@ public class GaugeController : MonoBehaviour, IGauge
 
 	public bool IsLowerToXPercent (float percent)
 	{
-		return Percentage <= percent;
+		return Percentage * 100 <= percent;
 	}
 	
 	public void Delta (float percentage)
