@@ -14,26 +14,26 @@ public static partial class Scenes
 
 			// On the context's own object: its FixedUpdate reads the taps before the player's consumes them.
 			FTUAnimation animation = root.gameObject.AddComponent<FTUAnimation> ();
-			GameObject camera = GameChild (root, "AnimationCamera");
+			GameObject camera = Child (root, "AnimationCamera");
 			animation.camAnimation = camera.AddComponent<Camera> ();
-			animation.hand = GameChild (camera.transform, "Hand").transform;
-			animation.mouse = GameChild (camera.transform, "Mouse").transform;
-			animation.contenerPositionHand = GameChild (camera.transform, "HandPositions").transform;
-			animation.contenerPositionMouse = GameChild (camera.transform, "MousePositions").transform;
-			GameChild (animation.contenerPositionHand, "Start").transform.localPosition = new Vector3 (-2, 0, 0);
-			GameChild (animation.contenerPositionHand, "End").transform.localPosition = new Vector3 (2, 0, 0);
+			animation.hand = Child (camera.transform, "Hand").transform;
+			animation.mouse = Child (camera.transform, "Mouse").transform;
+			animation.contenerPositionHand = Child (camera.transform, "HandPositions").transform;
+			animation.contenerPositionMouse = Child (camera.transform, "MousePositions").transform;
+			Child (animation.contenerPositionHand, "Start").transform.localPosition = new Vector3 (-2, 0, 0);
+			Child (animation.contenerPositionHand, "End").transform.localPosition = new Vector3 (2, 0, 0);
 
-			Transform hud = GameChild (GameChild (root, "UI Root").transform, "Camera").transform;
+			Transform hud = Child (Child (root, "UI Root").transform, "Camera").transform;
 			animation.camHUD = hud.gameObject.AddComponent<Camera> ();
-			hud = GameChild (hud, "HUDFTU").transform;
-			animation.gauge = GameChild (hud, "Gauge").transform;
-			animation.indicator = GameChild (hud, "Indicator").AddComponent<UILabel> ();
-			animation.distance = GameChild (hud, "Distance").AddComponent<UILabel> ();
-			animation.Bubble = GameChild (hud, "Bubble").transform;
-			GameChild (animation.Bubble, "Label").AddComponent<UILabel> ();
-			GameChild (hud, "TimeCounter").AddComponent<TimeCounter> ().gameObject.SetActive (false);
+			hud = Child (hud, "HUDFTU").transform;
+			animation.gauge = Child (hud, "Gauge").transform;
+			animation.indicator = Child (hud, "Indicator").AddComponent<UILabel> ();
+			animation.distance = Child (hud, "Distance").AddComponent<UILabel> ();
+			animation.Bubble = Child (hud, "Bubble").transform;
+			Child (animation.Bubble, "Label").AddComponent<UILabel> ();
+			Child (hud, "TimeCounter").AddComponent<TimeCounter> ().gameObject.SetActive (false);
 
-			root.gameObject.AddComponent<FTUView> ().balloon = GameChild (root, "Balloon");
+			root.gameObject.AddComponent<FTUView> ().balloon = Child (root, "Balloon");
 		});
 	}
 }

@@ -6,7 +6,7 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene ("GameScene", BuildGame = () => {
 			Transform root = new GameObject ("GameScene").AddComponent<GameRoot> ().transform;
-			GameObject camera = GameChild (root, "Main Camera");
+			GameObject camera = Child (root, "Main Camera");
 			camera.tag = "MainCamera";
 			camera.transform.position = new Vector3 (0, 5, -10);
 			camera.AddComponent<Camera> ();
@@ -14,9 +14,9 @@ public static partial class Scenes
 			shake.nbShakeGround = shake.nbShakeCrash = shake.nbShakeBoost = 2;
 			shake.timeShakeGround = shake.timeShakeCrash = shake.timeShakeBoost = 0.1f;
 			shake.amplitudeGround = shake.amplitudeCrash = shake.amplitudeBoost = 1;
-			GameChild (root, "Sky").tag = "Sky";
+			Child (root, "Sky").tag = "Sky";
 
-			GameObject player = GameChild (root, "Player");
+			GameObject player = Child (root, "Player");
 			player.AddComponent<Rigidbody2D> ();
 			player.AddComponent<BoxCollider2D> ();
 			GameSkeleton (player);
@@ -25,35 +25,35 @@ public static partial class Scenes
 			controller.solidityFactor = Vector2.one;
 			controller.onContinueImpulse = new Vector2 (5, 10);
 			player.AddComponent<GaugeController> ();
-			GameChild (player.transform, "Bottom").transform.localPosition = new Vector3 (0, -0.5f, 0);
-			GameObject launch = GameChild (player.transform, PlayerController.COLLIDER_LAUNCH);
+			Child (player.transform, "Bottom").transform.localPosition = new Vector3 (0, -0.5f, 0);
+			GameObject launch = Child (player.transform, PlayerController.COLLIDER_LAUNCH);
 			launch.AddComponent<BoxCollider2D> ().size = new Vector2 (4, 3);
 			launch.AddComponent<LaunchCollider> ().inputInterval = 0.5f;
 
-			GameChild (root, "Input").AddComponent<InputController> ().longTapInterval = 0.25f;
-			GameObject sound = GameChild (root, "Sound");
+			Child (root, "Input").AddComponent<InputController> ().longTapInterval = 0.25f;
+			GameObject sound = Child (root, "Sound");
 			for (int i = 0; i < 3; i++)
 				sound.AddComponent<AudioSource> ();
 			sound.AddComponent<SoundManager> ();
-			GameChild (root, "Transition").AddComponent<TransitionController> ();
-			GameChild (root, "Environments");
-			GameChild (root, "Obstacles");
-			GameChild (root, "Tiles");
-			GameChild (root, "Level").AddComponent<LevelView> ();
+			Child (root, "Transition").AddComponent<TransitionController> ();
+			Child (root, "Environments");
+			Child (root, "Obstacles");
+			Child (root, "Tiles");
+			Child (root, "Level").AddComponent<LevelView> ();
 
-			GameObject hud = GameChild (root, "HUD");
+			GameObject hud = Child (root, "HUD");
 			Camera hudCamera = hud.AddComponent<Camera> ();
-			GameChild (hud.transform, "HUDGame").AddComponent<HUDGameView> ();
-			GameChild (hud.transform, "PauseButton").AddComponent<HUDPauseView> ();
-			GameChild (hud.transform, "HUDBonus").AddComponent<HUDBonusView> ();
-			GameObject gauge = GameChild (GameChild (hud.transform, "Gauge").transform, "GaugeSprite");
+			Child (hud.transform, "HUDGame").AddComponent<HUDGameView> ();
+			Child (hud.transform, "PauseButton").AddComponent<HUDPauseView> ();
+			Child (hud.transform, "HUDBonus").AddComponent<HUDBonusView> ();
+			GameObject gauge = Child (Child (hud.transform, "Gauge").transform, "GaugeSprite");
 			UpdateGauge update = gauge.AddComponent<UpdateGauge> ();
 			update.cameraGauge = hudCamera;
 			update.seuilWarning = 0.2f;
-			GameChild (hud.transform, "Cursor").AddComponent<CursorView> ().distance = 0.2f;
+			Child (hud.transform, "Cursor").AddComponent<CursorView> ().distance = 0.2f;
 			// After the HUD: its mediator asks for IGameController first, so the view is injected before it registers and keeps the dispatcher GameMediator listens to.
-			GameChild (root, "GameController").AddComponent<GameView> ();
-			GameChild (root, "PopupContainer").AddComponent<GamePopupContainerView> ();
+			Child (root, "GameController").AddComponent<GameView> ();
+			Child (root, "PopupContainer").AddComponent<GamePopupContainerView> ();
 		});
 
 		Engine.RegisterPrefab ("Prefabs/Launcher", () => {
@@ -64,8 +64,8 @@ public static partial class Scenes
 			launcher.takeoffImpulseXMin = 8;
 			launcher.takeoffImpulseXMax = 20;
 			launcher.takeoffImpluseXCoeff = 0.05f;
-			GameChild (go.transform, "Start").transform.localPosition = new Vector3 (-6, 2.5f, 0);
-			GameChild (go.transform, "End").transform.localPosition = new Vector3 (-2, 2.5f, 0);
+			Child (go.transform, "Start").transform.localPosition = new Vector3 (-6, 2.5f, 0);
+			Child (go.transform, "End").transform.localPosition = new Vector3 (-2, 2.5f, 0);
 			return go;
 		});
 		Engine.RegisterPrefab ("Prefabs/Tile", () => GameElement ("Tile", "Tile"));
@@ -101,10 +101,10 @@ public static partial class Scenes
 			wind.minSpeed = 2;
 			wind.windForce = new Vector2 (0.02f, 0);
 			wind.tickInterval = 1;
-			wind.startObject = GameChild (go.transform, "Start");
-			wind.endObject = GameChild (go.transform, "End");
-			wind.upObject = GameChild (go.transform, "Up");
-			wind.downObject = GameChild (go.transform, "Down");
+			wind.startObject = Child (go.transform, "Start");
+			wind.endObject = Child (go.transform, "End");
+			wind.upObject = Child (go.transform, "Up");
+			wind.downObject = Child (go.transform, "Down");
 			wind.endObject.transform.localPosition = new Vector3 (50, 0, 0);
 			wind.upObject.transform.localPosition = new Vector3 (0, 15, 0);
 			wind.downObject.transform.localPosition = new Vector3 (0, -15, 0);
@@ -121,10 +121,10 @@ public static partial class Scenes
 		});
 		Engine.RegisterPrefab ("Prefabs/Nightmare", () => {
 			GameObject go = new GameObject ("Nightmare");
-			GameObject monster = GameChild (go.transform, "Monster");
+			GameObject monster = Child (go.transform, "Monster");
 			GameSkeleton (monster);
 			monster.AddComponent<NightmareController> ();
-			GameChild (go.transform, "UI");
+			Child (go.transform, "UI");
 			return go;
 		});
 		Engine.RegisterPrefab ("Prefabs/Alarm", () => GameAlarm ("Alarm"));
@@ -136,17 +136,10 @@ public static partial class Scenes
 		});
 	}
 
-	static GameObject GameChild (Transform parent, string name)
-	{
-		GameObject go = new GameObject (name);
-		go.transform.SetParent (parent, false);
-		return go;
-	}
-
 	static void GameSkeleton (GameObject go)
 	{
 		DBSprite sprite = go.AddComponent<DBSprite> ();
-		sprite.skeleton = sprite.atlas = Resources.Load<TextAsset> ("Localization/en_US");
+		sprite.skeleton = sprite.atlas = new TextAsset ("{}");
 	}
 
 	static GameObject GameElement (string name, string tag)
@@ -174,8 +167,8 @@ public static partial class Scenes
 	static GameObject GameAlarm (string name)
 	{
 		GameObject go = new GameObject (name);
-		GameChild (go.transform, "Clock").AddComponent<AlarmController> ();
-		GameChild (go.transform, "Pendulum");
+		Child (go.transform, "Clock").AddComponent<AlarmController> ();
+		Child (go.transform, "Pendulum");
 		return go;
 	}
 }

@@ -6,18 +6,18 @@ public static partial class Scenes
 	{
 		Engine.RegisterPrefab ("Prefabs/Popups/GaragePopup", () => {
 			GameObject popup = new GameObject ("GaragePopup");
-			GameObject garage = GarageChild (popup, "Garage");
-			GameObject description = GarageChild (garage, "ItemDescription");
+			GameObject garage = Child (popup.transform, "Garage");
+			GameObject description = Child (garage.transform, "ItemDescription");
 			garage.AddComponent<GarageView> ().scrollableItemPrefab = Resources.Load<GameObject> ("Prefabs/Garage/ScrollableItem");
 			foreach (string name in new[] { "TopBar", "MiddleBar", "BottomBar" }) {
-				GameObject bar = GarageChild (description, name);
+				GameObject bar = Child (description.transform, name);
 				GarageBarController controller = bar.AddComponent<GarageBarController> ();
-				controller.cursorSprite = GarageChild (bar, "Cursor").AddComponent<UISprite> ();
-				controller.positiveSprite = GarageChild (bar, "Positive").AddComponent<UISprite> ();
-				controller.negativeSprite = GarageChild (bar, "Negative").AddComponent<UISprite> ();
-				controller.currentSprite = GarageChild (bar, "Current").AddComponent<UISprite> ();
+				controller.cursorSprite = Child (bar.transform, "Cursor").AddComponent<UISprite> ();
+				controller.positiveSprite = Child (bar.transform, "Positive").AddComponent<UISprite> ();
+				controller.negativeSprite = Child (bar.transform, "Negative").AddComponent<UISprite> ();
+				controller.currentSprite = Child (bar.transform, "Current").AddComponent<UISprite> ();
 			}
-			GameObject dog = GarageChild (garage, "Sprite");
+			GameObject dog = Child (garage.transform, "Sprite");
 			foreach (string armature in new[] { "Dog", "Glider" }) {
 				DBSprite sprite = dog.AddComponent<DBSprite> ();
 				sprite.armatureName = armature;
@@ -29,15 +29,9 @@ public static partial class Scenes
 		Engine.RegisterPrefab ("Prefabs/Garage/ScrollableItem", () => {
 			GameObject cell = new GameObject ("ScrollableItem");
 			cell.AddComponent<ScrollableItem> ();
-			GarageChild (cell, "ItemSprite").AddComponent<UISprite> ().width = 202;
+			Child (cell.transform, "ItemSprite").AddComponent<UISprite> ().width = 202;
 			return cell;
 		});
 	}
 
-	static GameObject GarageChild (GameObject parent, string name)
-	{
-		GameObject child = new GameObject (name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
 }

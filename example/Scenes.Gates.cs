@@ -4,10 +4,10 @@ public static partial class Scenes
 {
 	static partial void RegisterGates ()
 	{
-		Engine.RegisterPrefab ("Prefabs/Popups/UnlockGatePopup", () => GatePopup<UnlockGatePopupView> ("UnlockGatePopup").transform.parent.gameObject);
-		Engine.RegisterPrefab ("Prefabs/Popups/GatePopup", () => GatePopup<GatePopupView> ("GatePopup").transform.parent.gameObject);
+		Engine.RegisterPrefab ("Prefabs/Popups/UnlockGatePopup", () => Popup<UnlockGatePopupView> ("UnlockGatePopup").transform.parent.gameObject);
+		Engine.RegisterPrefab ("Prefabs/Popups/GatePopup", () => Popup<GatePopupView> ("GatePopup").transform.parent.gameObject);
 		Engine.RegisterPrefab ("Prefabs/Popups/InviteFriendPopup", () => {
-			InviteFriendsView view = GatePopup<InviteFriendsView> ("InviteFriendPopup");
+			InviteFriendsView view = Popup<InviteFriendsView> ("InviteFriendPopup");
 			GameObject friend = new GameObject ("Friend");
 			friend.SetActive (false);
 			friend.AddComponent<FriendContainer> ();
@@ -17,11 +17,4 @@ public static partial class Scenes
 		});
 	}
 
-	static T GatePopup<T> (string name) where T : Component
-	{
-		GameObject popup = new GameObject (name);
-		T view = new GameObject ("Popup").AddComponent<T> ();
-		view.transform.SetParent (popup.transform, false);
-		return view;
-	}
 }

@@ -14,10 +14,6 @@ public static partial class Scenes
 			buttons.transform.SetParent (loading.transform, false);
 			buttons.SetActive (false);
 		});
-		Engine.RegisterPrefab ("Prefabs/Popups/PushFBPopup", () => {
-			GameObject popup = new GameObject ("PushFBPopup");
-			new GameObject ("Popup").AddComponent<FacebookConnectView> ().transform.SetParent (popup.transform, false);
-			return popup;
-		});
+		Engine.RegisterPrefab ("Prefabs/Popups/PushFBPopup", () => Popup<FacebookConnectView> ("PushFBPopup").transform.parent.gameObject);
 	}
 }

@@ -14,7 +14,7 @@ public static partial class Scenes
 			GameObject map = MenuChild<UIScrollView> (root, "ScrollView").gameObject;
 			GameObject levels = MenuChild<CloudContainerView> (map, "Levels").gameObject;
 			levels.tag = "LevelContainer";
-			TextAsset json = Resources.Load<TextAsset> ("Localization/en_US");
+			TextAsset json = new TextAsset ("{}");
 			for (int id = 1; id <= 6; id++) {
 				MenuChild<MenuCloudView> (levels, "Cloud" + id).id = id;
 				GameObject nightmare = new GameObject ("Nightmare");
@@ -89,10 +89,6 @@ public static partial class Scenes
 
 	static void MenuPopup<T> (string name) where T : Component
 	{
-		Engine.RegisterPrefab ("Prefabs/Popups/" + name, () => {
-			GameObject popup = new GameObject (name);
-			MenuChild<T> (popup, "Popup");
-			return popup;
-		});
+		Engine.RegisterPrefab ("Prefabs/Popups/" + name, () => Popup<T> (name).transform.parent.gameObject);
 	}
 }

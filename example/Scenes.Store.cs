@@ -5,14 +5,10 @@ public static partial class Scenes
 	static partial void RegisterStore ()
 	{
 		Engine.RegisterPrefab ("Prefabs/Popups/InAppPopup", () => {
-			GameObject popup = new GameObject ("InAppPopup");
-			InAppView store = new GameObject ("Popup").AddComponent<InAppView> ();
-			store.transform.SetParent (popup.transform, false);
-			store.slider = new GameObject ("Slider").transform;
-			store.slider.SetParent (store.transform, false);
-			store.title = new GameObject ("Title").AddComponent<UILabel> ();
-			store.title.transform.SetParent (store.transform, false);
-			return popup;
+			InAppView store = Popup<InAppView> ("InAppPopup");
+			store.slider = Child (store.transform, "Slider").transform;
+			store.title = Child (store.transform, "Title").AddComponent<UILabel> ();
+			return store.transform.parent.gameObject;
 		});
 		Engine.RegisterPrefab ("Prefabs/ContenerOffer", () => {
 			InAppProductView offer = new GameObject ("ContenerOffer").AddComponent<InAppProductView> ();

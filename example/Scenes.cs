@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public static partial class Scenes
 {
 	public const string First = "LoadingScene";
@@ -12,6 +14,18 @@ public static partial class Scenes
 		RegisterGame ();
 		RegisterGamePopups ();
 		RegisterFTU ();
+	}
+
+	static GameObject Child (Transform parent, string name)
+	{
+		GameObject go = new GameObject (name);
+		go.transform.SetParent (parent, false);
+		return go;
+	}
+
+	static T Popup<T> (string name) where T : Component
+	{
+		return Child (new GameObject (name).transform, "Popup").AddComponent<T> ();
 	}
 
 	static partial void RegisterLoading ();

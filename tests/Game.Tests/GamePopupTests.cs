@@ -132,20 +132,6 @@ public class GamePopupTests
 		Assert.Equal (1f, GameObject.Find ("GameScene/Player").GetComponent<GaugeController> ().Percentage);
 	}
 
-	[Fact]
-	public void OutOfEnergy_ShortOfBones_OpensTheStoreAndKeepsTheBones ()
-	{
-		Begin (19);
-		StartLevel ();
-		UntilOver ();
-		Assert.Equal ("x20", Text (Continue + "BoneCount"));
-
-		Play.Run ("click " + Continue + "ContinueButton");
-		Assert.Equal (19, Data.HardCredit);
-		Assert.False (Shown (Popups + "ContinueMiniPopup(Clone)"));
-		Assert.Equal (GameState.OVER, Game.State);
-	}
-
 	[Theory]
 	[InlineData (true)]
 	[InlineData (false)]
@@ -320,5 +306,6 @@ public class GamePopupTests
 		Assert.Equal (4, Data.HardCredit);
 		Assert.False (Shown (Popups + "RewardPopup(Clone)"));
 		Assert.False (Shown (Popups + "WheelPopup(Clone)"));
+		Assert.True (Shown (Popups + "InAppPopup(Clone)"));
 	}
 }

@@ -1,25 +1,3 @@
-using UnityEngine;
-using strange.extensions.mediation.impl;
-
-public class NewNightmareInfoPopupView : EventView
+public class NewNightmareInfoPopupView : NewChallengeInfoPopupView
 {
-	private const string BUTTON_CLOSE = "CloseButton";
-
-	private GameObject closeButton;
-
-	public void Initialize()
-	{
-		closeButton = transform.FindChild(BUTTON_CLOSE).gameObject;
-		UIEventListener.Get(closeButton).onClick += OnClickCloseButton;
-	}
-
-	private void OnClickCloseButton(GameObject sender)
-	{
-		Destroy(transform.parent.gameObject);
-	}
-
-	public void Clear()
-	{
-		UIEventListener.Get(closeButton).onClick -= OnClickCloseButton;
-	}
 }

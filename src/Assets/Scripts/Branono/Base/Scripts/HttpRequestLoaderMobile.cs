@@ -1,3 +1,4 @@
+// Stand-in for the SDK's mobile HTTP loader: requests go to the local server stand-ins in stubs/Services, never to the network.
 using UnityEngine;
 
 namespace Branono
