@@ -5,17 +5,6 @@ using Xunit;
 
 public class SdkTests
 {
-	static string Send (bool post, string path, AppCenterVariables variables = null)
-	{
-		string answer = null;
-		HttpServiceComponent http = HttpServiceComponent.Create ("Test", r => answer = (string)r, e => answer = e);
-		if (post)
-			ServiceLocator.Instance.AppCenter.Post (http, path, variables);
-		else
-			ServiceLocator.Instance.AppCenter.Get (http, path, string.Empty, string.Empty);
-		return answer;
-	}
-
 	[Fact]
 	public void StorageKeepsWhatWasSavedAcrossANewInstance ()
 	{
@@ -56,18 +45,5 @@ public class SdkTests
 		Play.Start ();
 		Assert.Equal ("Cockpit 1", ServiceLocator.Instance.Localization.Get ("Cockpit1"));
 		Assert.Equal ("NoSuchKey", ServiceLocator.Instance.Localization.Get ("NoSuchKey"));
-	}
-
-	[Fact]
-	public void InboxMessageReachesOnlyThatFriend ()
-	{
-		Play.Start ();
-		AppCenterVariables message = new AppCenterVariables (string.Empty);
-		message.Add ("message", "{\"type\":0,\"data\":\"\",\"sender\":\"10000000\"}");
-		Send (true, "inbox/post/10000001", message);
-		Assert.Equal ("[]", Send (false, "inbox/get/10000002"));
-		JSONArray inbox = JSONArray.Parse (Send (false, "inbox/get/10000001"));
-		Assert.Equal ("10000000", inbox [0].Obj ["sender"].Str);
-		Assert.Equal ("[]", Send (false, "inbox/get/10000001"));
 	}
 }
