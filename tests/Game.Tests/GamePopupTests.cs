@@ -185,6 +185,10 @@ public class GamePopupTests
 			Play.Run ("click " + Continue + "CloseButton");
 
 		Assert.Equal (result, Game.Result);
+		if (container.StartsWith ("Record"))
+			Assert.Equal (Math.Max (Data.GetLevelRecord (1), Get<ILevelList> () [0].Distance) + " M", Text (EndGame + container + "/Distance"));
+		if (result == GameResult.RECORD_WIN)
+			Assert.Equal ("+20", Text (EndGame + "RecordWin/Reward/ValueReward"));
 		foreach (string other in new[] { "Win", "Lose", "RecordWin", "RecordLose", "Nightmare" })
 			Assert.Equal (other == container, Shown (EndGame + other));
 	}
@@ -197,6 +201,9 @@ public class GamePopupTests
 		WinLevel ();
 		UntilOver ();
 		Play.Run ("frames 120");
+		LevelConfig level = Get<ILevelList> () [0];
+		Assert.Equal ("Reach " + level.Distance + " m", Text (EndGame + "Win/Challenge1"));
+		Assert.Equal ("Gather " + level.Collectibles + " birds", Text (EndGame + "Win/Challenge2"));
 		Assert.Equal ("Pass through all the checkpoints", Text (EndGame + "Win/Challenge3"));
 		Assert.Equal ("hvbih-03", GameObject.Find (EndGame + "Win/State3").GetComponent<UISprite> ().spriteName);
 		Assert.Equal ("25", Text (EndGame + "Win/State3/Reward/Child0"));
@@ -250,10 +257,14 @@ public class GamePopupTests
 		return new System.Collections.Generic.List<PurchasedItem> (Data.PurchasedItems).Count;
 	}
 
-	[Fact]
-	public void Wheel_AfterAWin_GivesItsReward_ThenSpinsAgainOrGoesHome ()
+	[Theory]
+	[InlineData ("HomeButton")]
+	[InlineData ("CloseButton")]
+	[InlineData ("ShareButton")]
+	public void Wheel_AfterAWin_GivesItsReward_ThenSpinsAgainOrGoesHome (string leave)
 	{
 		Begin (5);
+		Play.Run ("click LoadingScene/ButtonGroup/ConnectButton");
 		Win ();
 		int soft = Data.SoftCredit, hard = Data.HardCredit, owned = Owned ();
 		Spin ();
@@ -268,7 +279,9 @@ public class GamePopupTests
 		Assert.Equal (hard - 5, Data.HardCredit);
 		Assert.False (Shown (Popups + "RewardPopup(Clone)"));
 		Spin ();
-		Play.Run ("click " + Reward + "HomeButton");
+		int posted = FB.Posted.Count;
+		Play.Run ("click " + Reward + leave);
+		Assert.Equal (leave == "ShareButton" ? posted + 1 : posted, FB.Posted.Count);
 		Play.Run ("frames 90");
 		Assert.Equal ("MenuScene", Engine.CurrentScene);
 	}
