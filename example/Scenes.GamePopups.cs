@@ -4,10 +4,9 @@ public static partial class Scenes
 {
 	static partial void RegisterGamePopups ()
 	{
-		Engine.RegisterPrefab ("Prefabs/Popups/PausePopup", () => Popup<PausePopupView> ("PausePopup").transform.parent.gameObject);
-		Engine.RegisterPrefab ("Prefabs/Popups/PopupGameFTU", () => Popup<FTURetryView> ("PopupGameFTU").transform.parent.gameObject);
-		Engine.RegisterPrefab ("Prefabs/Popups/SecondChancePopup", () => Popup<SecondChanceView> ("SecondChancePopup").transform.parent.gameObject);
-		Engine.RegisterPrefab ("Prefabs/Popups/VideoRevivalMiniPopup", () => Popup<VideoRevivalMiniPopupView> ("VideoRevivalMiniPopup").transform.parent.gameObject);
+		RegisterPopup<PausePopupView> ("PausePopup");
+		RegisterPopup<FTURetryView> ("PopupGameFTU");
+		RegisterPopup<VideoRevivalMiniPopupView> ("VideoRevivalMiniPopup");
 		Engine.RegisterPrefab ("Prefabs/Popups/ContinueMiniPopup", () => {
 			ContinueMiniPopupView view = Popup<ContinueMiniPopupView> ("ContinueMiniPopup");
 			view.BoneCountLabel = Child (view.transform, "BoneCount").AddComponent<UILabel> ();
@@ -38,5 +37,4 @@ public static partial class Scenes
 			return view.transform.parent.gameObject;
 		});
 	}
-
 }

@@ -10,10 +10,8 @@ public static partial class Scenes
 			loading.logoDefault = new Sprite { name = "logo" };
 			loading.logoFr = new Sprite { name = "logo_fr" };
 			loading.logoDe = new Sprite { name = "logo_de" };
-			GameObject buttons = new GameObject ("ButtonGroup");
-			buttons.transform.SetParent (loading.transform, false);
-			buttons.SetActive (false);
+			Child (loading.transform, "ButtonGroup").SetActive (false);
 		});
-		Engine.RegisterPrefab ("Prefabs/Popups/PushFBPopup", () => Popup<FacebookConnectView> ("PushFBPopup").transform.parent.gameObject);
+		RegisterPopup<FacebookConnectView> ("PushFBPopup");
 	}
 }

@@ -6,64 +6,58 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene ("MenuScene", () => {
 			GameObject root = MenuBase ();
-			MenuPopupContainerView popups = MenuChild<MenuPopupContainerView> (root, "PopupContainer");
-			MenuChild<MenuView> (root, "Menu");
-			MenuChild<HomeContentView> (root, "HomeContent");
-			MenuChild<InboxView> (root, "Inbox");
+			MenuPopupContainerView popups = Child (root.transform, "PopupContainer").AddComponent<MenuPopupContainerView> ();
+			Child (root.transform, "Menu").AddComponent<MenuView> ();
+			Child (root.transform, "HomeContent").AddComponent<HomeContentView> ();
+			Child (root.transform, "Inbox").AddComponent<InboxView> ();
 
-			GameObject map = MenuChild<UIScrollView> (root, "ScrollView").gameObject;
-			GameObject levels = MenuChild<CloudContainerView> (map, "Levels").gameObject;
+			GameObject map = Child (root.transform, "ScrollView").AddComponent<UIScrollView> ().gameObject;
+			GameObject levels = Child (map.transform, "Levels").AddComponent<CloudContainerView> ().gameObject;
 			levels.tag = "LevelContainer";
 			TextAsset json = new TextAsset ("{}");
 			for (int id = 1; id <= 6; id++) {
-				MenuChild<MenuCloudView> (levels, "Cloud" + id).id = id;
-				GameObject nightmare = new GameObject ("Nightmare");
-				nightmare.transform.SetParent (levels.transform.Find ("Cloud" + id), false);
+				MenuCloudView cloud = Child (levels.transform, "Cloud" + id).AddComponent<MenuCloudView> ();
+				cloud.id = id;
+				GameObject nightmare = Child (cloud.transform, "Nightmare");
 				nightmare.SetActive (false);
 				DBSprite sprite = nightmare.AddComponent<DBSprite> ();
 				sprite.skeleton = sprite.atlas = json;
 			}
-			MenuChild<DailyChallengeController> (root, "DailyChallenge");
+			Child (root.transform, "DailyChallenge").AddComponent<DailyChallengeController> ();
 
-			GameObject hud = new GameObject ("HUD");
-			hud.transform.SetParent (root.transform, false);
-			HUDHomeCreditView credits = MenuChild<HUDHomeCreditView> (hud, "Credits");
-			MenuChild<HUDHomeStarsView> (hud, "Stars");
-			MenuChild<HUDHomeLifeView> (hud, "Lives");
-			GameObject buttons = new GameObject ("Buttons");
-			buttons.transform.SetParent (hud.transform, false);
-			MenuChild<HUDHomeSettingsView> (buttons, "SettingsButton");
-			MenuChild<HUDHomeTipsView> (buttons, "TipsButton");
-			MenuChild<HUDHomeShopView> (buttons, "GarageButton");
+			GameObject hud = Child (root.transform, "HUD");
+			HUDHomeCreditView credits = Child (hud.transform, "Credits").AddComponent<HUDHomeCreditView> ();
+			Child (hud.transform, "Stars").AddComponent<HUDHomeStarsView> ();
+			Child (hud.transform, "Lives").AddComponent<HUDHomeLifeView> ();
+			GameObject buttons = Child (hud.transform, "Buttons");
+			Child (buttons.transform, "SettingsButton").AddComponent<HUDHomeSettingsView> ();
+			Child (buttons.transform, "TipsButton").AddComponent<HUDHomeTipsView> ();
+			Child (buttons.transform, "GarageButton").AddComponent<HUDHomeShopView> ();
 
 			popups.objectsToHide = new[] { map, buttons };
 			popups.objectsToDisable = new[] { credits.transform.Find ("BuyCreditSprite").gameObject };
 		});
 
 		Engine.RegisterScene ("FTUMenuScene", () => {
-			MenuFTUView intro = MenuChild<MenuFTUView> (MenuBase (), "Intro");
+			MenuFTUView intro = Child (MenuBase ().transform, "Intro").AddComponent<MenuFTUView> ();
 			intro.timeMessage = 3f;
-			intro.indicator = new GameObject ("Text").AddComponent<UILabel> ();
-			intro.indicator.transform.SetParent (intro.transform, false);
+			intro.indicator = Child (intro.transform, "Text").AddComponent<UILabel> ();
 		});
 
-		MenuPopup<ChallengePopupView> ("ChallengePopup");
-		MenuPopup<SettingView> ("SettingPopup");
-		MenuPopup<LikePafView> ("RatePafPopup");
-		MenuPopup<NewItemPopupView> ("NewItemPopup");
-		MenuPopup<NewChallengeInfoPopupView> ("NewChallengeInfoPopup");
-		MenuPopup<NewNightmareInfoPopupView> ("NewNightmareInfoPopup");
-		MenuPopup<FacebookSuccessView> ("FacebookSuccessPopup");
+		RegisterPopup<ChallengePopupView> ("ChallengePopup");
+		RegisterPopup<SettingView> ("SettingPopup");
+		RegisterPopup<LikePafView> ("RatePafPopup");
+		RegisterPopup<NewItemPopupView> ("NewItemPopup");
+		RegisterPopup<NewChallengeInfoPopupView> ("NewChallengeInfoPopup");
+		RegisterPopup<NewNightmareInfoPopupView> ("NewNightmareInfoPopup");
+		RegisterPopup<FacebookSuccessView> ("FacebookSuccessPopup");
 		Engine.RegisterPrefab ("Prefabs/Popups/TipPopup", () => {
-			GameObject popup = new GameObject ("TipPopup");
-			GameObject page = new GameObject ("Popup");
-			page.transform.SetParent (popup.transform, false);
-			ScrollViewTips tips = MenuChild<ScrollViewTips> (page, "ScrollView");
-			tips.closeButton = new GameObject ("CloseButton");
-			tips.closeButton.transform.SetParent (page.transform, false);
+			GameObject page = Child (new GameObject ("TipPopup").transform, "Popup");
+			ScrollViewTips tips = Child (page.transform, "ScrollView").AddComponent<ScrollViewTips> ();
+			tips.closeButton = Child (page.transform, "CloseButton");
 			for (int rank = 0; rank <= 4; rank++)
-				MenuChild<ScrollableTips> (tips.gameObject, "Tip" + rank).rank = rank;
-			return popup;
+				Child (tips.transform, "Tip" + rank).AddComponent<ScrollableTips> ().rank = rank;
+			return page.transform.parent.gameObject;
 		});
 	}
 
@@ -78,17 +72,5 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++)
 			sound.AddComponent<AudioSource> ();
 		return root;
-	}
-
-	static T MenuChild<T> (GameObject parent, string name) where T : Component
-	{
-		T component = new GameObject (name).AddComponent<T> ();
-		component.transform.SetParent (parent.transform, false);
-		return component;
-	}
-
-	static void MenuPopup<T> (string name) where T : Component
-	{
-		Engine.RegisterPrefab ("Prefabs/Popups/" + name, () => Popup<T> (name).transform.parent.gameObject);
 	}
 }

@@ -12,9 +12,7 @@ public static partial class Scenes
 		});
 		Engine.RegisterPrefab ("Prefabs/ContenerOffer", () => {
 			InAppProductView offer = new GameObject ("ContenerOffer").AddComponent<InAppProductView> ();
-			GameObject buy = new GameObject ("BuyButton");
-			buy.transform.SetParent (offer.transform, false);
-			UIEventListener.Get (buy).onClick += go => offer.OnBuy ();
+			UIEventListener.Get (Child (offer.transform, "BuyButton")).onClick += go => offer.OnBuy ();
 			return offer.gameObject;
 		});
 	}

@@ -28,6 +28,11 @@ public static partial class Scenes
 		return Child (new GameObject (name).transform, "Popup").AddComponent<T> ();
 	}
 
+	static void RegisterPopup<T> (string name) where T : Component
+	{
+		Engine.RegisterPrefab ("Prefabs/Popups/" + name, () => Popup<T> (name).transform.parent.gameObject);
+	}
+
 	static partial void RegisterLoading ();
 
 	static partial void RegisterMenu ();

@@ -1,4 +1,4 @@
-// Stand-in for the DragonBones runtime's armature, slots, animation and world clock: an armature holds its slots and display and records what it plays.
+// Stand-in for the DragonBones runtime's armature, slots, animation and world clock: an armature holds its slots and display and tells whether it plays.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,7 +25,6 @@ namespace DragonBones.Display
 
 		public object Display { get; private set; }
 		public Animation.ArmatureAnimation Animation { get; private set; }
-		public string RenderingLayer { get; private set; }
 
 		public Slot GetSlot(string name)
 		{
@@ -34,10 +33,7 @@ namespace DragonBones.Display
 			return slot;
 		}
 
-		public void SetDisplayRenderingLayer(string layer)
-		{
-			RenderingLayer = layer;
-		}
+		public void SetDisplayRenderingLayer(string layer) { }
 
 		public void AdvanceTime(float passedTime) { }
 	}
@@ -56,11 +52,9 @@ namespace DragonBones.Animation
 	{
 		public float TimeScale = 1f;
 		public bool IsPlaying { get; private set; }
-		public string LastAnimationName { get; private set; }
 
-		public void GotoAndPlay(string animationName, float fadeInTime = -1f, float duration = -1f, int playTimes = -1)
+		public void GotoAndPlay(string animationName, float fadeInTime, float duration, int playTimes)
 		{
-			LastAnimationName = animationName;
 			IsPlaying = true;
 		}
 	}
@@ -69,16 +63,8 @@ namespace DragonBones.Animation
 	{
 		public static readonly WorldClock Clock = new WorldClock();
 
-		readonly List<Display.Armature> armatures = new List<Display.Armature>();
+		public void Add(Display.Armature armature) { }
 
-		public void Add(Display.Armature armature)
-		{
-			armatures.Add(armature);
-		}
-
-		public void AdvanceTime(float passedTime)
-		{
-			foreach (Display.Armature armature in armatures) armature.AdvanceTime(passedTime);
-		}
+		public void AdvanceTime(float passedTime) { }
 	}
 }

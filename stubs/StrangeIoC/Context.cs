@@ -44,7 +44,6 @@ namespace strange.extensions.context.impl
 
 		public Context(MonoBehaviour view)
 		{
-			contextView = view;
 			if (firstContext == null)
 				firstContext = this;
 			ContextView cv = view as ContextView;
@@ -52,8 +51,6 @@ namespace strange.extensions.context.impl
 				cv.context = this;
 			Start();
 		}
-
-		public MonoBehaviour contextView { get; protected set; }
 
 		protected virtual void Start()
 		{
@@ -78,7 +75,7 @@ namespace strange.extensions.context.impl
 
 		protected IEventDispatcher crossContextDispatcher
 		{
-			get { return injectionBinder.GetInstance<IEventDispatcher>(ContextKeys.CROSS_CONTEXT_DISPATCHER); }
+			get { return (IEventDispatcher)binder.GetInstance(typeof(IEventDispatcher), ContextKeys.CROSS_CONTEXT_DISPATCHER); }
 		}
 
 		protected override void Start()

@@ -17,7 +17,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
 	public interface IEvent
 	{
 		object type { get; set; }
-		object target { get; set; }
 		object data { get; set; }
 	}
 
@@ -37,13 +36,11 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 	public class TmEvent : IEvent
 	{
 		public object type { get; set; }
-		public object target { get; set; }
 		public object data { get; set; }
 
-		public TmEvent(object type, object target, object data)
+		public TmEvent(object type, object data)
 		{
 			this.type = type;
-			this.target = target;
 			this.data = data;
 		}
 	}
@@ -60,7 +57,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 
 		public void Dispatch(object eventType, object data)
 		{
-			Trigger(eventType as IEvent ?? new TmEvent(eventType, this, data));
+			Trigger(new TmEvent(eventType, data));
 		}
 
 		public void Trigger(IEvent evt)

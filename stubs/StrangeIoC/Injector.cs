@@ -46,7 +46,6 @@ namespace strange.extensions.injector.api
 		IInjector injector { get; }
 		IInjectionBinding Bind<T>();
 		T GetInstance<T>();
-		T GetInstance<T>(object name);
 	}
 }
 
@@ -129,11 +128,6 @@ namespace strange.extensions.injector.impl
 		public T GetInstance<T>()
 		{
 			return (T)GetInstance(typeof(T), null);
-		}
-
-		public T GetInstance<T>(object name)
-		{
-			return (T)GetInstance(typeof(T), name);
 		}
 
 		static InjectionBinding Find(List<InjectionBinding> list, Type type, object name)

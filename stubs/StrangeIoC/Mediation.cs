@@ -72,10 +72,6 @@ namespace strange.extensions.mediation.impl
 
 	public class Mediator : MonoBehaviour
 	{
-		public virtual void PreRegister()
-		{
-		}
-
 		public virtual void OnRegister()
 		{
 		}
@@ -130,7 +126,6 @@ namespace strange.extensions.mediation.impl
 			Mediator m = (Mediator)view.gameObject.AddComponent(b.mediator);
 			injectionBinder.Inject(m, new Dictionary<Type, object> { { view.GetType(), view } });
 			view.mediators.Add(m);
-			m.PreRegister();
 			m.OnRegister();
 		}
 	}

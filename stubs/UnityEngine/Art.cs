@@ -9,14 +9,12 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		internal readonly Type type;
+		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 	}
-	public sealed class SerializeField : Attribute { }
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, FlashPlayer = 15 }
+	public enum SendMessageOptions { DontRequireReceiver }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, FlashPlayer = 15 }
 	public enum TextureFormat { RGB24 = 3, DXT1 = 10 }
 
 	public class Shader : Object
@@ -80,14 +78,11 @@ namespace UnityEngine
 	[BlankArt]
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[0];
-		public Color startColor, endColor;
-		public float startWidth, endWidth;
 		public bool useWorldSpace { get; set; } = true;
-		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetColors(Color start, Color end) { }
+		public void SetWidth(float start, float end) { }
 	}
 
 	[BlankArt]
@@ -95,7 +90,6 @@ namespace UnityEngine
 	{
 		public struct Particle
 		{
-			public Vector3 position { get; set; }
 			public float lifetime { get; set; }
 		}
 		public float startLifetime { get; set; } = 5;
@@ -124,8 +118,7 @@ namespace UnityEngine
 	[BlankArt]
 	public class Animator : Behaviour
 	{
-		public string state { get; private set; }
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) { }
 	}
 
 	[BlankArt]

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		public static bool Verbose;
 		static string dataPath;
 		public static string DataPath
 		{
@@ -28,7 +27,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 		static List<Component> pending = new List<Component>();
 		static readonly List<Object> doomed = new List<Object>();
-		static readonly List<KeyValuePair<double, Object>> timed = new List<KeyValuePair<double, Object>>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		internal static string nextLevel;
 		static bool inFrame;
@@ -44,11 +42,7 @@ namespace UnityEngine
 			Input.hostHeld = true;
 			Input.hostPos = new Vector3(x, y, 0);
 		}
-		public static void Release()
-		{
-			if (Input.hostHeld) Input.released = true;
-			Input.hostHeld = false;
-		}
+		public static void Release() { Input.hostHeld = false; }
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
 		public static void Frame()
@@ -71,13 +65,10 @@ namespace UnityEngine
 					RunCoroutines(0);
 				}
 				Phase("Update");
-				RunInvokes();
 				RunCoroutines(1);
 				Phase("LateUpdate");
-				RunCoroutines(2);
 			}
 			finally { inFrame = false; }
-			foreach (var t in timed.Where(t => t.Key <= Time.now).ToList()) { timed.Remove(t); DestroyNow(t.Value); }
 			foreach (Object o in doomed.ToList()) DestroyNow(o);
 			doomed.Clear();
 			foreach (AsyncOperation op in loads.ToList())
@@ -96,12 +87,12 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in Roots()) DestroyNow(g);
-			all.Clear(); scenes.Clear(); prefabs.Clear(); assets.Clear(); pending.Clear(); doomed.Clear(); timed.Clear(); loads.Clear();
-			coroutines.Clear(); invokes.Clear();
+			all.Clear(); scenes.Clear(); prefabs.Clear(); assets.Clear(); pending.Clear(); doomed.Clear(); loads.Clear();
+			coroutines.Clear();
 			nextLevel = null; CurrentScene = null; LastURL = null;
 			hostBuild = deferring = fixedSteps = 0;
 			fixedAcc = 0;
-			Time.Reset(); Input.Reset(); Physics2D.Reset(); PlayerPrefs.Forget(); Camera.cached = null;
+			Time.Reset(); Input.Reset(); Physics2D.Reset(); Camera.cached = null;
 		}
 
 		static void LoadNow(string name)
@@ -174,8 +165,7 @@ namespace UnityEngine
 				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-						if (t.Namespace != "UnityEngine" && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (t.Namespace != "UnityEngine" && !f.IsPublic)) continue;
 						object v = f.GetValue(pair.Key);
 						Object m;
 						if (v is Object && map.TryGetValue((Object)v, out m)) v = m;
@@ -205,11 +195,10 @@ namespace UnityEngine
 			return d;
 		}
 
-		internal static void Destroy(Object o, float t)
+		internal static void Destroy(Object o)
 		{
 			if (o == null) return;
-			if (t > 0) timed.Add(new KeyValuePair<double, Object>(Time.now + t, o));
-			else if (!inFrame) DestroyNow(o);
+			if (!inFrame) DestroyNow(o);
 			else if (!doomed.Contains(o)) doomed.Add(o);
 		}
 
@@ -315,12 +304,12 @@ namespace UnityEngine
 					.FirstOrDefault(i => i.Name == name && i.GetParameters().Length == argc && !i.IsGenericMethodDefinition);
 			return methods[key] = m;
 		}
-		internal static bool Send(Component c, string name, params object[] args)
+		internal static void Send(Component c, string name, params object[] args)
 		{
-			if (!(c is MonoBehaviour) || c.dead) return false;
+			if (!(c is MonoBehaviour) || c.dead) return;
 			MethodInfo m = Method(c.GetType(), name, args.Length);
 			if (m == null && args.Length == 1) { m = Method(c.GetType(), name, 0); args = new object[0]; }
-			if (m == null) return false;
+			if (m == null) return;
 			try
 			{
 				IEnumerator e = m.Invoke(c, args) as IEnumerator;
@@ -328,17 +317,15 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException x) { Error(x.InnerException); }
 			catch (ArgumentException x) { Error(x); }
-			return true;
 		}
-		internal static void Message(GameObject g, string name, object value, SendMessageOptions options, bool hasValue)
+		internal static void Message(GameObject g, string name, object value, bool hasValue)
 		{
 			if (g == null || !g.activeInHierarchy) return;
-			bool found = false, outside = !inFrame;
+			bool outside = !inFrame;
 			inFrame = true;
-			try { foreach (Component c in g.comps.ToList()) found |= hasValue ? Send(c, name, new[] { value }) : Send(c, name); }
+			try { foreach (Component c in g.comps.ToList()) Send(c, name, hasValue ? new[] { value } : new object[0]); }
 			finally { inFrame = !outside; }
 			if (outside) { foreach (Object o in doomed.ToList()) DestroyNow(o); doomed.Clear(); }
-			if (!found && options == SendMessageOptions.RequireReceiver) Console.Error.WriteLine("SendMessage " + name + " has no receiver!");
 		}
 		internal static void Error(Exception e) { Console.Error.WriteLine(e); }
 	}

@@ -23,20 +23,16 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return o != null; }
 
-		public static void Destroy(Object o) { Engine.Destroy(o, 0); }
-		public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
-		public static void DestroyObject(Object o) { Engine.Destroy(o, 0); }
-		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
+		public static void Destroy(Object o) { Engine.Destroy(o); }
+		public static void DestroyObject(Object o) { Engine.Destroy(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject g = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type t) { return Engine.Live().FirstOrDefault(t.IsInstanceOfType); }
+		public static T FindObjectOfType<T>() where T : Object { return Engine.Live().OfType<T>().FirstOrDefault(); }
 		internal Object Copy()
 		{
 			Object o = (Object)MemberwiseClone();
@@ -53,7 +49,6 @@ namespace UnityEngine
 		public string tag { get; set; }
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -81,8 +76,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.go = this;
 			comps.Add(c);
@@ -106,14 +100,7 @@ namespace UnityEngine
 			return Engine.Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 		}
 
-		public void SendMessage(string method) { Engine.Message(this, method, null, SendMessageOptions.RequireReceiver, false); }
-		public void SendMessage(string method, object value) { Engine.Message(this, method, value, SendMessageOptions.RequireReceiver, true); }
-		public void SendMessage(string method, SendMessageOptions options) { Engine.Message(this, method, null, options, false); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { Engine.Message(this, method, value, options, true); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in Engine.Tree(this).ToList()) Engine.Message(g, method, value, SendMessageOptions.DontRequireReceiver, value != null);
-		}
+		public void SendMessage(string method, SendMessageOptions options) { Engine.Message(this, method, null, false); }
 
 		public static GameObject Find(string name)
 		{
@@ -145,17 +132,10 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
 	}
 
 	public class Behaviour : Component

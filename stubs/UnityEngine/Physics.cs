@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	[BlankArt]
 	public class Rigidbody2D : Component
@@ -13,11 +13,7 @@ namespace UnityEngine
 		public Vector2 velocity { get; set; }
 		public float gravityScale { get; set; } = 1;
 		public float mass { get; set; } = 1;
-		public bool isKinematic { get; set; }
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-		}
+		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass; }
 	}
 
 	[BlankArt]
@@ -26,8 +22,6 @@ namespace UnityEngine
 	[BlankArt]
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 		internal virtual Vector2 Size { get { return Vector2.one; } }
 		public Bounds bounds
 		{
@@ -35,7 +29,7 @@ namespace UnityEngine
 			{
 				Vector3 s = transform.lossyScale;
 				Vector2 size = Size;
-				return new Bounds(transform.position + Vector3.Scale(offset, s), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+				return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
 			}
 		}
 		internal Rigidbody2D Body()
@@ -54,20 +48,10 @@ namespace UnityEngine
 		public Vector2 size { get; set; } = Vector2.one;
 		internal override Vector2 Size { get { return size; } }
 	}
-	[BlankArt]
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius { get; set; } = 0.5f;
-		internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
-	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public float fraction { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public struct LayerMask
@@ -83,8 +67,8 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		static Dictionary<Tuple<int, int>, Collider2D[]> touching = new Dictionary<Tuple<int, int>, Collider2D[]>();
-		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
-		internal static void Reset() { touching.Clear(); gravity = new Vector2(0, -9.81f); }
+		static readonly Vector2 gravity = new Vector2(0, -9.81f);
+		internal static void Reset() { touching.Clear(); }
 
 		static List<Collider2D> Colliders() { return Engine.Live().OfType<Collider2D>().Where(c => c.enabled && !c.blank).ToList(); }
 		static bool Overlap(Bounds a, Bounds b)
@@ -97,7 +81,6 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			foreach (Rigidbody2D rb in Engine.Live().OfType<Rigidbody2D>().ToList())
 			{
-				if (rb.isKinematic) continue;
 				rb.velocity += gravity * rb.gravityScale * dt;
 				rb.transform.position += (Vector3)(rb.velocity * dt);
 			}
@@ -117,22 +100,24 @@ namespace UnityEngine
 		}
 		static void Tell(Collider2D[] pair, string message)
 		{
-			Engine.Message(pair[0].gameObject, message, pair[1], SendMessageOptions.DontRequireReceiver, true);
-			Engine.Message(pair[1].gameObject, message, pair[0], SendMessageOptions.DontRequireReceiver, true);
+			Engine.Message(pair[0].gameObject, message, pair[1], true);
+			Engine.Message(pair[1].gameObject, message, pair[0], true);
 		}
 
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end)
 		{
-			RaycastHit2D hit = new RaycastHit2D { fraction = float.MaxValue };
+			RaycastHit2D hit = new RaycastHit2D();
+			float nearest = float.MaxValue;
 			Vector2 d = end - start;
 			foreach (Collider2D c in Colliders())
 			{
 				Bounds b = c.bounds;
 				float t0 = 0, t1 = 1;
-				if (!Slab(start.x, d.x, b.min.x, b.max.x, ref t0, ref t1) || !Slab(start.y, d.y, b.min.y, b.max.y, ref t0, ref t1) || t0 >= hit.fraction) continue;
-				hit = new RaycastHit2D { collider = c, fraction = t0, point = start + d * t0 };
+				if (!Slab(start.x, d.x, b.min.x, b.max.x, ref t0, ref t1) || !Slab(start.y, d.y, b.min.y, b.max.y, ref t0, ref t1) || t0 >= nearest) continue;
+				nearest = t0;
+				hit.collider = c;
 			}
-			return hit.collider != null ? hit : new RaycastHit2D();
+			return hit;
 		}
 		static bool Slab(float s, float d, float min, float max, ref float t0, ref float t1)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's static services: Time, Input, Screen, SystemInfo, Debug, Application, PlayerPrefs, Resources (plain engine stand-in).
+// Stand-in for UnityEngine's static services: Time, Input, Screen, SystemInfo, Debug, Application, Resources (plain engine stand-in).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -23,48 +22,24 @@ namespace UnityEngine
 		internal static void Reset() { now = 0; frameCount = 0; timeScale = 1; inFixed = false; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
-	}
-
 	public static class Input
 	{
-		internal static bool hostHeld, pressed, released, held, down, up;
-		internal static Vector3 hostPos, lastPos, delta;
+		internal static bool hostHeld, pressed, held;
+		internal static Vector3 hostPos;
 		public static Vector3 mousePosition { get { return hostPos; } }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static int touchCount { get { return held || up ? 1 : 0; } }
-		public static Touch GetTouch(int index)
-		{
-			if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			TouchPhase phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : delta != Vector3.zero ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { position = hostPos, deltaPosition = delta, phase = phase, tapCount = 1 };
-		}
 		internal static void NextFrame()
 		{
-			down = pressed;
-			up = released;
 			held = hostHeld || pressed;
-			pressed = released = false;
-			delta = hostPos - lastPos;
-			lastPos = hostPos;
+			pressed = false;
 		}
-		internal static void Reset() { hostHeld = pressed = released = held = down = up = false; hostPos = lastPos = delta = Vector3.zero; }
+		internal static void Reset() { hostHeld = pressed = held = false; hostPos = Vector3.zero; }
 	}
 
 	public struct Resolution
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class Screen
@@ -72,7 +47,7 @@ namespace UnityEngine
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
 		public static float dpi { get { return 160; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public static class SystemInfo
@@ -87,8 +62,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { if (Engine.Verbose) Console.Out.WriteLine("[Log] " + message); }
-		public static void LogWarning(object message) { if (Engine.Verbose) Console.Out.WriteLine("[Warning] " + message); }
+		public static void Log(object message) { }
 		public static void LogError(object message) { Console.Error.WriteLine("[Error] " + message); }
 	}
 
@@ -109,62 +83,6 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) { Engine.LastURL = url; }
 		public static void ExternalCall(string functionName, params object[] args) { }
-	}
-
-	public static class PlayerPrefs
-	{
-		class Store
-		{
-			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
-		}
-		static Store store;
-		static string file;
-		static Store S
-		{
-			get
-			{
-				string f = Path.Combine(Engine.DataPath, "PlayerPrefs.json");
-				if (store == null || f != file)
-				{
-					file = f;
-					store = File.Exists(f) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(f)) : new Store();
-				}
-				return store;
-			}
-		}
-		internal static void Forget() { store = null; }
-		public static void Save()
-		{
-			Store s = S;
-			Directory.CreateDirectory(Engine.DataPath);
-			File.WriteAllText(file, JsonSerializer.Serialize(s));
-		}
-		static void Set<T>(Dictionary<string, T> d, string key, T value)
-		{
-			DeleteKey(key);
-			d[key] = value;
-			Save();
-		}
-		public static void SetInt(string key, int value) { Set(S.Ints, key, value); }
-		public static void SetFloat(string key, float value) { Set(S.Floats, key, value); }
-		public static void SetString(string key, string value) { Set(S.Strings, key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { int v; return S.Ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { float v; return S.Floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { string v; return S.Strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return S.Ints.ContainsKey(key) || S.Floats.ContainsKey(key) || S.Strings.ContainsKey(key); }
-		public static void DeleteKey(string key)
-		{
-			S.Ints.Remove(key); S.Floats.Remove(key); S.Strings.Remove(key);
-			Save();
-		}
-		public static void DeleteAll()
-		{
-			store = new Store();
-			file = Path.Combine(Engine.DataPath, "PlayerPrefs.json");
-			Save();
-		}
 	}
 
 	public class TextAsset : Object
@@ -194,10 +112,7 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public WWW(string url) { this.url = url; }
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public string error { get { return "Cannot connect to destination host (no network)"; } }
+		public WWW(string url) { }
 		public void LoadImageIntoTexture(Texture2D texture) { }
 	}
 
@@ -205,9 +120,5 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { throw new Exception("AndroidJavaObject " + className + ": Java is only available on Android."); }
 		public T Call<T>(string methodName, params object[] args) { throw new Exception("AndroidJavaObject." + methodName + ": Java is only available on Android."); }
-	}
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 }

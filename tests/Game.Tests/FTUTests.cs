@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class FTUTests
 {
@@ -10,16 +11,11 @@ public class FTUTests
 
 	static List<FTUState> steps;
 
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
-	static PlayerController Dog { get { return GameObject.Find ("FTUScene/Player").GetComponent<PlayerController> (); } }
-
-	static string Indicator { get { return GameObject.Find (Hud + "Indicator").GetComponent<UILabel> ().text; } }
+	static string Indicator { get { return Text (Hud + "Indicator"); } }
 
 	static void StartGame (bool keepData = false)
 	{
-		Play.Start (keepData);
-		Play.Run ("frames 4");
+		Open (keepData);
 		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
 		Play.Run ("frames 3");
 	}

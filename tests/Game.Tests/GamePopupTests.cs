@@ -1,8 +1,8 @@
 using System;
 using Boomlagoon.JSON;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GamePopupTests
 {
@@ -11,13 +11,9 @@ public class GamePopupTests
 	const string EndGame = Popups + "PopupEndGame(Clone)/Popup/";
 	const string Reward = Popups + "RewardPopup(Clone)/Popup/";
 
-	static PlayerData Data { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
-	static GameView Game { get { return GameObject.Find ("GameController").GetComponent<GameView> (); } }
-
 	static T Get<T> ()
 	{
-		return ((MVCSContext)Context.firstContext).injectionBinder.GetInstance<T> ();
+		return Main.injectionBinder.GetInstance<T> ();
 	}
 
 	static JSONArray Setting (string name, int value)
@@ -25,59 +21,24 @@ public class GamePopupTests
 		return JSONArray.Parse ("[{\"name\":\"" + name + "\",\"value\":\"" + value + "\"}]");
 	}
 
-	static PlayerController Dog { get { return GameObject.Find ("GameScene/Player").GetComponent<PlayerController> (); } }
-
-	// The menu's hand-over (LevelData in Global, then LoadLevel) and a swipe across the launcher.
 	static void StartLevel (bool nightmare = false)
 	{
-		LevelData level = Global.GetOrCreate<LevelData> ("levelData");
-		level.LevelConfig = Get<ILevelList> () [0];
-		level.HasNightmare = nightmare;
-		Application.LoadLevel ("GameScene");
-		Play.Run ("frames 32");
-		Play.Run ("touch 100 216");
-		Play.Run ("touch 500 216");
-		Play.Run ("release");
+		Level (0, nightmare);
+		Launch ();
 	}
 
-	// With the base cockpit, glider and booster, taps each time the falling dog drops low, so it passes the checkpoint and wins its challenge.
+	// With the base cockpit, glider and booster, the dog passes the checkpoint and wins its challenge.
 	static void WinLevel ()
 	{
-		Data.Equipment [ItemType.Cockpit] = 1;
-		Data.Equipment [ItemType.Booster] = 4;
-		Data.Equipment [ItemType.Glider] = 7;
+		Equip ();
 		StartLevel ();
-		for (int i = 0; i < 5000 && !Dog.IsStopped; i++) {
-			if (Dog.IsLaunched && Dog.Velocity.y < 0 && Dog.Position.y < 11) {
-				Play.Run ("touch 640 360");
-				Play.Run ("release");
-			}
-			Play.Run ("frames 1");
-		}
-	}
-
-	static void UntilOver ()
-	{
-		for (int i = 0; i < 3000 && Game.State != GameState.OVER; i++)
-			Engine.Frame ();
-		Play.Run ("frames 150");
-	}
-
-	static bool Shown (string path)
-	{
-		return GameObject.Find (path) != null;
-	}
-
-	static string Text (string path)
-	{
-		return GameObject.Find (path).GetComponent<UILabel> ().text;
+		Fly (11);
 	}
 
 	static void Begin (int bones = 0)
 	{
-		Play.Start ();
-		Play.Run ("frames 4");
-		Data.HardCredit = bones;
+		Open ();
+		Player.HardCredit = bones;
 	}
 
 	[Fact]
@@ -104,7 +65,7 @@ public class GamePopupTests
 
 		Play.Run ("click GameScene/HUD/PauseButton");
 		Assert.Equal ("Off", Text (pause + "Music/SwitchMusic/State"));
-		Assert.False (Data.IsPlayingMusic);
+		Assert.False (Player.IsPlayingMusic);
 		Play.Run ("click " + pause + "ReplayButton");
 		Assert.Equal (GameState.LAUNCH, Game.State);
 		Assert.False (Shown (Popups + "PausePopup(Clone)"));
@@ -126,10 +87,10 @@ public class GamePopupTests
 		Assert.Equal ("x7", Text (Continue + "BoneCount"));
 
 		Play.Run ("click " + Continue + "ContinueButton");
-		Assert.Equal (3, Data.HardCredit);
+		Assert.Equal (3, Player.HardCredit);
 		Assert.False (Shown (Popups + "ContinueMiniPopup(Clone)"));
 		Assert.Equal (GameState.GAME, Game.State);
-		Assert.Equal (1f, GameObject.Find ("GameScene/Player").GetComponent<GaugeController> ().Percentage);
+		Assert.Equal (1f, Dog.GetComponent<GaugeController> ().Percentage);
 	}
 
 	[Theory]
@@ -154,7 +115,7 @@ public class GamePopupTests
 			Assert.Equal (shown + 1, AdColony.Shown.Count);
 			Assert.False (Shown (Popups + "VideoRevivalMiniPopup(Clone)"));
 			Assert.Equal (GameState.GAME, Game.State);
-			Assert.Equal (30, Data.HardCredit);
+			Assert.Equal (30, Player.HardCredit);
 		} finally {
 			AdColony.VideoAvailable = false;
 		}
@@ -171,8 +132,8 @@ public class GamePopupTests
 		Begin ();
 		if (result == GameResult.RECORD_WIN || result == GameResult.RECORD_LOSE) {
 			foreach (ChallengeType type in new[] { ChallengeType.DISTANCE, ChallengeType.COLLECT, ChallengeType.CHECKPOINT })
-				Data.SetLevelStar (1, type, true);
-			Data.SetLevelRecord (1, result == GameResult.RECORD_WIN ? 1 : 1000);
+				Player.SetLevelStar (1, type, true);
+			Player.SetLevelRecord (1, result == GameResult.RECORD_WIN ? 1 : 1000);
 		}
 		if (result == GameResult.NIGHTMARE_WIN)
 			Get<INightmareData> ().Fill (Setting ("Duration", 1));
@@ -186,7 +147,7 @@ public class GamePopupTests
 
 		Assert.Equal (result, Game.Result);
 		if (container.StartsWith ("Record"))
-			Assert.Equal (Math.Max (Data.GetLevelRecord (1), Get<ILevelList> () [0].Distance) + " M", Text (EndGame + container + "/Distance"));
+			Assert.Equal (Math.Max (Player.GetLevelRecord (1), Get<ILevelList> () [0].Distance) + " M", Text (EndGame + container + "/Distance"));
 		if (result == GameResult.RECORD_WIN)
 			Assert.Equal ("+20", Text (EndGame + "RecordWin/Reward/ValueReward"));
 		foreach (string other in new[] { "Win", "Lose", "RecordWin", "RecordLose", "Nightmare" })
@@ -207,7 +168,7 @@ public class GamePopupTests
 		Assert.Equal ("Pass through all the checkpoints", Text (EndGame + "Win/Challenge3"));
 		Assert.Equal ("hvbih-03", GameObject.Find (EndGame + "Win/State3").GetComponent<UISprite> ().spriteName);
 		Assert.Equal ("25", Text (EndGame + "Win/State3/Reward/Child0"));
-		Assert.Equal (1, Data.GetLevelStars (1));
+		Assert.Equal (1, Player.GetLevelStars (1));
 		Assert.True (Shown (EndGame + "ContenerThreeStars/Star1"));
 
 		int posted = FB.Posted.Count;
@@ -254,7 +215,7 @@ public class GamePopupTests
 
 	static int Owned ()
 	{
-		return new System.Collections.Generic.List<PurchasedItem> (Data.PurchasedItems).Count;
+		return new System.Collections.Generic.List<PurchasedItem> (Player.PurchasedItems).Count;
 	}
 
 	[Theory]
@@ -266,17 +227,17 @@ public class GamePopupTests
 		Begin (5);
 		Play.Run ("click LoadingScene/ButtonGroup/ConnectButton");
 		Win ();
-		int soft = Data.SoftCredit, hard = Data.HardCredit, owned = Owned ();
+		int soft = Player.SoftCredit, hard = Player.HardCredit, owned = Owned ();
 		Spin ();
 		Assert.False (Shown (Popups + "WheelPopup(Clone)"));
 		string won = Text (Reward + "Value");
-		Assert.True (won == "+" + (Data.SoftCredit - soft) + " Coins" && Data.SoftCredit > soft
-			|| won == "+" + (Data.HardCredit - hard) + " Bones" && Data.HardCredit > hard
+		Assert.True (won == "+" + (Player.SoftCredit - soft) + " Coins" && Player.SoftCredit > soft
+			|| won == "+" + (Player.HardCredit - hard) + " Bones" && Player.HardCredit > hard
 			|| Owned () == owned + 1, won);
 
-		hard = Data.HardCredit;
+		hard = Player.HardCredit;
 		Play.Run ("click " + Reward + "SpinButton");
-		Assert.Equal (hard - 5, Data.HardCredit);
+		Assert.Equal (hard - 5, Player.HardCredit);
 		Assert.False (Shown (Popups + "RewardPopup(Clone)"));
 		Spin ();
 		int posted = FB.Posted.Count;
@@ -295,16 +256,16 @@ public class GamePopupTests
 		Begin ();
 		OnlySegment (segment);
 		Win ();
-		int soft = Data.SoftCredit;
+		int soft = Player.SoftCredit;
 		Spin ();
 
 		if (won != null) {
 			Assert.Equal (won, Text (Reward + "Value"));
-			Assert.Equal (won == "+10 Bones" ? 10 : 0, Data.HardCredit);
-			Assert.Equal (won == "+50 Coins" ? soft + 50 : soft, Data.SoftCredit);
+			Assert.Equal (won == "+10 Bones" ? 10 : 0, Player.HardCredit);
+			Assert.Equal (won == "+50 Coins" ? soft + 50 : soft, Player.SoftCredit);
 			return;
 		}
-		PurchasedItem item = Assert.Single (Data.PurchasedItems);
+		PurchasedItem item = Assert.Single (Player.PurchasedItems);
 		Assert.Equal (Branono.ServiceLocator.Instance.Localization.Get (Get<IItemList> ().GetItemById (item.Id).Key), Text (Reward + "Value"));
 	}
 
@@ -316,7 +277,7 @@ public class GamePopupTests
 		Win ();
 		Spin ();
 		Play.Run ("click " + Reward + "SpinButton");
-		Assert.Equal (4, Data.HardCredit);
+		Assert.Equal (4, Player.HardCredit);
 		Assert.False (Shown (Popups + "RewardPopup(Clone)"));
 		Assert.False (Shown (Popups + "WheelPopup(Clone)"));
 		Assert.True (Shown (Popups + "InAppPopup(Clone)"));

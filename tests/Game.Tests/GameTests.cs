@@ -1,29 +1,20 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GameTests
 {
 	const string Hud = "GameScene/HUD/HUDGame/";
 
-	static MVCSContext Main { get { return (MVCSContext)Context.firstContext; } }
-
-	static PlayerData Data { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
-	static PlayerController Dog { get { return GameObject.Find ("GameScene/Player").GetComponent<PlayerController> (); } }
-
-	static GaugeController Gauge { get { return GameObject.Find ("GameScene/Player").GetComponent<GaugeController> (); } }
-
-	static GameView Game { get { return GameObject.Find ("GameScene/GameController").GetComponent<GameView> (); } }
+	static GaugeController Gauge { get { return Dog.GetComponent<GaugeController> (); } }
 
 	static string Animation { get { return Dog.GetComponent<DBSprite> ().Animation; } }
 
 	static string Label (string path)
 	{
-		return GameObject.Find (Hud + path).GetComponent<UILabel> ().text;
+		return Text (Hud + path);
 	}
 
 	static GameObject Element (string name)
@@ -31,66 +22,16 @@ public class GameTests
 		return Engine.Objects.SelectMany (o => o.GetComponentsInChildren<Transform> ()).Select (t => t.gameObject).FirstOrDefault (g => g.name == name + "(Clone)" && g.activeInHierarchy);
 	}
 
-	static void Open ()
-	{
-		Play.Start ();
-		Play.Run ("frames 4");
-	}
-
-	static void Equip ()
-	{
-		Data.Equipment [ItemType.Cockpit] = 1;
-		Data.Equipment [ItemType.Booster] = 4;
-		Data.Equipment [ItemType.Glider] = 7;
-	}
-
-	// Loads the level the way the menu hands it over (LevelData in Global, then LaunchGameCommand's LoadLevel), with the base cockpit, booster and glider.
 	static void Load (int index, bool nightmare = false)
 	{
-		LevelData level = Global.GetOrCreate<LevelData> ("levelData");
-		level.LevelConfig = Main.injectionBinder.GetInstance<ILevelList> () [index];
-		level.HasNightmare = nightmare;
 		Equip ();
-		Application.LoadLevel ("GameScene");
-		Play.Run ("frames 32");
+		Level (index, nightmare);
 	}
 
 	static void StartLevel (int index, bool nightmare = false)
 	{
 		Open ();
 		Load (index, nightmare);
-	}
-
-	static void Launch (int length = 400, int height = 216)
-	{
-		Play.Run ("touch 100 " + height);
-		Play.Run ("touch " + (100 + length) + " " + height);
-		Play.Run ("release");
-		for (int i = 0; i < 60 && !Dog.IsLaunched; i++)
-			Play.Run ("frames 1");
-	}
-
-	static void Tap ()
-	{
-		Play.Run ("touch 640 360");
-		Play.Run ("release");
-		Play.Run ("frames 1");
-	}
-
-	// Taps each time the falling dog drops below the height, until done or the dog stops.
-	static void Fly (float height, Func<bool> done)
-	{
-		for (int i = 0; i < 5000 && !Dog.IsStopped && !done (); i++) {
-			if (Dog.Velocity.y < 0 && Dog.Position.y < height)
-				Tap ();
-			else
-				Play.Run ("frames 1");
-		}
-	}
-
-	static void Fly (float height, float x = float.MaxValue)
-	{
-		Fly (height, () => Dog.Position.x >= x);
 	}
 
 	static List<ObstacleType> Hits ()
@@ -103,14 +44,7 @@ public class GameTests
 	[Fact]
 	public void LevelFromTheMenuStreamsInAsTheDogFliesAndTheHudCounts ()
 	{
-		Open ();
-		Data.CurrentStateFTU = FTUState.StateEND;
-		Equip ();
-		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
-		Play.Start (true);
-		Play.Run ("frames 4");
-		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
-		Play.Run ("frames 10");
+		EnterMenu (Equip);
 		Play.Run ("click MenuRoot/ScrollView/Levels/Cloud1");
 		Play.Run ("click ChallengePopup(Clone)/Popup/PlayButton");
 		Play.Run ("click GaragePopup(Clone)/Garage/PlayButton");
@@ -126,7 +60,7 @@ public class GameTests
 		Fly (11, 320);
 		Assert.NotNull (Element ("Checkpoint"));
 		Assert.InRange (float.Parse (Label ("DistanceGroup/DistanceLabel")), Dog.Position.x * 0.2f - 1, Dog.Position.x * 0.2f + 1);
-		Assert.Equal (Data.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
+		Assert.Equal (Player.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
 		Assert.Equal ("1 / 1", Label ("CheckpointGroup/CheckpointLabel"));
 	}
 
@@ -174,14 +108,14 @@ public class GameTests
 		List<ObstacleType> hits = Hits ();
 		Launch ();
 		Fly (11, 290);
-		Assert.Equal (0, Data.CheckpointPassed);
+		Assert.Equal (0, Player.CheckpointPassed);
 		Assert.NotNull (GameObject.Find ("GameScene/HUD/Cursor"));
 		Assert.True (hits.Count (h => h == ObstacleType.Collectible) >= 2);
-		Assert.Equal (Data.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
+		Assert.Equal (Player.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
 		Fly (11, 310);
-		Assert.Equal (1, Data.GetCounter ("checkpoints"));
+		Assert.Equal (1, Player.GetCounter ("checkpoints"));
 		Assert.Equal ("1 / 1", Label ("CheckpointGroup/CheckpointLabel"));
-		Assert.Equal (1, Data.CheckpointPassed);
+		Assert.Equal (1, Player.CheckpointPassed);
 		Assert.Null (GameObject.Find ("GameScene/HUD/Cursor"));
 	}
 
@@ -203,9 +137,9 @@ public class GameTests
 		StartLevel (3);
 		Launch ();
 		Fly (13, 500);
-		int birds = Data.GetCounter ("birds");
+		int birds = Player.GetCounter ("birds");
 		Fly (13, 550);
-		Assert.True (Data.GetCounter ("birds") < birds);
+		Assert.True (Player.GetCounter ("birds") < birds);
 
 		StartLevel (0, true);
 		Assert.Equal ("60", GameObject.Find ("Nightmare(Clone)/UI/ClockSprite/TimerLabel").GetComponent<UILabel> ().text);
@@ -266,31 +200,31 @@ public class GameTests
 		Load (0);
 		Launch ();
 		Fly (11, 310);
-		Assert.Equal (40, Data.SoftCredit);
-		Assert.Equal (1, Data.GetLevelStarsPending (1));
+		Assert.Equal (40, Player.SoftCredit);
+		Assert.Equal (1, Player.GetLevelStarsPending (1));
 		Assert.Equal ("Checkpoint challenge complete!", Label ("PopLabel"));
 
 		Open ();
-		Data.SetLevelStar (1, ChallengeType.CHECKPOINT, false);
-		Data.SetLevelStar (1, ChallengeType.CHECKPOINT, true);
+		Player.SetLevelStar (1, ChallengeType.CHECKPOINT, false);
+		Player.SetLevelStar (1, ChallengeType.CHECKPOINT, true);
 		Load (0);
 		Launch ();
 		Fly (11, 310);
-		Assert.Equal (1, Data.SoftCredit);
+		Assert.Equal (1, Player.SoftCredit);
 
 		StartLevel (0, true);
 		Launch ();
 		Fly (11, 310);
-		Assert.Equal (1, Data.GetCounter ("checkpoints"));
-		Assert.Equal (0, Data.SoftCredit);
-		Assert.Equal (0, Data.GetLevelStarsPending (1));
+		Assert.Equal (1, Player.GetCounter ("checkpoints"));
+		Assert.Equal (0, Player.SoftCredit);
+		Assert.Equal (0, Player.GetLevelStarsPending (1));
 	}
 
 	[Fact]
 	public void PassingTheSavedRecordPopsNewBestScoreOnce ()
 	{
 		Open ();
-		Data.SetLevelRecord (1, 30);
+		Player.SetLevelRecord (1, 30);
 		Load (0);
 		List<ChallengeType> done = new List<ChallengeType> ();
 		Game.OnChallengeComplete += (type, value) => done.Add (type);
@@ -307,24 +241,24 @@ public class GameTests
 	public void WhenTheDogStopsReachedChallengesGiveStarsAndCreditsAndTheEndOfTheLevelIsAskedFor ()
 	{
 		Open ();
-		Data.SetLevelRecord (1, 50);
+		Player.SetLevelRecord (1, 50);
 		Load (0);
 		Launch ();
 		Fly (11);
 		Assert.Equal (GameState.STOP, Game.State);
-		Assert.Equal (0, Data.GetLevelStars (1));
-		Assert.Equal (1, Data.GetLevelStarsPending (1));
+		Assert.Equal (0, Player.GetLevelStars (1));
+		Assert.Equal (1, Player.GetLevelStarsPending (1));
 		Play.Run ("frames 60");
-		Assert.True (Data.HasSuccessChallenge (1, ChallengeType.CHECKPOINT));
-		Assert.Equal (1, Data.GetLevelStars (1));
-		Assert.Equal (25, Data.SoftCredit);
+		Assert.True (Player.HasSuccessChallenge (1, ChallengeType.CHECKPOINT));
+		Assert.Equal (1, Player.GetLevelStars (1));
+		Assert.Equal (25, Player.SoftCredit);
 		Assert.Equal (GameState.OVER, Game.State);
-		int record = Data.GetLevelRecord (1);
+		int record = Player.GetLevelRecord (1);
 		Assert.Equal ((int)Game.Distance, record);
 		Play.Run ("frames 120");
 		Assert.NotNull (GameObject.Find ("GameScene/PopupContainer/PopupEndGame(Clone)/Popup"));
 		Play.Start (true);
-		Assert.Equal (record, Data.GetLevelRecord (1));
-		Assert.Equal (1, Data.GetLevelStars (1));
+		Assert.Equal (record, Player.GetLevelRecord (1));
+		Assert.Equal (1, Player.GetLevelStars (1));
 	}
 }

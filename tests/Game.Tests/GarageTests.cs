@@ -3,18 +3,14 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Branono;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GarageTests : IDisposable
 {
 	const string Garage = "GaragePopup(Clone)/Garage/";
 	const string HudButton = "MenuRoot/HUD/Buttons/GarageButton";
-
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
-	static MVCSContext Menu { get { return (MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context; } }
 
 	// Closing the garage saves the player: close it while this test's data folder is still the current one.
 	public void Dispose ()
@@ -24,20 +20,14 @@ public class GarageTests : IDisposable
 
 	static void OpenGarage (int soft = 0, int hard = 0, int stars = 0, bool facebook = false, bool fromChallenge = false)
 	{
-		Play.Start ();
-		Play.Run ("frames 4");
-		if (facebook)
-			Play.Run ("click LoadingScene/ButtonGroup/ConnectButton");
-		Player.CurrentStateFTU = FTUState.StateEND;
-		Player.UpdateSoftCredit (soft);
-		Player.UpdateHardCredit (hard);
-		for (int level = 1; level <= stars; level++)
-			Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
-		((MVCSContext)Context.firstContext).dispatcher.Dispatch (DataEvents.SaveGameDatas);
-		Play.Start (true);
-		Play.Run ("frames 4");
-		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
-		Play.Run ("frames 10");
+		EnterMenu (() => {
+			if (facebook)
+				Play.Run ("click LoadingScene/ButtonGroup/ConnectButton");
+			Player.UpdateSoftCredit (soft);
+			Player.UpdateHardCredit (hard);
+			for (int level = 1; level <= stars; level++)
+				Stars (level);
+		});
 		Play.Run ("click NewNightmareInfoPopup(Clone)/Popup/CloseButton");
 		if (fromChallenge) {
 			Play.Run ("click MenuRoot/ScrollView/Levels/Cloud1");
@@ -51,33 +41,15 @@ public class GarageTests : IDisposable
 		Play.Run ("click " + Garage + button);
 	}
 
-	static bool Shown (string path)
-	{
-		return GameObject.Find (path) != null;
-	}
-
 	static string Text (string label)
 	{
-		return GameObject.Find (Garage + label).GetComponent<UILabel> ().text;
+		return Play.Text (Garage + label);
 	}
 
 	static string CellText (int id, string label)
 	{
 		ScrollableItem cell = GameObject.Find (Garage + "ScrollView").GetComponentsInChildren<ScrollableItem> ().Single (c => c.Item.Id == id);
 		return cell.transform.Find (label).GetComponent<UILabel> ().text;
-	}
-
-	static string SceneAfterFrames (int frames)
-	{
-		TextWriter console = Console.Error;
-		StringWriter errors = new StringWriter ();
-		Console.SetError (errors);
-		try {
-			Play.Run ("frames " + frames);
-		} finally {
-			Console.SetError (console);
-		}
-		return errors.ToString ().Contains ("Scene 'GameScene'") ? "GameScene" : Engine.CurrentScene;
 	}
 
 	static string Saved ()
@@ -176,7 +148,8 @@ public class GarageTests : IDisposable
 		Assert.Equal (4, Player.Equipment [ItemType.Booster]);
 		Assert.Equal (10, Player.Equipment [ItemType.Helmet]);
 		Click ("PlayButton");
-		Assert.Equal ("GameScene", SceneAfterFrames (60));
+		Play.Run ("frames 60");
+		Assert.Equal ("GameScene", Engine.CurrentScene);
 	}
 
 	[Fact]

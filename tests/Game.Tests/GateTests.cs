@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GateTests
 {
@@ -15,8 +15,6 @@ public class GateTests
 	const string Cloud4 = "MenuRoot/ScrollView/Levels/Cloud4";
 
 	readonly string world = Path.Combine (Path.GetTempPath (), "spacedog-tests", Guid.NewGuid ().ToString ("N"));
-
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
 
 	// Starts the game on the player's own device (the servers' folder is shared) and enters the menu;
 	// on a new device the player has played levels 1 to 3, so that the first gate (level 4) is next.
@@ -60,7 +58,7 @@ public class GateTests
 
 	static string Price ()
 	{
-		return GameObject.Find (Unlock + "BuyButton/PriceLabel").GetComponent<UILabel> ().text;
+		return Text (Unlock + "BuyButton/PriceLabel");
 	}
 
 	[Fact]
@@ -90,7 +88,7 @@ public class GateTests
 		Play.Run ("click " + Cloud4);
 		Assert.Equal ("500", Price ());
 		object store = null;
-		((MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context).dispatcher.AddListener (PopupEvents.DisplayInAppPopup, (IEvent evt) => store = evt.data);
+		Play.Menu.dispatcher.AddListener (PopupEvents.DisplayInAppPopup, (IEvent evt) => store = evt.data);
 		Play.Run ("click " + Unlock + "BuyButton");
 		Assert.Equal (4, store);
 		Assert.Equal (499, Player.SoftCredit);

@@ -1,49 +1,20 @@
 using System;
-using System.IO;
-using System.Text.RegularExpressions;
 using Branono;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class MenuTests
 {
 	const string Hud = "MenuRoot/HUD/";
 	const string Levels = "MenuRoot/ScrollView/Levels/";
 
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
 	static MediaModel Media { get { return Global.GetOrCreate<MediaModel> (); } }
-
-	static MVCSContext Menu { get { return (MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context; } }
-
-	static void EnterMenu (Action setup = null, bool keepData = false)
-	{
-		Play.Start (keepData);
-		Play.Run ("frames 4");
-		Player.CurrentStateFTU = FTUState.StateEND;
-		if (setup != null)
-			setup ();
-		((MVCSContext)Context.firstContext).dispatcher.Dispatch (DataEvents.SaveGameDatas);
-		Play.Start (true);
-		Play.Run ("frames 4");
-		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
-		for (int i = 0; i < 10 && Engine.CurrentScene != "MenuScene"; i++)
-			Play.Run ("frames 1");
-		Assert.Equal ("MenuScene", Engine.CurrentScene);
-		Play.Run ("frames 4");
-	}
 
 	static void ReloadMenu ()
 	{
 		Application.LoadLevel ("MenuScene");
 		Play.Run ("frames 5");
-	}
-
-	static void Stars (params int[] levels)
-	{
-		foreach (int level in levels)
-			Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
 	}
 
 	static void TwoStarsOnLevelOne ()
@@ -52,21 +23,10 @@ public class MenuTests
 		Player.SetLevelStar (1, ChallengeType.COLLECT, true);
 	}
 
-	static void SeeEveryReachableItem ()
-	{
-		foreach (int id in Player.GetPurchasableItems (((MVCSContext)Context.firstContext).injectionBinder.GetInstance<IItemList> ()))
-			Player.ViewItem (id);
-	}
-
 	static void LevelsPlayed (int count)
 	{
 		for (int level = 1; level <= count; level++)
 			Media.DidPlayLevel (level);
-	}
-
-	static bool Shown (string path)
-	{
-		return GameObject.Find (path) != null;
 	}
 
 	static bool Popup (string name)
@@ -74,28 +34,9 @@ public class MenuTests
 		return Shown ("MenuRoot/PopupContainer/" + name + "(Clone)");
 	}
 
-	static string Text (string path)
-	{
-		return GameObject.Find (path).GetComponent<UILabel> ().text;
-	}
-
 	static bool On (string cloud, string sprite)
 	{
 		return GameObject.Find (Levels + cloud + "/Cloud/" + sprite).GetComponent<UISprite> ().enabled;
-	}
-
-	static string SceneAfterFrames (int frames)
-	{
-		TextWriter console = Console.Error;
-		StringWriter errors = new StringWriter ();
-		Console.SetError (errors);
-		try {
-			Play.Run ("frames " + frames);
-		} finally {
-			Console.SetError (console);
-		}
-		string missing = Regex.Match (errors.ToString (), "Scene '(\\w+)'").Groups [1].Value;
-		return missing.Length > 0 ? missing : Engine.CurrentScene;
 	}
 
 	[Fact]
@@ -143,7 +84,8 @@ public class MenuTests
 		Menu.dispatcher.Dispatch (PopupEvents.ExecuteCommandLaunchGame);
 		Play.Run ("frames 10");
 		Assert.Equal ("MenuScene", Engine.CurrentScene);
-		Assert.Equal ("GameScene", SceneAfterFrames (30));
+		Play.Run ("frames 30");
+		Assert.Equal ("GameScene", Engine.CurrentScene);
 		Assert.Equal (1, Player.LikeOrRatePopupCount);
 		Assert.Equal (1, Player.PushFbPopupCount);
 	}
@@ -212,7 +154,7 @@ public class MenuTests
 		EnterMenu ();
 		Assert.True (Shown (Hud + "Buttons/GarageButton/NewIcon"));
 		TwoStarsOnLevelOne ();
-		IItemList items = ((MVCSContext)Context.firstContext).injectionBinder.GetInstance<IItemList> ();
+		IItemList items = Main.injectionBinder.GetInstance<IItemList> ();
 		foreach (int id in Player.GetPurchasableItems (items))
 			if (items.GetParentItem (id).Id == 0)
 				Player.ViewItem (id);
@@ -358,8 +300,7 @@ public class MenuTests
 	[Fact]
 	public void MenuIntroShowsItsTextThenFadesIntoTheMenu ()
 	{
-		Play.Start ();
-		Play.Run ("frames 4");
+		Open ();
 		Application.LoadLevel ("FTUMenuScene");
 		Play.Run ("frames 1");
 		Assert.Equal ("Spacedog has had a bad dream!", Text ("MenuRoot/Intro/Text"));

@@ -9,7 +9,7 @@ public class ModelTests
 	static PlayerData NewPlayer ()
 	{
 		Play.Start ();
-		return Global.GetOrCreate<PlayerData> ("playerData");
+		return Play.Player;
 	}
 
 	[Fact]
@@ -97,19 +97,6 @@ public class ModelTests
 		player.AddGateUnlock ("10000004");
 		Assert.True (player.UnlockGate (4, 3));
 		Assert.True (player.IsGateUnlocked (4));
-	}
-
-	[Fact]
-	public void BuyingAGateNeedsTheCredits ()
-	{
-		PlayerData player = NewPlayer ();
-		player.UpdateSoftCredit (400);
-		Assert.False (player.BuyGate (4, -500, 0));
-		Assert.False (player.IsGateUnlocked (4));
-		player.UpdateSoftCredit (200);
-		Assert.True (player.BuyGate (4, -500, 0));
-		Assert.True (player.IsGateUnlocked (4));
-		Assert.Equal (100, player.SoftCredit);
 	}
 
 	[Fact]

@@ -1,59 +1,34 @@
-using System;
 using System.IO;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using Branono;
 using Branono.Services;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class StartTests
 {
 	const string Buttons = "LoadingScene/ButtonGroup/";
 
-	static void Start (bool keepData = false)
-	{
-		Play.Start (keepData);
-		Play.Run ("frames 4");
-	}
-
-	static MVCSContext Main { get { return (MVCSContext)Context.firstContext; } }
-
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
 	static ICloudService Cloud { get { return CloudFactory.createCloudService (); } }
-
-	static bool Shown (string path)
-	{
-		return GameObject.Find (path) != null;
-	}
 
 	static void NewDevice ()
 	{
 		foreach (string file in Directory.GetFiles (Engine.DataPath))
 			File.Delete (file);
-		Start (true);
+		Open (true);
 	}
 
 	static string SceneAfterPlay ()
 	{
-		TextWriter console = Console.Error;
-		StringWriter errors = new StringWriter ();
-		Console.SetError (errors);
-		try {
-			Play.Run ("click " + Buttons + "PlayButton");
-			Play.Run ("frames 1");
-		} finally {
-			Console.SetError (console);
-		}
-		return Engine.CurrentScene != Scenes.First ? Engine.CurrentScene : Regex.Match (errors.ToString (), "Scene '(\\w+)'").Groups [1].Value;
+		Play.Run ("click " + Buttons + "PlayButton");
+		Play.Run ("frames 1");
+		return Engine.CurrentScene;
 	}
 
 	[Fact]
 	public void NewPlayerGetsDataAndPlayOpensTheFTUScene ()
 	{
-		Start ();
+		Open ();
 		Assert.True (Shown (Buttons + "PlayButton"));
 		Assert.True (Shown (Buttons + "ConnectButton"));
 		Assert.True (Main.injectionBinder.GetInstance<IBalancingData> ().IsFilled);
@@ -64,11 +39,11 @@ public class StartTests
 	[Fact]
 	public void SavedProgressIsBackAfterARestartAndPlayOpensTheMenu ()
 	{
-		Start ();
+		Open ();
 		Player.UpdateSoftCredit (120);
 		Player.CurrentStateFTU = FTUState.StateEND;
 		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
-		Start (true);
+		Open (true);
 		Assert.Equal (120, Player.SoftCredit);
 		Assert.Equal ("MenuScene", SceneAfterPlay ());
 	}
@@ -76,7 +51,7 @@ public class StartTests
 	[Fact]
 	public void LoginFromTheLoadingScreenPullsBackASavePushedBefore ()
 	{
-		Start ();
+		Open ();
 		Play.Run ("click " + Buttons + "ConnectButton");
 		Player.UpdateSoftCredit (300);
 		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
@@ -90,7 +65,7 @@ public class StartTests
 	[Fact]
 	public void LoginFromTheConnectPopupStartsTheCloudAndNamesThePlayer ()
 	{
-		Start ();
+		Open ();
 		Play.Run ("click " + Buttons + "HelpButton");
 		Play.Run ("click PushFBPopup(Clone)/Popup/FacebookButton");
 		Assert.False (Shown ("PushFBPopup(Clone)"));
@@ -102,7 +77,7 @@ public class StartTests
 	[Fact]
 	public void CancelledLoginLeavesTheCloudAlone ()
 	{
-		Start ();
+		Open ();
 		FB.CancelLogin = true;
 		Play.Run ("click " + Buttons + "ConnectButton");
 		Play.Run ("click " + Buttons + "HelpButton");
@@ -115,13 +90,13 @@ public class StartTests
 	[Fact]
 	public void RestartWithASessionPullsTheCloudSaveBeforeChoosingTheScene ()
 	{
-		Start ();
+		Open ();
 		Play.Run ("click " + Buttons + "ConnectButton");
 		Player.CurrentStateFTU = FTUState.StateEND;
 		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
 		File.Delete (Path.Combine (Engine.DataPath, "UserData.json"));
 		File.Delete (Path.Combine (Engine.DataPath, "CloudUserData.json"));
-		Start (true);
+		Open (true);
 		Assert.False (Shown (Buttons + "ConnectButton"));
 		Assert.Equal ("MenuScene", SceneAfterPlay ());
 	}
@@ -129,7 +104,7 @@ public class StartTests
 	[Fact]
 	public void PullKeepsLocalProgressWhenTheServerCopyIsNotNewer ()
 	{
-		Start ();
+		Open ();
 		Play.Run ("click " + Buttons + "ConnectButton");
 		Player.UpdateSoftCredit (100);
 		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);

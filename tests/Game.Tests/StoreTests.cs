@@ -1,8 +1,8 @@
 using System;
 using Branono;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class StoreTests
 {
@@ -12,38 +12,18 @@ public class StoreTests
 	const string Garage = "MenuRoot/PopupContainer/GaragePopup(Clone)/Garage/";
 	const string Unlock = "MenuRoot/PopupContainer/UnlockGatePopup(Clone)/Popup/";
 
-	static PlayerData Player { get { return Global.GetOrCreate<PlayerData> ("playerData"); } }
-
-	static void StartMenu (Action setup = null)
-	{
-		Play.Start ();
-		Player.CurrentStateFTU = FTUState.StateEND;
-		if (setup != null)
-			setup ();
-		Play.Run ("frames 4");
-		Play.Run ("click LoadingScene/ButtonGroup/PlayButton");
-		Play.Run ("frames 4");
-	}
-
 	// Levels 1 to 3 played with four stars, every item in reach seen: the garage shows Booster 4 and the gate of level 4 is next.
 	static void Played ()
 	{
-		for (int level = 1; level <= 3; level++)
-			Player.SetLevelStar (level, ChallengeType.DISTANCE, true);
+		Stars (1, 2, 3);
 		Player.SetLevelStar (1, ChallengeType.COLLECT, true);
-		foreach (int item in Player.GetPurchasableItems (((MVCSContext)Context.firstContext).injectionBinder.GetInstance<IItemList> ()))
-			Player.ViewItem (item);
+		SeeEveryReachableItem ();
 		Player.LastNightmareReset = DateTime.UtcNow;
 	}
 
 	static string Offer (string pack, string store = Store)
 	{
 		return store + "ScrollView/ScrollContent/" + pack + "/";
-	}
-
-	static string Text (string path)
-	{
-		return GameObject.Find (path).GetComponent<UILabel> ().text;
 	}
 
 	static void AssertPacks (string store = Store)
@@ -57,7 +37,7 @@ public class StoreTests
 	[Fact]
 	public void StoreFromTheHomeHudAndTheGarageShowsEachPackWithItsLabelAndPrice ()
 	{
-		StartMenu (Played);
+		EnterMenu (Played);
 		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
 		AssertPacks ();
 		Play.Run ("click " + Store + "CloseButton");
@@ -70,7 +50,7 @@ public class StoreTests
 	[Fact]
 	public void PaidPurchaseCreditsThePackOnceSavesItAndShowsItOnTheHud ()
 	{
-		StartMenu ();
+		EnterMenu ();
 		Play.Run ("click MenuRoot/HUD/Credits/BuyCreditSprite");
 		Play.Run ("click " + Offer (Credits) + "BuyButton");
 		Assert.Equal (0, Player.SoftCredit);
@@ -93,7 +73,7 @@ public class StoreTests
 	[Fact]
 	public void ClosingTheStoreBringsBackThePopupOpenBeforeAndOpeningItAgainListsEachPackOnce ()
 	{
-		StartMenu (Played);
+		EnterMenu (Played);
 		Play.Run ("click MenuRoot/HUD/Buttons/GarageButton");
 		Play.Run ("click " + Garage + "ScrollViewRight/Arrow");
 		Play.Run ("click " + Garage + "BuildButton");
@@ -117,18 +97,10 @@ public class StoreTests
 		const string Popups = "GameScene/PopupContainer/";
 		const string Continue = Popups + "ContinueMiniPopup(Clone)/Popup/";
 		const string GameStore = Popups + "InAppPopup(Clone)/Popup/";
-		Play.Start ();
-		Play.Run ("frames 4");
-		Global.GetOrCreate<LevelData> ("levelData").LevelConfig = ((MVCSContext)Context.firstContext).injectionBinder.GetInstance<ILevelList> () [0];
-		Application.LoadLevel ("GameScene");
-		Play.Run ("frames 32");
-		Play.Run ("touch 100 216");
-		Play.Run ("touch 500 216");
-		Play.Run ("release");
-		GameView game = GameObject.Find ("GameController").GetComponent<GameView> ();
-		for (int i = 0; i < 3000 && game.State != GameState.OVER; i++)
-			Engine.Frame ();
-		Play.Run ("frames 150");
+		Open ();
+		Level (0);
+		Launch ();
+		UntilOver ();
 		Play.Run ("click " + Continue + "ContinueButton");
 		AssertPacks (GameStore);
 		Assert.Null (GameObject.Find (Continue));
@@ -137,13 +109,13 @@ public class StoreTests
 		Play.Run ("click " + GameStore + "CloseButton");
 		Play.Run ("click " + Continue + "ContinueButton");
 		Assert.Equal (30, Player.HardCredit);
-		Assert.Equal (GameState.GAME, game.State);
+		Assert.Equal (GameState.GAME, Game.State);
 	}
 
 	[Fact]
 	public void PricesReachTheOffersWhenTheProductsComeAfterThem ()
 	{
-		StartMenu ();
+		EnterMenu ();
 		IInAppPurchaseService billing = ServiceLocator.Instance.InAppPurchase;
 		IInAppPurchaseGetProductsDelegate products = billing.GetProductsDelegate;
 		billing.GetProductsDelegate = null;
@@ -157,10 +129,9 @@ public class StoreTests
 	[Fact]
 	public void PaidPurchaseIsCreditedWithoutTheProductDetails ()
 	{
-		StartMenu ();
+		EnterMenu ();
 		ServiceLocator.Instance.InAppPurchase.Pays = true;
-		MVCSContext menu = (MVCSContext)GameObject.Find ("MenuRoot").GetComponent<MenuRoot> ().context;
-		menu.dispatcher.Dispatch (InAppPurchaseEvent.BUY_PRODUCT, Credits);
+		Menu.dispatcher.Dispatch (InAppPurchaseEvent.BUY_PRODUCT, Credits);
 		Assert.Equal (1000, Player.SoftCredit);
 		Assert.True (Player.IsPayingUser);
 	}

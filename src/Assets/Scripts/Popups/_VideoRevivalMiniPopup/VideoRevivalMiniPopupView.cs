@@ -3,9 +3,6 @@ using strange.extensions.mediation.impl;
 
 public class VideoRevivalMiniPopupView : EventView
 {
-	public const string WatchMovie = "WatchMovie";
-	public const string Close = "Close";
-
 	public void Init()
 	{
 		UIEventListener.Get(transform.FindChild("WatchButton").gameObject).onClick += OnWatchMovieClick;
@@ -14,11 +11,11 @@ public class VideoRevivalMiniPopupView : EventView
 
 	void OnWatchMovieClick(GameObject go)
 	{
-		dispatcher.Dispatch(WatchMovie);
+		dispatcher.Dispatch("WatchMovie");
 	}
 
 	void OnCloseClick(GameObject go)
 	{
-		dispatcher.Dispatch(Close);
+		dispatcher.Dispatch("Close");
 	}
 }

@@ -4,8 +4,8 @@ using strange.extensions.mediation.impl;
 
 public class WheelView : EventView
 {
-	public float spinDuration = 3f;
-	public int spinTurns = 3;
+	private const float SPIN_DURATION = 3f;
+	private const int SPIN_TURNS = 3;
 
 	public event WheelActivationEventHandler OnActivation;
 
@@ -61,12 +61,12 @@ public class WheelView : EventView
 			return;
 		}
 
-		spinTime = Mathf.Min(spinTime + Time.deltaTime, spinDuration);
-		float progress = 1f - spinTime / spinDuration;
+		spinTime = Mathf.Min(spinTime + Time.deltaTime, SPIN_DURATION);
+		float progress = 1f - spinTime / SPIN_DURATION;
 		angleTraveled = targetAngle * (1f - progress * progress);
 		transform.localRotation = Quaternion.Euler(0, 0, -angleTraveled);
 
-		if (spinTime >= spinDuration) {
+		if (spinTime >= SPIN_DURATION) {
 			isSpinning = false;
 			Sound.PlaySoundFX("stopWheel");
 			if (OnActivation != null) {
@@ -82,7 +82,7 @@ public class WheelView : EventView
 		spinTime = 0;
 		picked = Pick();
 		float sector = 360f / percentages.Length;
-		targetAngle = spinTurns * 360f + (picked < 0 ? 0 : picked * sector + sector / 2);
+		targetAngle = SPIN_TURNS * 360f + (picked < 0 ? 0 : picked * sector + sector / 2);
 	}
 
 	private int Pick()

@@ -140,11 +140,6 @@ namespace Boomlagoon.JSON
 			return value == null ? null : value.Array;
 		}
 
-		public void Remove(string key)
-		{
-			values.Remove(key);
-		}
-
 		public IEnumerator<KeyValuePair<string, JSONValue>> GetEnumerator()
 		{
 			return values.GetEnumerator();

@@ -67,14 +67,9 @@ namespace Branono
 				}
 				InAppPurchaseProduct product = new InAppPurchaseProduct();
 				product.ProductIdentifier = id;
-				product.Title = pack.Obj.GetString("title");
-				product.Description = pack.Obj.GetString("description");
 				product.CurrencyCode = pack.Obj.GetString("currency");
-				if (pack.Obj.ContainsKey("price"))
-				{
-					product.PriceAmountMicros = (long)Math.Round(pack.Obj.GetNumber("price") * 1000000);
-					product.Price = pack.Obj.GetNumber("price").ToString("0.00", CultureInfo.InvariantCulture) + " " + product.CurrencyCode;
-				}
+				product.PriceAmountMicros = (long)Math.Round(pack.Obj.GetNumber("price") * 1000000);
+				product.Price = pack.Obj.GetNumber("price").ToString("0.00", CultureInfo.InvariantCulture) + " " + product.CurrencyCode;
 				ProductsList.Add(product);
 				ProductsDict[id] = product;
 			}

@@ -1,6 +1,4 @@
-// Stand-in for the device's native alert, confirm and spinner views behind INativeUI: it keeps what is on screen until a test answers it.
-using System.Collections.Generic;
-
+// Stand-in for the device's native alert, confirm and spinner views behind INativeUI: nothing is drawn; the answers go to the delegates.
 namespace Branono.Views
 {
 	public static class NativeUIFactory
@@ -13,35 +11,27 @@ namespace Branono.Views
 
 	public class NativeUI : INativeUI
 	{
-		public readonly List<string> Spinners = new List<string>();
-
 		public IAlertViewDelegate AlertViewDelegate { get; set; }
 		public IConfirmViewDelegate ConfirmViewDelegate { get; set; }
-		public string Shown { get; private set; }
 
 		public void ShowAlertView(string title, string message, string buttonLabel)
 		{
-			Shown = title;
 		}
 
 		public void ShowConfirmView(string title, string message, string confirmButtonLabel, string cancelButtonLabel)
 		{
-			Shown = title;
 		}
 
 		public void ShowSpinner(string spinnerId)
 		{
-			Spinners.Add(spinnerId);
 		}
 
 		public void HideSpinner(string spinnerId)
 		{
-			Spinners.Remove(spinnerId);
 		}
 
 		public void AlertViewDidDismiss()
 		{
-			Shown = null;
 			if (AlertViewDelegate != null)
 			{
 				AlertViewDelegate.AlertViewDidDismiss();
@@ -50,7 +40,6 @@ namespace Branono.Views
 
 		public void ConfirmViewDidConfirm()
 		{
-			Shown = null;
 			if (ConfirmViewDelegate != null)
 			{
 				ConfirmViewDelegate.ConfirmViewDidConfirm();
@@ -59,7 +48,6 @@ namespace Branono.Views
 
 		public void ConfirmViewDidCancel()
 		{
-			Shown = null;
 			if (ConfirmViewDelegate != null)
 			{
 				ConfirmViewDelegate.ConfirmViewDidCancel();

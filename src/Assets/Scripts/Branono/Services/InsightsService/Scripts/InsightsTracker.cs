@@ -10,11 +10,9 @@ namespace Branono
 		public readonly List<KeyValuePair<long, JSONObject>> Events = new List<KeyValuePair<long, JSONObject>>();
 
 		public Coroutine WWWCoroutine { get; set; }
-		public string UserID { get; private set; }
 
 		public void Initialize(string userID = "")
 		{
-			UserID = userID;
 		}
 
 		public void TrackEvent(int eventID, JSONObject data = null, int timestamp = -1)

@@ -8,7 +8,6 @@ namespace Branono
 		public bool AdAvailable = Environment.GetEnvironmentVariable("GAME_ADS_AVAILABLE") == "1";
 		private bool bannerCreated;
 
-		public bool BannerVisible { get; private set; }
 		public int InterstitialsShown { get; private set; }
 
 		public string BannerID { get; set; }
@@ -24,13 +23,12 @@ namespace Branono
 
 		public void DestroyBanner()
 		{
-			bannerCreated = BannerVisible = false;
+			bannerCreated = false;
 		}
 
 		public void ShowBanner()
 		{
-			BannerVisible = bannerCreated && AdAvailable;
-			if (BannerVisible && MoPubDelegate != null)
+			if (bannerCreated && AdAvailable && MoPubDelegate != null)
 			{
 				MoPubDelegate.OnAdLoadedEvent();
 			}
@@ -38,7 +36,6 @@ namespace Branono
 
 		public void HideBanner()
 		{
-			BannerVisible = false;
 		}
 
 		public void RequestInterstitialAd()
