@@ -63,6 +63,26 @@ public class StartTests
 	}
 
 	[Fact]
+	public void SavesBeforeLoginOnASecondDeviceDoNotHideTheCloudCopy ()
+	{
+		Open ();
+		Play.Run ("click " + Buttons + "ConnectButton");
+		Player.UpdateSoftCredit (300);
+		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
+		string servers = Path.Combine (Engine.DataPath, "servers");
+		Open ();
+		Directory.Move (servers, Path.Combine (Engine.DataPath, "servers"));
+		for (int i = 0; i < 3; i++)
+			Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
+		Play.Run ("click " + Buttons + "ConnectButton");
+		Assert.Equal (300, Player.SoftCredit);
+		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
+		NewDevice ();
+		Play.Run ("click " + Buttons + "ConnectButton");
+		Assert.Equal (300, Player.SoftCredit);
+	}
+
+	[Fact]
 	public void LoginFromTheConnectPopupStartsTheCloudAndNamesThePlayer ()
 	{
 		Open ();

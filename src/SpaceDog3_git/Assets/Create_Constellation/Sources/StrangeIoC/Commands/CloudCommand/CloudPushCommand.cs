@@ -11,6 +11,10 @@ public class CloudPushCommand : strange.extensions.command.impl.EventCommand
 
 	public override void Execute ()
 	{
+		if (CloudService.UserData == null || string.IsNullOrEmpty (CloudService.SocialID))
+		{
+			return;
+		}
 		UserData.Version++;
 		UserData.Save ();
 		CloudService.AddRequestBack (new CloudRequest (CloudConsts.RequestTypePush, null), true);
