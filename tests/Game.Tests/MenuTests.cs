@@ -131,20 +131,30 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void NewItemShowsForAnItemReachedSinceTheLastGameAndOpensTheGarageOnItsTab ()
+	public void NewItemShowsForAGarageItemReachedSinceTheLastGameUntilTheGarageShowsIt ()
 	{
 		EnterMenu (() => {
 			TwoStarsOnLevelOne ();
-			Player.ViewItem (2);
+			Player.SetLevelStar (1, ChallengeType.CHECKPOINT, true);
+			Player.SetLevelStar (1, ChallengeType.RECORD, true);
+			Player.OldStars = 4;
 		});
-		Assert.Equal ("Booster 2", Text ("NewItemPopup(Clone)/Popup/ItemName"));
-		ItemType tab = ItemType.Cockpit;
+		Assert.False (Popup ("NewItemPopup"));
+
+		EnterMenu (() => {
+			Player.OldStars = 1;
+			Player.ViewItem (14);
+			Player.ViewItem (15);
+			Player.ViewItem (16);
+		}, true);
+		Assert.Equal ("Cockpit 4", Text ("NewItemPopup(Clone)/Popup/ItemName"));
+		ItemType tab = ItemType.Booster;
 		Menu.dispatcher.AddListener (PopupEvents.DisplayGaragePopupAndItem, e => tab = (ItemType)e.data);
 		Play.Run ("click NewItemPopup(Clone)/Popup/GarageButton");
-		Assert.Equal (ItemType.Booster, tab);
-
-		Player.OldStars = 2;
-		ReloadMenu ();
+		Assert.Equal (ItemType.Cockpit, tab);
+		Play.Run ("click GaragePopup(Clone)/Garage/ScrollViewRight/Arrow");
+		Play.Run ("click GaragePopup(Clone)/Garage/CloseButton");
+		EnterMenu (null, true);
 		Assert.False (Popup ("NewItemPopup"));
 	}
 

@@ -345,6 +345,7 @@ public class PlayerData : IPlayerData
 		JSONObject json = new JSONObject();
 		json["softCredit"] = SoftCredit.ToString();
 		json["hardCredit"] = HardCredit.ToString();
+		json["oldStars"] = OldStars.ToString();
 		json["payingUser"] = IsPayingUser.ToString();
 		json["ftu"] = ((int)CurrentStateFTU).ToString();
 		json["sound"] = IsPlayingSound.ToString();
@@ -423,6 +424,8 @@ public class PlayerData : IPlayerData
 
 		SoftCredit = Convert.ToInt32(json["softCredit"].Str);
 		HardCredit = Convert.ToInt32(json["hardCredit"].Str);
+		if (json.ContainsKey("oldStars"))
+			OldStars = Convert.ToInt32(json["oldStars"].Str);
 		IsPayingUser = Convert.ToBoolean(json["payingUser"].Str);
 		CurrentStateFTU = (FTUState)Convert.ToInt32(json["ftu"].Str);
 		IsPlayingSound = Convert.ToBoolean(json["sound"].Str);

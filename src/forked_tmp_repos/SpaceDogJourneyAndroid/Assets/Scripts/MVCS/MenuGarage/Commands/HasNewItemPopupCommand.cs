@@ -15,7 +15,7 @@ public class HasNewItemPopupCommand : strange.extensions.command.impl.EventComma
 		foreach (int id in PlayerData.GetPurchasableItems(ItemList))
 		{
 			Item item = ItemList.GetItemById(id);
-			if (item.Stars > PlayerData.OldStars && !PlayerData.ViewedItems.Contains(id))
+			if (item.Stars > PlayerData.OldStars && ItemList.GetParentItem(id).Id == 0 && !PlayerData.ViewedItems.Contains(id))
 			{
 				dispatcher.Dispatch(PopupEvents.DisplayNewItemPopup, item);
 				break;
