@@ -10,6 +10,9 @@ public static partial class Scenes
 			BuildGame ();
 			Transform root = GameObject.Find ("GameScene").transform;
 			root.name = "FTUScene";
+			PlayerController player = root.Find ("Player").GetComponent<PlayerController> ();
+			player.forceConfig = true;
+			player.onContinueImpulse = new Vector2 (35, 50);
 			((GameObject)Object.Instantiate (Resources.Load ("Prefabs/Launcher"))).transform.SetParent (root.Find ("Environments"), false);
 
 			// On the context's own object: its FixedUpdate reads the taps before the player's consumes them.

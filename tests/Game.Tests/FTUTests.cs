@@ -148,13 +148,13 @@ public class FTUTests
 	}
 
 	[Fact]
-	public void CrashingOffersAFreeRetryThatRevivesTheDog ()
+	public void CrashingOffersAFreeRetryThatRevivesTheDogToFinishTheTutorial ()
 	{
 		StartTutorial ();
 		Boosts ();
 		Hold (20);
 		Release ();
-		for (int i = 0; i < 900 && GameObject.Find (Retry) == null; i++)
+		for (int i = 0; i < 2400 && GameObject.Find (Retry) == null; i++)
 			Frame ();
 		Assert.NotNull (GameObject.Find (Retry));
 		Assert.True (Dog.HasCrashed);
@@ -166,6 +166,11 @@ public class FTUTests
 		Assert.Equal (1, Dog.GetComponent<GaugeController> ().Percentage);
 		Stays (30);
 		Assert.True (Dog.transform.position.y > Dog.groundHeight);
+		Hold (150);
+		Release ();
+		Reach (FTUState.StateWakeUP, 2400);
+		Play.Run ("frames 150");
+		Assert.Equal ("FTUMenuScene", Engine.CurrentScene);
 	}
 
 	[Fact]

@@ -81,6 +81,8 @@ public class GameTests
 		gauge = Gauge.Percentage;
 		Play.Run ("frames 10");
 		Assert.True (Gauge.Percentage < gauge);
+		Play.Run ("frames 90");
+		Assert.InRange (Dog.Velocity.y, -4, 0);
 		Play.Run ("release");
 		List<ObstacleType> hits = Hits ();
 		Fly (9, () => {
