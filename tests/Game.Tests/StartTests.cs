@@ -49,21 +49,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void LoginFromTheLoadingScreenPullsBackASavePushedBefore ()
-	{
-		Open ();
-		Play.Run ("click " + Buttons + "ConnectButton");
-		Player.UpdateSoftCredit (300);
-		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
-		NewDevice ();
-		Assert.Equal (0, Player.SoftCredit);
-		Play.Run ("click " + Buttons + "ConnectButton");
-		Assert.False (Shown (Buttons + "ConnectButton"));
-		Assert.Equal (300, Player.SoftCredit);
-	}
-
-	[Fact]
-	public void SavesBeforeLoginOnASecondDeviceDoNotHideTheCloudCopy ()
+	public void LoginFromTheLoadingScreenOnASecondDevicePullsBackASavePushedBeforeItsOwnSaves ()
 	{
 		Open ();
 		Play.Run ("click " + Buttons + "ConnectButton");
@@ -74,7 +60,9 @@ public class StartTests
 		Directory.Move (servers, Path.Combine (Engine.DataPath, "servers"));
 		for (int i = 0; i < 3; i++)
 			Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
+		Assert.Equal (0, Player.SoftCredit);
 		Play.Run ("click " + Buttons + "ConnectButton");
+		Assert.False (Shown (Buttons + "ConnectButton"));
 		Assert.Equal (300, Player.SoftCredit);
 		Main.dispatcher.Dispatch (DataEvents.SaveGameDatas);
 		NewDevice ();
