@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Boomlagoon.JSON;
 using Branono;
@@ -139,7 +140,19 @@ public class ModelTests
 	[Fact]
 	public void ShippedLevelAndItemFilesParse ()
 	{
-		Play.Start ();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			ShippedFilesParse ();
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	static void ShippedFilesParse ()
+	{
+		Play.Open ();
+		Assert.Equal (0.2f, Play.Main.injectionBinder.GetInstance<IBalancingData> ().GateReducePrice);
 		LevelList levels = new LevelList ();
 		Assert.Equal (6, levels.Count);
 		Assert.Equal (4, levels.GetLevelDataById (5).IdGate);
@@ -147,6 +160,9 @@ public class ModelTests
 			LevelFile file = new LevelFile ();
 			file.Parse (Resources.Load<TextAsset> ("GameDatas/Levels/" + level.Name).text);
 			Assert.Equal ("Launcher", file [0].Name);
+			LevelFile ended = new LevelFile ();
+			ended.Parse (Resources.Load<TextAsset> ("GameDatas/Levels/" + level.Name).text + "\n");
+			Assert.Equal (file.Count, ended.Count);
 		}
 		Assert.Equal (6, new LevelList ().Count);
 
@@ -156,5 +172,8 @@ public class ModelTests
 		foreach (ItemType type in System.Enum.GetValues (typeof (ItemType)))
 			Assert.Equal (0, items.GetFirstItemByType (type).SoftCredits);
 		Assert.Equal (16, new ItemList ().Count);
+		Assert.Equal (0.5f, items.GetItemById (1).Vector1.y);
+		items.Parse (Resources.Load<TextAsset> (ItemList.ASSET_PATH).text + "\n");
+		Assert.Equal (16, items.Count);
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Boomlagoon.JSON;
 using Branono;
+using System.Globalization;
 
 /// <summary> Liste auxiliaire qui gère un tableau d'items et lit les données du fichier correspondant </summary>
 public class ItemList : IEnumerable, IItemList
@@ -141,6 +142,7 @@ public class ItemList : IEnumerable, IItemList
 		string[] data = content.Split("\n".ToCharArray());
 		for(int d = 1 ; d < data.Length ; d++)
 		{
+			if(data[d].Trim().Length == 0) continue;
 			string[] str = data[d].Split(";".ToCharArray());
 			int i = 0;
 			items.Add(new Item()
@@ -157,12 +159,12 @@ public class ItemList : IEnumerable, IItemList
 				Upgrade = int.Parse(str[i++]),
 				SlotName = str[i++],
 				TicksPerSecond = int.Parse(str[i++]),
-				Vector1 = new Vector2(float.Parse(str[i++]), float.Parse(str[i++])),
-				Vector2 = new Vector2(float.Parse(str[i++]), float.Parse(str[i++])),
-				Consumption = float.Parse(str[i++]),
-				Solidity = float.Parse(str[i++]),
+				Vector1 = new Vector2(float.Parse(str[i++], CultureInfo.InvariantCulture), float.Parse(str[i++], CultureInfo.InvariantCulture)),
+				Vector2 = new Vector2(float.Parse(str[i++], CultureInfo.InvariantCulture), float.Parse(str[i++], CultureInfo.InvariantCulture)),
+				Consumption = float.Parse(str[i++], CultureInfo.InvariantCulture),
+				Solidity = float.Parse(str[i++], CultureInfo.InvariantCulture),
 				Weight = int.Parse(str[i++]),
-				Lift = float.Parse(str[i++]),
+				Lift = float.Parse(str[i++], CultureInfo.InvariantCulture),
 				Order = int.Parse(str[i++]),
 				Description = str[i++],
 			});

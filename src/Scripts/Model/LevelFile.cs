@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary> Liste auxiliaire qui gère un tableau de niveaux et lit les données du fichier correspondant </summary>
 public class LevelFile : IEnumerable
@@ -75,12 +76,13 @@ public class LevelFile : IEnumerable
 		string[] data = content.Split("\n".ToCharArray());
 		for(int d = 1 ; d < data.Length ; d++)
 		{
+			if(data[d].Trim().Length == 0) continue;
 			string[] str = data[d].Split(";".ToCharArray());
 			this.OrderedAdd(new LevelObject()
 			{
 				Id = int.Parse(str[0]),
 				Name = str[1],
-				Position = new Vector2(float.Parse(str[2]), float.Parse(str[3])),
+				Position = new Vector2(float.Parse(str[2], CultureInfo.InvariantCulture), float.Parse(str[3], CultureInfo.InvariantCulture)),
 			});
 		}
 	}

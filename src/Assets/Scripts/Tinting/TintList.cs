@@ -84,7 +84,7 @@ public class TintList
 				Id = Int32.Parse (values [0]),
 				Name = values [1],
 				TimePeriod = (TimePeriod)Enum.Parse (typeof(TimePeriod), values [2]),
-				Tint = new Color (Int32.Parse (values [3]), Int32.Parse (values [4]), Int32.Parse (values [5])),
+				Tint = new Color (Int32.Parse (values [3]) / 255f, Int32.Parse (values [4]) / 255f, Int32.Parse (values [5]) / 255f),
 			});
 		}
 	}

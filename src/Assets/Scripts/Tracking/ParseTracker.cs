@@ -101,7 +101,7 @@ public class ParseTracker : IParseTracker
 	/// @since 		0.1
 	public void TrackGateRequest()
 	{
-		PushDate("AskGate", dataParse.ContainsKey("AskGate") ? Convert.ToInt32(dataParse.GetNumber("AskGate")) + 1 : 1);
+		PushInteger("AskGate", dataParse.ContainsKey("AskGate") ? Convert.ToInt32(dataParse.GetNumber("AskGate")) + 1 : 1);
 	}
 	
 	/// void TrackGateUnlock()

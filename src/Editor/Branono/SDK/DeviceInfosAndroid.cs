@@ -7,8 +7,9 @@ namespace Branono
 		private AndroidJavaObject _deviceInfos;
 
 		
-		public DeviceInfosAndroid()
+		protected override void Awake()
 		{	
+			base.Awake();
 			_deviceInfos = new AndroidJavaObject("com.branono.services.deviceinfos.DeviceInfos", new object[0]);
 						
 			Locale = _deviceInfos.Call<string>("getLocale");

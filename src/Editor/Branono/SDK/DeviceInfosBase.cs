@@ -21,7 +21,7 @@ namespace Branono
 
 		public enum ConnectionType {NONE, WIFI, WWAN, UNKNOWN}
 		
-		public DeviceInfosBase()
+		protected virtual void Awake()
 		{
 			UserAgent = "unkkown";
 			Locale = "en_US";

@@ -24,8 +24,9 @@ namespace Branono
 		[DllImport ("__Internal")]
 		private static extern bool ALUDeviceInfos_IsDeviceJailbroken();
 		
-		public DeviceInfosIPhone() 
+		protected override void Awake()
 		{
+			base.Awake();
 			Locale = ALUDeviceInfos_GetLocale();
 			UserAgent = ALUDeviceInfos_GetUserAgent();
 			

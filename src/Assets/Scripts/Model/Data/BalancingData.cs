@@ -3,6 +3,7 @@ using System;
 using Branono;
 using Boomlagoon.JSON;
 using System.Reflection;
+using System.Globalization;
 
 /// <summary>
 /// Version serializable de la classe Balancing.
@@ -79,7 +80,7 @@ public class BalancingData : IBalancingData {
 			
 			else if(type == typeof(float))
 			{
-				float value = Convert.ToSingle(jdata.Obj["value"].Str);
+				float value = Convert.ToSingle(jdata.Obj["value"].Str, CultureInfo.InvariantCulture);
 				prop.SetValue(this,value,null);
 			}
 		}

@@ -11,7 +11,7 @@ namespace Branono
 
 		public void Get(HttpServiceComponent service, string path, string parameterName, string parameterValue)
 		{
-			Send(service, path, "GET", null);
+			Send(service, path, "GET", new Dictionary<string, string> { { parameterName, parameterValue } });
 		}
 
 		public void Post(HttpServiceComponent service, string path, AppCenterVariables variables)

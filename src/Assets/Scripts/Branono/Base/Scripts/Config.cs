@@ -6,8 +6,8 @@ namespace Branono
 	{
 		public static readonly Config Instance = new Config();
 
-		public readonly string AppCenterUrl = Setting("GAME_APPCENTER_URL", "http://localhost/appcenter");
-		public readonly string CloudUrl = Setting("GAME_CLOUD_URL", "http://localhost");
+		public readonly string AppCenterUrl = Setting("GAME_APPCENTER_URL", "https://localhost/appcenter");
+		public readonly string CloudUrl = Setting("GAME_CLOUD_URL", "https://localhost");
 
 		private static string Setting(string name, string fallback)
 		{

@@ -2,7 +2,7 @@ namespace Branono.Services
 {
 	public static class CloudConsts
 	{
-		public const string RequestProtocol = "http://";
+		public const string RequestProtocol = "https://";
 		public const string RequestHost = "service.example";
 		public const string RequestStorageFileName = "cloudcalls";
 		public const string RequestTypeAuth = "auth";

@@ -38,6 +38,7 @@ public class GetInboxFriendsCommand : strange.extensions.command.impl.EventComma
 	
 	private void OnInboxReady ()
 	{
+		dispatcher.RemoveListener(InboxEvents.Ready, OnInboxReady);
 		if(FacebookAdapter.IsLoggedIn)
 		{
 			RequestPermissions();
