@@ -255,6 +255,47 @@ public class MenuTests
 		Assert.True (Popup ("NewChallengeInfoPopup"));
 	}
 
+	static void GarageHiddenByTheGateThreeFriendsOpened ()
+	{
+		EnterMenu (() => {
+			Stars (1, 2, 3);
+			Player.SetLevelStar (1, ChallengeType.COLLECT, true);
+			SeeEveryReachableItem ();
+			Player.LastNightmareReset = DateTime.UtcNow;
+		});
+		Play.Run ("click " + Hud + "Buttons/GarageButton");
+		Menu.dispatcher.Dispatch (InboxEvents.GetContentSuccess, new[] {
+			new InboxData ("10000002", InboxType.GATE_ANSWER),
+			new InboxData ("10000003", InboxType.GATE_ANSWER),
+			new InboxData ("10000004", InboxType.GATE_ANSWER)
+		});
+		Play.Run ("frames 1");
+		Assert.False (Popup ("GaragePopup"));
+		Play.Run ("click GatePopup(Clone)/Popup/CloseButton");
+		Play.Run ("frames 1");
+	}
+
+	[Fact]
+	public void HomeComesBackWhenAPopupOverTheGarageCloses ()
+	{
+		GarageHiddenByTheGateThreeFriendsOpened ();
+		Assert.True (Shown (Hud + "Buttons/GarageButton"));
+		Assert.True (Shown (Levels + "Cloud5"));
+	}
+
+	[Fact]
+	public void TheGarageOpenedAgainAfterAnotherPopupComesBackWhenTheStoreCloses ()
+	{
+		GarageHiddenByTheGateThreeFriendsOpened ();
+		Play.Run ("click " + Hud + "Buttons/GarageButton");
+		Play.Run ("click GaragePopup(Clone)/Garage/ScrollViewRight/Arrow");
+		Assert.Equal ("Booster 4", Text ("GaragePopup(Clone)/Garage/ItemDescription/NameLabel"));
+		Play.Run ("click GaragePopup(Clone)/Garage/BuildButton");
+		Assert.True (Popup ("InAppPopup"));
+		Play.Run ("click InAppPopup(Clone)/Popup/CloseButton");
+		Assert.Equal ("Booster 4", Text ("GaragePopup(Clone)/Garage/ItemDescription/NameLabel"));
+	}
+
 	[Fact]
 	public void ANewNightmareIsPickedWhenTheDayChangesAndKeptUntilTheNext ()
 	{

@@ -55,7 +55,7 @@ public class MenuPopupContainerMediator : EventMediator {
 
   private bool HasChild {
     get {
-      return View.transform.childCount > 0;
+      return View.transform.childCount > (garagePopup != null && !garagePopup.activeSelf ? 1 : 0);
     }
   }
   public override void OnRegister() {
@@ -275,6 +275,8 @@ public class MenuPopupContainerMediator : EventMediator {
       }
     }
     else {
+      ClearPopup();
+      popupInstantiated = NAME_GARAGE_POPUP;
       garagePopup.SetActive(true);
     }
   }
