@@ -221,4 +221,33 @@ public class GarageTests : IDisposable
 		Assert.True (Shown (Garage + "MaxButton"));
 		Assert.False (Shown (Garage + "BuildButton"));
 	}
+
+	[Fact]
+	public void AFinishedBuildIsValidatedOnceWhateverTheTabsVisited ()
+	{
+		OpenGarage (soft: 250, stars: 4);
+		Click ("ScrollViewRight/Arrow");
+		Click ("BuildButton");
+		Click ("CockpitTab");
+		Click ("BoosterTab");
+		int validated = 0;
+		Menu.dispatcher.AddListener (GarageEvents.ValidateItem, () => validated++);
+		BuildTimeGoesBy (14, 120);
+		Play.Run ("frames 1");
+		Assert.Equal (14, Player.Equipment [ItemType.Booster]);
+		Assert.Equal (1, validated);
+	}
+
+	[Fact]
+	public void ArrowsLeaveOutTheLevelAnUpgradeReplaced ()
+	{
+		OpenGarage (soft: 150, stars: 4);
+		Click ("BuildButton");
+		Click ("BuildButton");
+		Assert.Equal ("Booster 2", Text ("ItemDescription/NameLabel"));
+		Click ("ScrollViewLeft/Arrow");
+		Assert.Equal ("Booster 4", Text ("ItemDescription/NameLabel"));
+		Click ("ScrollViewLeft/Arrow");
+		Assert.NotEqual ("Booster 1", Text ("ItemDescription/NameLabel"));
+	}
 }

@@ -190,7 +190,7 @@ public partial class GarageView : EventView
         for (int i = itemObjects.childCount - 1; i >= 0; i--)
         {
             item = itemObjects.GetChild(i).GetComponent<ScrollableItem>();
-            if (item.Item.Type == this.selectedType)
+            if (item.gameObject.activeSelf && item.Item.Type == this.selectedType)
             {
                 if (!hasFound)
                 {
@@ -216,7 +216,7 @@ public partial class GarageView : EventView
         for (int i = 0; i < itemObjects.childCount; i++)
         {
             item = itemObjects.GetChild(i).GetComponent<ScrollableItem>();
-            if (item.Item.Type == this.selectedType)
+            if (item.gameObject.activeSelf && item.Item.Type == this.selectedType)
             {
                 if (!hasFound)
                 {
@@ -449,6 +449,9 @@ public partial class GarageView : EventView
                     var purchasedItem = this.PurchasedItems.FirstOrDefault(p => p.Id == item.Id);
                     var scrollableItem = itemObject.GetComponent<ScrollableItem>();
                     scrollableItem.UpdateSprites(baseId);
+                    scrollableItem.OnSelected -= this.OnItemSelected;
+                    scrollableItem.OnUpgraded -= this.OnItemUpgraded;
+                    scrollableItem.OnBuildTimeUpdated -= this.OnBuildTimeUpdated;
                     scrollableItem.OnSelected += this.OnItemSelected;
                     scrollableItem.OnUpgraded += this.OnItemUpgraded;
                     scrollableItem.OnBuildTimeUpdated += this.OnBuildTimeUpdated;
