@@ -78,6 +78,19 @@ public class GateTests
 	}
 
 	[Fact]
+	public void ClosingTheGatePopupReleasesTheFriendsPictures ()
+	{
+		Menu ("me", null, 700, Sam, Lena);
+		Play.Run ("click " + Cloud4);
+		Texture first = GameObject.Find (Unlock + "Friend1/AvatarTexture").GetComponent<UITexture> ().mainTexture;
+		Texture second = GameObject.Find (Unlock + "Friend2/AvatarTexture").GetComponent<UITexture> ().mainTexture;
+		Assert.True (first != null && second != null);
+		Play.Run ("click " + Unlock + "CloseButton");
+		Play.Run ("frames 1");
+		Assert.True (first == null && second == null);
+	}
+
+	[Fact]
 	public void TheGateCostsAFifthLessPerAnswerAndTooFewCreditsOpenTheStoreInstead ()
 	{
 		Menu ("two answers", null, 700, Sam, Lena);

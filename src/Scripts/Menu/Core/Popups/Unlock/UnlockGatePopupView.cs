@@ -87,5 +87,12 @@ public class UnlockGatePopupView : EventView
 		UIEventListener.Get(buyButton).onClick -= OnClickBuyButton;
 		UIEventListener.Get(askFriendButton).onClick -= OnClickAskFriendButton;
 		UIEventListener.Get(closeButton).onClick -= OnClickCloseButton;
+
+		for (int i = 1; i <= 3; i++)
+		{
+			Transform avatar = transform.FindChild("Friend" + i).FindChild(TEXTURE_AVATAR);
+			if (avatar.gameObject.activeSelf)
+				Destroy(avatar.GetComponent<UITexture>().mainTexture);
+		}
 	}
 }
