@@ -99,6 +99,7 @@ public class DailyChallengeController : EventView {
                 nightmareLevelId = UnityEngine.Random.Range(1, redZone);
                 PlayerData.CurrentNightmareLevelId = nightmareLevelId;
                 PlayerData.LastNightmareReset = DateTime.UtcNow;
+                timeLeft = NightmareData.GetTimeUntilNextReset(PlayerData.LastNightmareReset);
                 dispatcher.Dispatch(DataEvents.NightmareRenewed);
             }
             else
@@ -119,7 +120,7 @@ public class DailyChallengeController : EventView {
             {
                 MenuCloudView controller = levelContainer.GetChild(i).GetComponent<MenuCloudView>();
 
-                if (controller.id == PlayerData.CurrentNightmareLevelId)
+                if (controller != null && controller.id == PlayerData.CurrentNightmareLevelId)
                 {
                     controller.EnableNightmare(timeLeft);
                     break;

@@ -18,12 +18,14 @@ public class PopupBackground : MonoBehaviour {
         planeObject.layer = LayerMask.NameToLayer(layerName);
     }
 
-    void OnEnabled() {
-        planeObject.SetActive(true);
+    void OnEnable() {
+        if(planeObject != null)
+            planeObject.SetActive(true);
     }
 
-    void OnDisabled() {
-        planeObject.SetActive(false);
+    void OnDisable() {
+        if(planeObject != null)
+            planeObject.SetActive(false);
     }
 
     void OnDestroy() {

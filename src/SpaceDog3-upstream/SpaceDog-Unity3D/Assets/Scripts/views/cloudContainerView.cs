@@ -62,7 +62,7 @@ public class CloudContainerView : EventView {
   private IEnumerator DisplayCloud() {
     while (compteur <= levelsCount) {
       foreach(Transform child in transform) {
-        if (child.GetComponent<MenuCloudView>().id == compteur) {
+        if (child.GetComponent<MenuCloudView>() != null && child.GetComponent<MenuCloudView>().id == compteur) {
           HOTween.To(child , 0.4f , new TweenParms().Prop( "localScale" , new Vector3( 3 , 3 , 0 ) )  );
           compteur++;
           break;
