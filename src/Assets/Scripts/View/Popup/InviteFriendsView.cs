@@ -47,7 +47,7 @@ public class InviteFriendsView : EventView
 		foreach(FriendData friend in friends)			
 			friendsToDisplay.Add(friend);		
 		while(friendsToDisplay.Count > MAX_FRIENDS)
-			friendsToDisplay.RemoveAt(UnityEngine.Random.Range(0, friendsToDisplay.Count -1));
+			friendsToDisplay.RemoveAt(UnityEngine.Random.Range(0, friendsToDisplay.Count));
 		
 		UIScrollView us = scrollView.GetComponent<UIScrollView>();
 		

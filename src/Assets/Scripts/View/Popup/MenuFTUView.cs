@@ -29,8 +29,11 @@ public class MenuFTUView : EventView
 		{
 			if(listMessages.Count != 0)						
 				indicator.text = (string)listMessages.Dequeue();							
-			else 				
-				LoadMenu();				
+			else
+			{
+				LoadMenu();
+				yield break;
+			}
 			yield return new WaitForSeconds(timeMessage);
 		}
 	}

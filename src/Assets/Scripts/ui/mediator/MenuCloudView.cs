@@ -232,7 +232,7 @@ public class MenuCloudView : EventView
 	IEnumerator LoadAvatarCoroutine(UITexture textureContainer, string url)
 	{
 	
-        Texture2D tex = new Texture2D(36, 36, TextureFormat.DXT1, false);
+        Texture2D tex = new Texture2D(36, 36, TextureFormat.RGB24, false);
         Color[] pixels = tex.GetPixels();
         for (var i = 0; i < pixels.Length; i++)
         {

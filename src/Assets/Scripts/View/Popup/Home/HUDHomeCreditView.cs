@@ -23,6 +23,8 @@ public class HUDHomeCreditView : EventView {
 
 	private bool softCreditInitialized = false;
 	private bool hardCreditInitialized = false;
+	private int softCreditTarget;
+	private int hardCreditTarget;
 	
 	public void Initialize()
 	{	
@@ -47,6 +49,7 @@ public class HUDHomeCreditView : EventView {
 		}
 		else
 		{
+			softCreditTarget = value;
 			StartCoroutine(UpdateSoftCreditCoroutine(int.Parse(softCreditLabel.text), value));		
 		}				
 	}
@@ -60,7 +63,7 @@ public class HUDHomeCreditView : EventView {
 		{
 			softCreditLabel.text = targetValue.ToString();
 		}
-		while(currentValue < targetValue)
+		while(currentValue < targetValue && targetValue == softCreditTarget)
 		{			
 			currentValue += 17;
 			if(currentValue >= targetValue)
@@ -84,6 +87,7 @@ public class HUDHomeCreditView : EventView {
 		}
 		else
 		{
+			hardCreditTarget = value;
 			StartCoroutine(UpdateHardCreditCoroutine(int.Parse(hardCreditLabel.text), value));		
 		}
 	}
@@ -97,7 +101,7 @@ public class HUDHomeCreditView : EventView {
 		{
 			hardCreditLabel.text = targetValue.ToString();
 		}
-		while(currentValue < targetValue)
+		while(currentValue < targetValue && targetValue == hardCreditTarget)
 		{			
 			currentValue += 17;
 			if(currentValue >= targetValue)
