@@ -65,6 +65,8 @@ namespace DragonBones.Animation
 
 		public void Add(Display.Armature armature) { }
 
+		public void Remove(Display.Armature armature) { }
+
 		public void AdvanceTime(float passedTime) { }
 	}
 }

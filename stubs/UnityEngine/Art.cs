@@ -110,9 +110,11 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null && loop; }
-		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
+		bool paused;
+		public void Play() { isPlaying = clip != null && loop; paused = false; }
+		public void Pause() { paused |= isPlaying; isPlaying = false; }
+		public void UnPause() { isPlaying |= paused; paused = false; }
+		public void Stop() { isPlaying = paused = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 	[BlankArt]

@@ -16,6 +16,7 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, new object[0]), methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, co => co.method == methodName); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 
 	public sealed class WaitForSeconds

@@ -78,6 +78,34 @@ public class GamePopupTests
 	}
 
 	[Fact]
+	public void Pause_TheSoundToggleLeavesTheStoppedNightmareSilent ()
+	{
+		Begin ();
+		Get<INightmareData> ().Fill (Setting ("Duration", 1));
+		LevelData level = Global.GetOrCreate<LevelData> ("levelData");
+		level.LevelConfig = Get<ILevelList> () [0];
+		level.HasNightmare = true;
+		Application.LoadLevel ("GameScene");
+		Play.Run ("frames 1");
+		GameObject sound = GameObject.Find ("GameScene/Sound");
+		sound.GetComponent<SoundManager> ().nightmare = new AudioClip ();
+		Play.Run ("frames 31");
+		AudioSource nightmare = sound.GetComponents<AudioSource> () [2];
+		Launch ();
+		const string pause = Popups + "PausePopup(Clone)/Popup/";
+		for (int i = 0; i < 2; i++) {
+			Assert.Equal (i == 0, nightmare.isPlaying);
+			Play.Run ("click GameScene/HUD/PauseButton");
+			Play.Run ("click " + pause + "SoundEffect/SwitchSoundEffect");
+			Play.Run ("click " + pause + "SoundEffect/SwitchSoundEffect");
+			Assert.Equal ("On", Text (pause + "SoundEffect/SwitchSoundEffect/State"));
+			Play.Run ("click " + pause + "PlayButton");
+			Assert.Equal (i == 0, nightmare.isPlaying);
+			Play.Run ("frames 70");
+		}
+	}
+
+	[Fact]
 	public void OutOfEnergy_ContinueWithBones_ChargesTheCostThePopupShows ()
 	{
 		Begin (10);

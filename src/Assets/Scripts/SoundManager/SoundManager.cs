@@ -82,8 +82,8 @@ public class SoundManager : EngineBehaviour, ISoundManager {
 	public void RefreshSoundFX(){
 		if(isPlayingSound)
 		{
-			nightmareSource.Play ();
-			soundSource.Play ();
+			nightmareSource.UnPause ();
+			soundSource.UnPause ();
 		}
 		else
 		{
@@ -160,6 +160,7 @@ public class SoundManager : EngineBehaviour, ISoundManager {
 		
 		if(!fadeIn) volume = musicSource.volume;
 		
+		StopAllCoroutines();
 		StartCoroutine(FadeAudioCoroutine(fadeIn, volume));
 		
 	}//FadeAudio

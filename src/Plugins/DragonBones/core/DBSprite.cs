@@ -64,6 +64,11 @@ public class DBSprite : MonoBehaviour
         
         WorldClock.Clock.Add(armature);
     }
+
+    private void OnDestroy ()
+    {
+        WorldClock.Clock.Remove(armature);
+    }
     
     public void PlayAnimation (string animationName, bool isLooping = false)
     {
@@ -71,8 +76,8 @@ public class DBSprite : MonoBehaviour
         {
             try
             {
+                armature.Animation.GotoAndPlay(animationName, 0.0f, -1, isLooping ? 0 : 1);
                 Animation = animationName;
-                armature.Animation.GotoAndPlay(Animation, 0.0f, -1, isLooping ? 0 : 1);
             }
             catch
             {
