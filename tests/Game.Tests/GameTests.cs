@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -114,6 +116,10 @@ public class GameTests
 		Assert.NotNull (GameObject.Find ("GameScene/HUD/Cursor"));
 		Assert.True (hits.Count (h => h == ObstacleType.Collectible) >= 2);
 		Assert.Equal (Player.GetCounter ("birds") + " / 3", Label ("CollectibleGroup/CollectibleLabel"));
+		Vector2 checkpoint = GameObject.Find ("Level").GetComponent<LevelView> ().GetNextCheckpoint (Dog.Position.x);
+		Vector3 pointing = GameObject.Find ("GameScene/HUD/Cursor").transform.rotation * new Vector3 (1, 0, 0);
+		float angle = Mathf.Atan2 (checkpoint.y - Dog.Position.y, checkpoint.x - Dog.Position.x);
+		Assert.InRange (Mathf.Atan2 (pointing.y, pointing.x), angle - 0.02f, angle + 0.02f);
 		Fly (11, 310);
 		Assert.Equal (1, Player.GetCounter ("checkpoints"));
 		Assert.Equal ("1 / 1", Label ("CheckpointGroup/CheckpointLabel"));
@@ -149,8 +155,36 @@ public class GameTests
 		Fly (11);
 		Assert.True (Dog.HasBeenCaught);
 		Assert.NotNull (GameObject.Find ("Alarm(Clone)"));
+		int rang = 0;
+		GameObject.Find ("Alarm(Clone)/Clock").GetComponent<AlarmController> ().OnAlarmComplete += () => rang++;
 		Play.Run ("frames 200");
+		Assert.Equal (1, rang);
 		Assert.Equal ("MenuScene", Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void WithoutALauncherTheDogWaitsAndTakesOffWithItsBoostersKick ()
+	{
+		Open ();
+		Equip ();
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter ();
+		Console.SetError (errors);
+		try {
+			Global.GetOrCreate<LevelData> ("levelData").LevelConfig = new LevelConfig ();
+			Application.LoadLevel ("GameScene");
+			Play.Run ("frames 32");
+			Vector3 dog = Camera.main.WorldToScreenPoint (Dog.Position);
+			Play.Run ("touch " + (int)(dog.x - 100) + " " + (int)dog.y);
+			Play.Run ("touch " + (int)(dog.x + 300) + " " + (int)dog.y);
+			Play.Run ("release");
+			Play.Run ("frames 10");
+		} finally {
+			Console.SetError (stderr);
+		}
+		Assert.Null (Element ("Launcher"));
+		Assert.True (Dog.IsLaunched);
+		Assert.DoesNotContain ("PlayerController.Update", errors.ToString ());
 	}
 
 	[Fact]

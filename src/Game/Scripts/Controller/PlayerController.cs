@@ -361,7 +361,8 @@ public class PlayerController : EngineBehaviour, IGamePlayer, IMovable
         if (!IsLaunched)
         {
             Shadow.gameObject.SetActive(true);
-            Shadow.position = launcher.GetLaunchPosition();
+            if (launcher != null)
+                Shadow.position = launcher.GetLaunchPosition();
         }
         else
         {
@@ -431,7 +432,7 @@ public class PlayerController : EngineBehaviour, IGamePlayer, IMovable
                     Debug.Log("Launch force : x => " + force + " y => " + force / 2f);
                     force = 0f;
 
-                    int index = UnityEngine.Random.Range(1, 3);
+                    int index = UnityEngine.Random.Range(1, 4);
                     Sound.PlaySoundFX(index == 1 ? "launch1" : index == 2 ? "launch2" : "launch3");
                 }
             }

@@ -79,7 +79,7 @@ public class CursorView : EventView
 			
 		angle = Mathf.Atan2(target.y - Movable.Position.y, target.x - Movable.Position.x);
 		sprite.transform.localPosition = new Vector2(offset + (Mathf.Cos(angle)*distance), Mathf.Sin(angle)*distance);
-		sprite.transform.rotation = new Quaternion(0,0,angle,1);
+		sprite.transform.rotation = Quaternion.Euler(0,0,angle*180/Mathf.PI);
 			
 		float scaleVar = 1f - minSize * ((Vector3)target - Movable.Position).magnitude / maxDistance;
 		if(scaleVar < minSize) scaleVar = minSize;

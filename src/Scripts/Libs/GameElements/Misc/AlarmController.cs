@@ -77,6 +77,7 @@ public class AlarmController : EngineBehaviour
 			{
 				OnAlarmComplete();
 			}
+			enabled = false;
 		}
 	}
 }
