@@ -112,7 +112,7 @@ public class ElementController : MonoBehaviour {
 		Vector3 position = Transform.position;
 		//then, in screen space
 		Rect camRect = CameraUtils.GetCameraRect(Camera.main);
-		Vector2 offset = new Vector2((camRect.center.x) * parallax.x, (camRect.yMin * newParallax.y));
+		Vector2 offset = new Vector2((camRect.center.x) * newParallax.x, (camRect.yMin * newParallax.y));
 		Vector3 newPosition = new Vector3(BasePosition.x + offset.x, BasePosition.y + camRect.yMin * newParallax.y, transform.position.z);
 		Vector3 parallaxDelta = position - newPosition;
 		BasePosition += parallaxDelta;

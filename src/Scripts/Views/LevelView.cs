@@ -80,7 +80,7 @@ public class LevelView : EventView
 
     private void UpdateLevelStream(float position)
     {
-        while(currentIndex < objects.Count && position + margin > nextObject)
+        while(currentIndex < objects.Count && position + margin > objects[currentIndex].Position.x)
         {
             CreateObject(objects[currentIndex]);
             nextObject = objects[currentIndex].Position.x;
@@ -98,6 +98,10 @@ public class LevelView : EventView
             if (controller != null)
             {
                 controller.UpdateBasePosition(obj.Position);
+            }
+            else
+            {
+                obstacle.transform.position = obj.Position;
             }
         }
         else

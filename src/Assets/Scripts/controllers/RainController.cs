@@ -176,6 +176,7 @@ public class RainController : EngineBehaviour {
             if ( !isActive)
             {
                 Movable.Ballast = 0f;
+                currentBallastDuration = 0f;
             }
         }
 
@@ -186,7 +187,7 @@ public class RainController : EngineBehaviour {
                 if ( Movable.Velocity.x > 0 )
                 {
                     currentBallastDuration += Time.deltaTime;
-                    Movable.Ballast = Mathf.Lerp( Movable.Ballast, maxBallastWeight, currentDuration / maxBallastDuration );
+                    Movable.Ballast = Mathf.Lerp( Movable.Ballast, maxBallastWeight, currentBallastDuration / maxBallastDuration );
                 }
             }
 

@@ -38,8 +38,8 @@ public class HUDBonusView : EventView {
 		point = cameraHUD.ScreenToWorldPoint (position); 
 		endPosition = Gauge.Thumb;
 		for (int i = 0; i < iterator; i++) {
-			float wX = Mathf.Cos(angleStep * i) * rayon;
-			float wY = Mathf.Sin(angleStep * i) * rayon;
+			float wX = Mathf.Cos(angleStep * i * Mathf.PI / 180) * rayon;
+			float wY = Mathf.Sin(angleStep * i * Mathf.PI / 180) * rayon;
 			Vector2 wPoint = new Vector2 (point.x + wX, point.y + wY);
 			GameObject tween = Resources.Load("Prefabs/BonusNGUI") as GameObject;
 			GameObject bonus = Instantiate(tween, position, Quaternion.identity) as GameObject;

@@ -614,7 +614,7 @@ public class FTUView : EventView {
     {
         this.Transition.OnFadeInFinished -= OnFadeInFinished;
         this.Player.OnCollision -= OnCollisionObstacle;
-        this.Player.OnImmobility -= OnSuccessTouchDown;
+        this.Player.OnStop -= OnSuccessTouchDown;
         this.Player.OnDistanceUpdated -= this.OnPlayerDistanceUpdated;
         this.Player.OnStop -= OnStop;
         this.Player.OnRestart -= OnRestart;

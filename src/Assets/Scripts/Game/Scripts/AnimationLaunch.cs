@@ -43,6 +43,11 @@ public class AnimationLaunch : EngineBehaviour {
 			isRunningAnimation = true;
 		}
 		if(Game.State == GameState.GAME){
+			if(sequenceOne != null){
+				sequenceOne.Kill ();
+				sequenceTwo.Kill ();
+				sequenceThree.Kill ();
+			}
 			Destroy (gameObject);
 		}
 	

@@ -293,7 +293,7 @@ public class GameMediator : EventMediator
 		Data.HasCompletedLevel = (View.HasCompletedAllChallenges != Data.HasCompletedAllChallenges(this.LevelData.LevelConfig.Id));
 		if (challengeCount == 0)
 		{
-			if (Data.GetLevelStars(this.LevelData.LevelConfig.Id) >= 0)
+			if (Data.GetLevelStars(this.LevelData.LevelConfig.Id) > 0)
 			{
 				ParseTracker.TrackReachLevel(this.LevelData.LevelConfig.Id);
 			}
