@@ -54,13 +54,13 @@ public class InAppView : EventView
 	
 	private void OnLeftButtonClick(GameObject sender)
 	{
-		StopCoroutine("MoveScroll");
+		StopAllCoroutines();
 		StartCoroutine(MoveScrollLeft(scrollView.transform.localPosition.x + WIDTH));
 	}
 	
 	private void OnRightButtonClick(GameObject sender)
 	{
-		StopCoroutine("MoveScroll");		
+		StopAllCoroutines();		
 		StartCoroutine(MoveScrollRight(scrollView.transform.localPosition.x - WIDTH));
 	}	
 	
