@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using Branono;
-using Branono.Iap;
 
 public class LevelView : EventView
 {

@@ -6,8 +6,6 @@ using strange.framework.api;
 using strange.extensions.command.api;
 using strange.extensions.injector.api;
 using GoogleAnalyticsV4;
-using Branono.Platform.Store;
-using Branono.Analytics;
 using Branono.Services;
 	public class RestartCommand : EventCommand
 	{

@@ -2,7 +2,6 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using strange.extensions.command.impl;
 using Branono;
-using Branono.Analytics;
 public class RevivalBoneCommand : EventCommand {
 
     [Inject]

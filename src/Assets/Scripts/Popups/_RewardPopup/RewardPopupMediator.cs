@@ -1,7 +1,6 @@
 using strange.extensions.mediation.impl;
 using strange.extensions.mediation.api;
 using Branono.Services;
-using Branono.Insights;
 using Branono;
 using strange.extensions.dispatcher.eventdispatcher.api;
 

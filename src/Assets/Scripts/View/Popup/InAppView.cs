@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 
 using strange.extensions.mediation.impl;
-using branono.Config;
 
 public class InAppView : EventView
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Branono;
-using branono.Config;
 using strange.extensions.mediation.impl;
 
 public class InviteFriendsView : EventView

@@ -1,4 +1,3 @@
-using Branono.Utils.Extensions;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 

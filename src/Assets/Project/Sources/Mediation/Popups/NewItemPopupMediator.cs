@@ -1,5 +1,4 @@
 using System;
-using Branono.Utils.Extensions;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using Branono;
