@@ -16,7 +16,7 @@ public class GetLevelRecord : EventCommand {
 
         int record = PlayerData.GetLevelRecord(levelId);
 
-        if(record == 0 && (int)PlayerData.GetLevelStars(levelId) == 3)
+        if(record == 0 && PlayerData.GetLevelStars(levelId) == 3)
         {
             record = LevelList.GetLevelDataById(levelId).Distance;
         }

@@ -169,7 +169,7 @@ public class PopupEndGameMediator : EventMediator {
 	}
 
 	void LoadPopup(IEvent evt) {
-		gameResult = (GameResult)(int)evt.data;
+		gameResult = (GameResult)evt.data;
 		
 		if (gameResult == GameResult.NIGHTMARE_WIN || gameResult == GameResult.NORMAL_WIN) {
 			Sound.PlaySoundFX("win", false);

@@ -146,7 +146,7 @@ public class GameMediator : EventMediator
         return popup;
     }
 
-    private EventView SetupGameOverWithoutNormalLose()
+    private EventView SetupGameOverWithNormalLose()
     {
         string trackDatas = string.Format("{0}-{1}-{2}", View.Distance, View.Collectibles, View.Checkpoints);
         View.Result = GameResult.NORMAL_LOSE;
@@ -173,7 +173,7 @@ public class GameMediator : EventMediator
 	{
 		if (!HasCompletedChallenge())
 		{
-			return SetupGameOverWithoutNormalLose();
+			return SetupGameOverWithNormalLose();
 		}
 		return SetupGameOverWithNormalWin();
 	}

@@ -24,7 +24,7 @@ public class ContinueMiniPopupMediator : EventMediator
 
 	private void SetupBonesCount()
 	{
-		int bonesCount = this.BalancingData.IsFilled ? this.BalancingData.ContinueHardCreditCost : 20;
+		int bonesCount = this.BalancingData.IsFilled ? this.BalancingData.ContinueHardCreditCost : Constants.CONTINUE_HARDCREDIT_COST;
 		View.BoneCountLabel.text = string.Format ("x{0}", bonesCount);
 	}
 
