@@ -210,23 +210,23 @@ public class LevelView : EventView
             foreach(LevelObject obj in file)
             {
                 GameObject prefab = GetPrefab(obj.Name);
-                GameObject pouet = (GameObject)Instantiate(prefab, new Vector3(obj.Position.x, obj.Position.y, 0), Quaternion.identity);
+                GameObject go = (GameObject)Instantiate(prefab, new Vector3(obj.Position.x, obj.Position.y, 0), Quaternion.identity);
                 
                 switch (prefab.tag)
                 {
                     //Launchers
                     case "Launcher":
                     case "Environment":
-                        pouet.transform.parent = environments.transform;
+                        go.transform.parent = environments.transform;
                         break;
 
                     //Obstacles
                     case "Obstacle":
-                        pouet.transform.parent = obstacles.transform;
+                        go.transform.parent = obstacles.transform;
                         break;
 
                     case "Tile":
-                        pouet.transform.parent = tiles.transform;
+                        go.transform.parent = tiles.transform;
                         break;
                 }
 
