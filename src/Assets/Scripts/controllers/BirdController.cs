@@ -93,7 +93,7 @@ public class BirdController : EngineBehaviour {
 
 			if (isDead)
 			{
-				StartCoroutine( MyCoroutine( Transform, 50 ) );
+				StartCoroutine( FlyOffScreen( Transform, 50 ) );
 			}
 		}
 	}
@@ -103,7 +103,7 @@ public class BirdController : EngineBehaviour {
 	/// </summary>
 	/// <param name="target">Target.</param>
 	/// <param name="speed">Speed.</param>
-	private IEnumerator MyCoroutine(Transform target, int speed = 50)
+	private IEnumerator FlyOffScreen(Transform target, int speed = 50)
 	{
 
         Rect cameraRect = CameraUtils.GetCameraRect( Camera.main );
