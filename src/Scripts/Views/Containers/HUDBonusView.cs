@@ -4,7 +4,7 @@ using strange.extensions.mediation.impl;
 public class HUDBonusView : EventView {
 
 	[Inject]
-	public IGamePlayer PlayerData { get; set; }
+	public IGamePlayer Player { get; set; }
 
 	[Inject]
 	public IMovable Movable { get; set; }
@@ -22,7 +22,7 @@ public class HUDBonusView : EventView {
 	public void Initialize() {
 		gauge = transform.FindChild (NAME_GAUGE);
 		cameraHUD = transform.parent.GetComponent<Camera>();
-		PlayerData.OnCollision += OnCollision;
+		Player.OnCollision += OnCollision;
 	}
 
 	public void OnCollision(ObstacleType obstacle) {
@@ -52,6 +52,6 @@ public class HUDBonusView : EventView {
 	}
 
 	public void Clear() {
-		PlayerData.OnCollision -= OnCollision;
+		Player.OnCollision -= OnCollision;
 	}
 }
