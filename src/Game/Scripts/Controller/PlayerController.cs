@@ -662,7 +662,7 @@ public class PlayerController : EngineBehaviour, IGamePlayer, IMovable
         if (isActive)
         {
             IsStopped = false;
-            Rigidbody2D.gravityScale = 1f;
+            Rigidbody2D.gravityScale = GRAVITY;
             collider2D.enabled = true;
 
             IsGliding = true;
