@@ -142,11 +142,11 @@ public class RainController : EngineBehaviour {
         
         // Backup original background color
         camera = Camera.main;
-        originalBackgroundColor = (Color32) camera.backgroundColor;
+        originalBackgroundColor = camera.backgroundColor;
         
         // Backup original sky color
         skyRenderer = GameObject.FindGameObjectWithTag(TAG_SKY).GetComponent<SpriteRenderer>();
-        originalSkyColor = (Color32) skyRenderer.color;
+        originalSkyColor = skyRenderer.color;
     }
     
     /// <summary>
