@@ -14,8 +14,8 @@ public class BuyGateCommand : strange.extensions.command.impl.EventCommand
 
     public override void Execute()
     {
-        int firstGatePrice = BalancingData.IsFilled ? BalancingData.FirstGateSoftCreditCost : 500;
-        int commonGatePrice = BalancingData.IsFilled ? BalancingData.CommonGateSoftCreditCost : 1000;
+        int firstGatePrice = BalancingData.IsFilled ? BalancingData.FirstGateSoftCreditCost : Constants.FIRST_GATE_SOFTCREDIT_COST;
+        int commonGatePrice = BalancingData.IsFilled ? BalancingData.CommonGateSoftCreditCost : Constants.COMMON_GATE_SOFTCREDIT_COST;
         bool isGateValid = false;
         int gateId = (int) evt.data;
         int gateLevel = -1;

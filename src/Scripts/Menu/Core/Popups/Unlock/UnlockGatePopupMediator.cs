@@ -34,8 +34,8 @@ public class UnlockGatePopupMediator : EventMediator
 	private void OnBalancingDataRefreshed(IEvent evt)
 	{
 		IBalancingData balancingData = (IBalancingData)evt.data;
-		View.FirstGateSoftCreditCost = balancingData.IsFilled ? balancingData.FirstGateSoftCreditCost : 500;
-		View.CommonGateSoftCreditCost = balancingData.IsFilled ? balancingData.CommonGateSoftCreditCost : 1000;
+		View.FirstGateSoftCreditCost = balancingData.IsFilled ? balancingData.FirstGateSoftCreditCost : Constants.FIRST_GATE_SOFTCREDIT_COST;
+		View.CommonGateSoftCreditCost = balancingData.IsFilled ? balancingData.CommonGateSoftCreditCost : Constants.COMMON_GATE_SOFTCREDIT_COST;
 		View.GateReducePrice = balancingData.GateReducePrice;
 		View.UpdateButton();
 	}
