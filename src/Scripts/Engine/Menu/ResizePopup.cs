@@ -22,15 +22,15 @@ public class ResizePopup : MonoBehaviour {
             screenWidth = Screen.width;
             screenHeight = Screen.height;
 
-            float currentWidth = height / factor;
-            float ratiot = screenHeight / currentWidth;
-            float currentHeight =  width / factor * ratiot;
+            float currentHeight = height / factor;
+            float ratioh = screenHeight / currentHeight;
+            float currentWidth =  width / factor * ratioh;
 
-            float ratiow = screenWidth / currentHeight;
+            float ratiow = screenWidth / currentWidth;
 
-            if(ratiow < ratiot * currentRatio){
+            if(ratiow < ratioh * currentRatio){
                 currentRatio = ratiow;
-            } else if(ratiow < ratiot) {
+            } else if(ratiow < ratioh) {
                 currentRatio = ratiow;
             } else { 
                 currentRatio = 1f;
