@@ -375,7 +375,7 @@ public partial class GarageView : EventView
 
         for (int i = 0; i < this.ItemList.Count; i++)
         {
-            var pos = this.ItemList[i].Type == ItemType.Glider ? gliderEquipment : cockpitEquipment;
+            var slots = this.ItemList[i].Type == ItemType.Glider ? gliderEquipment : cockpitEquipment;
 
             //Skip empty slot names
             if (string.IsNullOrEmpty(ItemList[i].SlotName))
@@ -385,13 +385,13 @@ public partial class GarageView : EventView
 
             // Some items use the same slot,
             // The OR assignment ensures that every slot that is currently used is set to true.
-            if (pos.ContainsKey(this.ItemList[i].SlotName))
+            if (slots.ContainsKey(this.ItemList[i].SlotName))
             {
-                pos[this.ItemList[i].SlotName] |= this.Equipment.Contains(this.ItemList[i].Id);
+                slots[this.ItemList[i].SlotName] |= this.Equipment.Contains(this.ItemList[i].Id);
             }
             else
             {
-                pos[this.ItemList[i].SlotName] = this.Equipment.Contains(this.ItemList[i].Id);
+                slots[this.ItemList[i].SlotName] = this.Equipment.Contains(this.ItemList[i].Id);
             }
         }
 
@@ -409,7 +409,7 @@ public partial class GarageView : EventView
             scrollView.transform.GetChild(i).GetComponent<ScrollableItem>().IsSelected = false;
         }
 
-        int iter = 0;
+        int xPosition = 0;
         for (int i = 0; i < this.ItemList.Count; i++)
         {
             var item = this.ItemList[i];
@@ -441,10 +441,10 @@ public partial class GarageView : EventView
                     itemObject.SetActive(true);
                     itemObject.transform.parent = scrollView.transform;
                     itemObject.transform.localScale = Vector3.one;
-                    itemObject.transform.localPosition = new Vector3((float)iter, 110, 0);
+                    itemObject.transform.localPosition = new Vector3(xPosition, 110, 0);
 
                     var itemSprite = itemObject.transform.FindChild("ItemSprite").GetComponent<UISprite>();
-                    iter += itemSprite.width;
+                    xPosition += itemSprite.width;
 
                     var purchasedItem = this.PurchasedItems.FirstOrDefault(p => p.Id == item.Id);
                     var scrollableItem = itemObject.GetComponent<ScrollableItem>();
