@@ -288,23 +288,23 @@ public class MenuPopupContainerMediator : EventMediator {
     if (garagePopup == null)
       return;
 
-    GarageView garageViewTemp = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
+    GarageView garageView = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
 
     switch (itemType) {
       case ItemType.Cockpit:
-        garageViewTemp.SelectedTabName = "CockpitTab";
+        garageView.SelectedTabName = "CockpitTab";
         break;
 
       case ItemType.Booster:
-        garageViewTemp.SelectedTabName = "BoosterTab";
+        garageView.SelectedTabName = "BoosterTab";
         break;
 
       case ItemType.Glider:
-        garageViewTemp.SelectedTabName = "GliderTab";
+        garageView.SelectedTabName = "GliderTab";
         break;
 
       case ItemType.Helmet:
-        garageViewTemp.SelectedTabName = "HelmetTab";
+        garageView.SelectedTabName = "HelmetTab";
         break;
     }
   }
@@ -315,8 +315,8 @@ public class MenuPopupContainerMediator : EventMediator {
     if (garagePopup == null)
       return;
 
-    GarageView garageViewTemp = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
-    garageViewTemp.HasPlayButton = (bool)evt.data;
+    GarageView garageView = garagePopup.transform.GetChild(0).GetComponent<GarageView>();
+    garageView.HasPlayButton = (bool)evt.data;
   }
 
   protected void OnDisplayInvitePopup() {
