@@ -64,28 +64,28 @@ public class ChallengePopupMediator : EventMediator
 	{
 		LevelConfig level = (evt.data as LevelData).LevelConfig;
 		View.EnableChallenges(!(evt.data as LevelData).HasNightmare, isDisplayingRecord);
-		int maxChallengeString = 0; 
+		int challengeCount = 0; 
 		View.UpdateIDLevel(level.Id);
 
 		if(level.Distance != 0)
 		{
-			maxChallengeString++;
-			View.UpdateDistance(level.Distance, "Challenge"+maxChallengeString, Data.HasSuccessChallenge(level.Id, ChallengeType.DISTANCE));
+			challengeCount++;
+			View.UpdateDistance(level.Distance, "Challenge"+challengeCount, Data.HasSuccessChallenge(level.Id, ChallengeType.DISTANCE));
 		}
 		
 		if(level.Collectibles != 0)
 		{
-			maxChallengeString++;
-			View.UpdateCollect(level.Collectibles, "Challenge"+maxChallengeString, Data.HasSuccessChallenge(level.Id, ChallengeType.COLLECT));
+			challengeCount++;
+			View.UpdateCollect(level.Collectibles, "Challenge"+challengeCount, Data.HasSuccessChallenge(level.Id, ChallengeType.COLLECT));
 		}
 
 		if(level.Checkpoints != 0)
 		{
-			maxChallengeString++;
-			View.UpdateCheckPoint(level.Checkpoints, "Challenge"+maxChallengeString, Data.HasSuccessChallenge(level.Id, ChallengeType.CHECKPOINT));
+			challengeCount++;
+			View.UpdateCheckPoint(level.Checkpoints, "Challenge"+challengeCount, Data.HasSuccessChallenge(level.Id, ChallengeType.CHECKPOINT));
 		}
 		
-		View.ChallengeCountByLevel= maxChallengeString;
+		View.ChallengeCountByLevel= challengeCount;
 
 	}
 
