@@ -75,8 +75,8 @@ public class InAppView : EventView
 		UIScrollView ui = scrollView.GetComponent<UIScrollView>();
 		while (scrollView.transform.localPosition.x > valuePosition && uiSlider.value < 0.999f)
 		{
-			scrollView.transform.localPosition = Vector3.MoveTowards(scrollView.transform.localPosition, new Vector3(scrollView.transform.localPosition.x - WIDTH, scrollView.transform.localPosition.y, 1), (float)speed);
-            up.clipOffset = Vector2.MoveTowards(up.clipOffset, new Vector2(up.clipOffset.x + WIDTH, up.clipOffset.y), (float)speed);
+			scrollView.transform.localPosition = Vector3.MoveTowards(scrollView.transform.localPosition, new Vector3(scrollView.transform.localPosition.x - WIDTH, scrollView.transform.localPosition.y, 1), speed);
+            up.clipOffset = Vector2.MoveTowards(up.clipOffset, new Vector2(up.clipOffset.x + WIDTH, up.clipOffset.y), speed);
 			
 			ui.UpdateScrollbars();
 			ui.UpdatePosition();
@@ -91,8 +91,8 @@ public class InAppView : EventView
 		UIScrollView ui = scrollView.GetComponent<UIScrollView>();
 		while (scrollView.transform.localPosition.x < valuePosition && uiSlider.value > 0.001f)
 		{
-			scrollView.transform.localPosition = Vector3.MoveTowards(scrollView.transform.localPosition, new Vector3(scrollView.transform.localPosition.x + WIDTH, scrollView.transform.localPosition.y, 1), (float)speed);
-            up.clipOffset = Vector2.MoveTowards(up.clipOffset, new Vector2(up.clipOffset.x - WIDTH, up.clipOffset.y), (float)speed);
+			scrollView.transform.localPosition = Vector3.MoveTowards(scrollView.transform.localPosition, new Vector3(scrollView.transform.localPosition.x + WIDTH, scrollView.transform.localPosition.y, 1), speed);
+            up.clipOffset = Vector2.MoveTowards(up.clipOffset, new Vector2(up.clipOffset.x - WIDTH, up.clipOffset.y), speed);
 			
 			ui.UpdateScrollbars();
 			ui.UpdatePosition();
