@@ -51,7 +51,7 @@ public class InviteFriendsView : EventView
 		UIScrollView us = scrollView.GetComponent<UIScrollView>();
 		
 		int i = 0;
-        bool position = false;
+        bool onLeft = false;
 		float y = POSITION_INIT;
 		foreach(FriendData friend in friendsToDisplay)
 		{			
@@ -59,16 +59,16 @@ public class InviteFriendsView : EventView
 			go.SetActive(true);						
 			go.transform.parent = us.transform;
 			go.transform.localScale = Vector3.one;
-            go.transform.localPosition = new Vector3((position) ? POSITION_LEFT : POSITION_RIGHT, y, 0);
+            go.transform.localPosition = new Vector3((onLeft) ? POSITION_LEFT : POSITION_RIGHT, y, 0);
 
-            position = !position;
+            onLeft = !onLeft;
 
             FriendContainer container = go.GetComponent<FriendContainer>();		
 			container.FriendData = friend;
 			
 			friendContainers.Add(container);
 
-            if(position)
+            if(onLeft)
                 y -= 70;    
 
 			i++;
