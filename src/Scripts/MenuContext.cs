@@ -34,7 +34,7 @@ public class MenuContext : MVCSContext
 		injectionBinder.Bind<ISoundManager> ().ToValue (soundManager).ToSingleton();
 
 		InAppList productList = new InAppList ();
-		productList.tmpFunction ();
+		productList.AddDefaultParams ();
 		injectionBinder.Bind<IInAppList>().ToValue(productList).ToSingleton();
 		
 		IPlayerData persistentData = Global.GetOrCreate<PlayerData>("playerData");		

@@ -98,7 +98,7 @@ public class GameContext : MVCSContext
         commandBinder.Bind(HUDGameEvent.PassCheckpoint).To<CheckChallengeChekpoint>();
        
         InAppList inAppList = new InAppList();
-        inAppList.tmpFunction();
+        inAppList.AddDefaultParams();
         injectionBinder.Bind<IInAppList>().ToValue(inAppList).ToSingleton();
 
         IPlayerData playerDatas = Global.GetOrCreate<PlayerData>("playerData");

@@ -31,7 +31,7 @@ public class InAppList : IInAppList
 		return inAppParamslist;
 	}
 
-	public void tmpFunction()
+	public void AddDefaultParams()
 	{
 		inAppParamslist.Add(new InAppParams(){Id=1, Label="5", Price="1,99€"});
 		inAppParamslist.Add(new InAppParams(){Id=2, Label="15", Price="2,99€"});
