@@ -30,9 +30,9 @@ public class Global
 		}
 		catch
 		{
-			T type = (T) System.Activator.CreateInstance(typeof(T));
-			data[key] = type;
-			return type;
+			T instance = (T) System.Activator.CreateInstance(typeof(T));
+			data[key] = instance;
+			return instance;
 		}
 	}
 
@@ -45,9 +45,9 @@ public class Global
 		}
 		catch
 		{
-			T type = (T) System.Activator.CreateInstance(typeof(T));
-			data[key] = type;
-			return type;
+			T instance = (T) System.Activator.CreateInstance(typeof(T));
+			data[key] = instance;
+			return instance;
 		}
 	}
 
