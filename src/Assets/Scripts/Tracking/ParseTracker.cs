@@ -47,7 +47,7 @@ public class ParseTracker : IParseTracker
 			paramName = dataParse.GetString("Channels") + " - " + paramName;
 		}
 		
-		dataParse.Add("Channels", (JSONValue) paramName);
+		dataParse.Add("Channels", paramName);
 		
 		storageParse.Save(dataParse);
 	}
@@ -217,7 +217,7 @@ public class ParseTracker : IParseTracker
 	{
 		ServiceLocator.Instance.Notification.SetString(paramName, paramValue);
 		
-		dataParse.Add(paramName, (JSONValue) paramValue);
+		dataParse.Add(paramName, paramValue);
 		
 		storageParse.Save(dataParse);
 	}
@@ -226,7 +226,7 @@ public class ParseTracker : IParseTracker
 	{
 		ServiceLocator.Instance.Notification.SetInteger(paramName, paramValue);
 		
-		dataParse.Add(paramName, (JSONValue) (double) paramValue);
+		dataParse.Add(paramName, (double) paramValue);
 		
 		storageParse.Save(dataParse);
 	}
@@ -235,7 +235,7 @@ public class ParseTracker : IParseTracker
 	{
 		ServiceLocator.Instance.Notification.SetDate(paramName, paramTimestamp);
 		
-		dataParse.Add(paramName, (JSONValue) paramTimestamp);
+		dataParse.Add(paramName, paramTimestamp);
 		
 		storageParse.Save(dataParse);
 	}
