@@ -44,13 +44,13 @@ namespace Branono
 		    {
 		        case RuntimePlatform.Android:
 					OperatingSystem = DeviceInfosBase.OS_ANDROID;
-					var ab = Regex.Match(OperatingSystemFull, ANDROID_VERSION_REGEXP);
-		            OperatingSystemVersion = ab.Value.Split(' ')[1];
+					var androidMatch = Regex.Match(OperatingSystemFull, ANDROID_VERSION_REGEXP);
+		            OperatingSystemVersion = androidMatch.Value.Split(' ')[1];
 		        break;
 		        case RuntimePlatform.IPhonePlayer:
 					OperatingSystem = DeviceInfosBase.OS_IOS;
-					var ib = Regex.Match(OperatingSystemFull, IOS_VERSION_REGEXP);
-		            OperatingSystemVersion = ib.Value.Split(' ')[1];
+					var iosMatch = Regex.Match(OperatingSystemFull, IOS_VERSION_REGEXP);
+		            OperatingSystemVersion = iosMatch.Value.Split(' ')[1];
 		        break;
 		        case RuntimePlatform.WindowsPlayer:
 					OperatingSystem = DeviceInfosBase.OS_WINDOWS;

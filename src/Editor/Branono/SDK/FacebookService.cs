@@ -163,12 +163,12 @@ namespace Branono.Services
 
 			if(loginData != null && loginData.Callback != null)
 			{
-				JSONObject response2 = new JSONObject();
-				response2["is_logged_in"] = IsLoggedIn;
-				response2["user_id"] = UserId;
-				response2["access_token"] = AccessToken;
+				JSONObject loginResponse = new JSONObject();
+				loginResponse["is_logged_in"] = IsLoggedIn;
+				loginResponse["user_id"] = UserId;
+				loginResponse["access_token"] = AccessToken;
 				
-				FBResult result = new FBResult(response2.ToString(), null);
+				FBResult result = new FBResult(loginResponse.ToString(), null);
 				
 				loginData.Callback(result);
 			}
